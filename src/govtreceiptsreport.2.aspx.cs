@@ -1,0 +1,120 @@
+using System;
+using System.Data;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using System.Text;
+
+public partial class Feepayments_govtreceiptsreport : System.Web.UI.Page
+{
+    NsCAPDAL.CAPAdminDAL objAdmin;
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        Ajax.Utility.RegisterTypeForAjax(typeof(Feepayments_govtreceiptsreport));
+        if (!IsPostBack)
+        {
+            HtmlGenericControl body = (HtmlGenericControl)Master.FindControl("MasterBody");
+            if (body != null)
+            {
+                body.Attributes.Add("onload", "_onBodyLoad()");
+            }
+            objAdmin = new NsCAPDAL.CAPAdminDAL();
+            DataTable dt = objAdmin.GetCastes();
+            DataRow dr = dt.NewRow();
+            dr["CasteId"] = 0;
+            dr["CasteName"] = "-All-";
+            dt.Rows.InsertAt(dr, 0);
+            ddlCategory.DataTextField = "CasteName";
+            ddlCategory.DataValueField = "CasteId";
+            ddlCategory.DataSource = dt;
+            ddlCategory.DataBind();
+        }
+    }
+    [Ajax.AjaxMethod]
+    public string ShowFeeTotals(int courseId, int branchId, int semId, char flag, DateTime fromDate, DateTime toDate, string category)
+    {
+        StringBuilder sb = new StringBuilder();
+
+        objAdmin = new NsCAPDAL.CAPAdminDAL();
+        DataSet ds = objAdmin.GetGovtFeeTotals(courseId, branchId, semId, flag, fromDate, toDate, category);
+
+        DataTable dtfees = ds.Tables[0];
+        DataTable dtheads = ds.Tables[1];
+
+        sb.Append("<table width='96%' class='popupTable' cellspacing='0'>");
+        sb.Append("<tr class='gvHeaderStyle'>");
+        sb.Append("<td style='width:10%'>Sl.No</td>");
+        sb.Append("<td style='width:30%' align='left'>Fee Name</td>");
+        foreach (DataRow dr in dtheads.Rows)
+        {
+            sb.Append("<td align='right'>" + dr["FeeTypeName"].ToString() + "</td>");
+        }
+        sb.Append("<td style='width:10%' align='right'>Total</td>");
+        sb.Append("</tr>");
+        int sno = 1;
+        foreach (DataRow dr in dtfees.Rows)
+        {
+            sb.Append("<tr>");
+            sb.Append("<td>" + sno.ToString() + "</td>");
+            sb.Append("<td align='left'>" + dr["FeeDesc"].ToString() + "</td>");
+            foreach (DataRow dh in dtheads.Rows)
+            {
+                sb.Append("<td align='right'>" + dr[dh[0].ToString()].ToString() + "</td>");
+            }
+            sb.Append("<td align='right'>" + dr["TOTAL"].ToString() + "</td>");
+            sb.Append("</tr>");
+            sno++;
+        }
+        sb.Append("</table>");
+        return sb.ToString();
+    }
+    [Ajax.AjaxMethod]
+    public string ShowStudents(int courseId, int branchId, int semId, char flag, DateTime fromDate, DateTime toDate, string category)
+    {
+        StringBuilder sb = new StringBuilder();
+
+        objAdmin = new NsCAPDAL.CAPAdminDAL();
+        DataSet ds = objAdmin.GetGovtStudentFees(courseId, branchId, semId, flag, fromDate, toDate, category);
+        DataTable dtStudents = ds.Tables[0];
+        DataTable dtFees = ds.Tables[2];
+        if (dtStudents != null && dtStudents.Rows.Count > 0)
+        {
+            sb.Append("<table width='98%' class='popupTable' cellspacing='0' cellpadding='3'>");
+            sb.Append("<tr class='gvHeaderStyle'><td style='width:5%'>Sl.No</td>");
+            sb.Append("<td style='width:15%' align='left'>Admn.No</td>");
+            sb.Append("<td style='width:25%' align='left'>Student Name</td>");
+            sb.Append("<td style='width:5%' align='left'>Batch</td>");
+            sb.Append("<td style='width:5%' align='left'>Cat</td>");
+            foreach (DataRow dr in dtFees.Rows)
+            {
+                sb.Append("<td align='right'>" + dr["FeeDesc"].ToString() + "</td>");
+            }
+            sb.Append("<td style='width:10%' align='right'>Total</td>");
+
+            sb.Append("</tr>");
+            int sno = 1;
+            foreach (DataRow dr in dtStudents.Rows)
+            {
+                sb.Append("<tr>");
+                sb.Append("<td>" + sno + "</td>");
+                sb.Append("<td align='left' title='" + dr["SeatType"].ToString() + "'>" + dr["RegNo"].ToString() + "</td>");
+                sb.Append("<td align='left'>" + dr["StudentName"].ToString() + "</td>");
+                sb.Append("<td align='left'>"+dr["BatchNumber"].ToString()+"</td>");
+                sb.Append("<td align='left'>" + dr["Category"].ToString() + "</td>");
+
+                foreach (DataRow dh in dtFees.Rows)
+                {
+                    sb.Append("<td align='right'>" + dr[dh[0].ToString()].ToString() + "</td>");
+                }
+
+                sb.Append("<td align='right'>" + dr["Total"].ToString() + "</td>");
+                sb.Append("</tr>");
+                sno++;
+            }
+            sb.Append("</table>");
+        }
+
+        return sb.ToString();
+    }
+}

@@ -1,0 +1,48 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using Ajax;
+
+public partial class Feepayments_studentfeecard : System.Web.UI.Page
+{
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        Utility.RegisterTypeForAjax(typeof(Feepayments_studentfeecard));
+        if (!IsPostBack)
+        {
+            try
+            {
+                if (Request.QueryString["rollno"] != null)
+                {
+                    spnHead.Attributes.Add("name", Request.QueryString["rollno"].ToString());
+                }
+                else
+                {
+                    spnHead.Attributes.Add("name", string.Empty);
+                }
+            }
+            catch (Exception ex)
+            {
+                spnHead.InnerText = ex.Message;
+            }
+        }
+    }
+
+    [Ajax.AjaxMethod(HttpSessionStateRequirement.Read)]
+    public string ShowFeeCardReport(string rollNo)
+    {
+        General gnl = new General();
+
+        // If Roll no. is not specified , it will take it from Session variable 
+        if (rollNo == string.Empty && Session["UserCode"] != null)
+        {
+            rollNo = Session["UserCode"].ToString();
+        }
+
+        return gnl.ShowStudentFeeCard(rollNo, true, true, true);
+    }
+}

@@ -1,0 +1,45 @@
+using System;
+using System.Linq;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Text;
+using NsCAPDAL;
+
+
+public class Feepayments_studentpayments : System.Web.UI.Page
+{
+    protected HtmlInputHidden hdnType;
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        Ajax.Utility.RegisterTypeForAjax(typeof(Feepayments_studentpayments));
+        if (!IsPostBack)
+        {
+            HtmlGenericControl MasterBody = (HtmlGenericControl)this.Master.FindControl("MasterBody");
+            
+            if (MasterBody != null)
+            {
+                MasterBody.Attributes.Add("onload", "_onBodyLoad()");
+            }
+            if (Session["LevelId"] == null)
+            {
+                hdnType.Value = Session["UserCode"].ToString();
+
+            }
+           
+        }
+    }
+    [Ajax.AjaxMethod]
+    public string ShowPaymentsReport(string rollNo)
+    {
+        StringBuilder sbResult = new StringBuilder();
+
+        General g = new General();
+        sbResult.Append(g.ShowStudentFeeCard(rollNo, true,true,false));
+        return sbResult.ToString();
+    }
+}
