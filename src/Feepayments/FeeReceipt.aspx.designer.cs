@@ -1,0 +1,3 @@
+public partial class FeeReceipt {
+    protected global::System.Web.UI.HtmlControls.HtmlGenericControl divReceipt;
+}
