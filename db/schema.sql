@@ -8,3 +8,180 @@ create table tblUsers (
     Password varchar(100) not null,
     LevelId  smallint
 );
+
+-- ===== Common tables: every page reads these =====
+
+-- 1 Year, 2 Semester: how a course counts its terms.
+create table tblTermTypes (
+    TermTypeId   smallint primary key,
+    TermTypeName varchar(20) not null
+);
+
+create table tblCourses (
+    CourseId     serial primary key,
+    CourseName   varchar(100) not null,
+    NoOfBranches integer not null default 1,
+    TermTypeId   smallint not null default 1 references tblTermTypes
+);
+
+create table tblBranches (
+    BranchId serial primary key,
+    CourseId integer not null references tblCourses,
+    Branch   varchar(100) not null
+);
+
+-- Years of study (I, II, III ...): fees are committed per year.
+create table tblYears (
+    YearId   smallint primary key,
+    YearName varchar(20) not null
+);
+
+-- A class: one batch of a course in one year (or semester) of study.
+create table tblSemesters (
+    SemesterId   serial primary key,
+    CourseId     integer not null references tblCourses,
+    YearId       smallint not null references tblYears,
+    SemesterName varchar(50) not null,
+    Batch        integer not null
+);
+
+create table tblSections (
+    SectionId   serial primary key,
+    SectionName varchar(10) not null
+);
+
+create table tblSeatTypes (
+    SeatTypeId serial primary key,
+    SeatType   varchar(30) not null
+);
+
+create table tblCastes (
+    CasteId   serial primary key,
+    CasteName varchar(30) not null
+);
+
+create table tblBanks (
+    BankId   serial primary key,
+    BankName varchar(100) not null
+);
+
+create table tblStudents (
+    StudentId     serial primary key,
+    RollNo        varchar(20) not null unique,
+    StudentName   varchar(100) not null,
+    FatherName    varchar(100),
+    CourseId      integer not null references tblCourses,
+    BranchId      integer not null references tblBranches,
+    SemesterId    integer not null references tblSemesters,
+    YearId        smallint not null references tblYears,
+    SectionId     integer references tblSections,
+    Batch         integer not null,
+    SeatTypeId    integer references tblSeatTypes,
+    AdmissionType char(1) not null default 'C',
+    CasteId       integer references tblCastes,
+    Scholarship   boolean not null default false,
+    IsDetained    boolean not null default false,
+    IsAlumni      boolean not null default false,
+    Phone         varchar(20),
+    ParentPhone   varchar(20),
+    Address       varchar(300),
+    Photo         varchar(200)
+);
+
+create table tblRevenueHeads (
+    RevenueId   smallint primary key,
+    RevenueName varchar(100) not null
+);
+
+-- A fee (Tuition, Bus ...) under a revenue head; a sub-head names its parent fee.
+create table tblFeeTypes (
+    FeeTypeId  serial primary key,
+    FeeName    varchar(100) not null,
+    RevenueId  smallint not null references tblRevenueHeads,
+    ParentId   integer references tblFeeTypes,
+    FinePerDay numeric(12,2) not null default 0
+);
+
+-- What a student is committed to pay for a fee in a year of study: Amount is the student's share,
+-- RAmount the share the government reimburses.
+create table tblStudentFees (
+    SlNo           serial primary key,
+    StudentId      integer not null references tblStudents,
+    YearId         smallint not null references tblYears,
+    FeeTypeId      integer not null references tblFeeTypes,
+    Amount         numeric(12,2) not null default 0,
+    RAmount        numeric(12,2) not null default 0,
+    DueDate        date,
+    PermissionDate date,
+    Remarks        varchar(200),
+    unique (StudentId, YearId, FeeTypeId)
+);
+
+-- Receipts taken at the counter (and imported ones), one line per fee paid.
+create table tblReceipts (
+    ReceiptId   serial primary key,
+    ReceiptNo   varchar(20) not null,
+    StudentId   integer not null references tblStudents,
+    ReceiptDate date not null,
+    PayMethod   varchar(2) not null default 'CA',
+    BankId      integer,
+    BankName    varchar(100),
+    Branch      varchar(100),
+    DDNo        varchar(30),
+    DDDate      date,
+    Remarks     varchar(200),
+    UserId      smallint,
+    EntryTime   timestamp not null default now()
+);
+
+create table tblReceiptDetails (
+    ReceiptId  integer not null references tblReceipts on delete cascade,
+    FeeTypeId  integer not null references tblFeeTypes,
+    YearId     smallint not null references tblYears,
+    Amount     numeric(12,2) not null default 0,
+    FineAmount numeric(12,2) not null default 0
+);
+
+-- Government (scholarship) receipts, shared out over students: the reimbursed share paid.
+create table tblGovtReceipts (
+    SerialNo  serial primary key,
+    RefNo     varchar(50) not null,
+    RecDate   date not null,
+    Amount    numeric(12,2) not null,
+    DDNo      varchar(30),
+    DDDate    date,
+    Bank      varchar(100),
+    Flag      char(1),
+    UserId    smallint
+);
+
+create table tblGovtReceiptDetails (
+    SerialNo  integer not null references tblGovtReceipts on delete cascade,
+    StudentId integer not null references tblStudents,
+    YearId    smallint not null references tblYears,
+    FeeTypeId integer references tblFeeTypes,
+    RevenueId smallint references tblRevenueHeads,
+    Amount    numeric(12,2) not null,
+    AccRefNo  varchar(30)
+);
+
+-- Counselling fees paid by demand draft for a batch's students.
+create table tblCouncilingPayments (
+    SerialNo serial primary key,
+    DDNo     varchar(30),
+    DDDate   date,
+    RecDate  date,
+    BankName varchar(100),
+    Batch    integer
+);
+
+create table tblCouncilingPaymentDetails (
+    SerialNo  integer not null references tblCouncilingPayments on delete cascade,
+    StudentId integer not null references tblStudents,
+    Amount    numeric(12,2) not null,
+    YearId    smallint,
+    RevenueId smallint
+);
+
+insert into tblTermTypes values (1, 'Year'), (2, 'Semester');
+insert into tblYears values (1, 'I'), (2, 'II'), (3, 'III'), (4, 'IV'), (5, 'V');
