@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// Helpers that pages across the program share.
 /// </summary>
-public class General
+public partial class General
 {
     // India keeps one offset all year: UTC+05:30.
     public static DateTime ConvertUTCTimeToIndianTime()

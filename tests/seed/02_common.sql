@@ -25,12 +25,12 @@ insert into tblStudentFees (SlNo, StudentId, YearId, FeeTypeId, Amount, RAmount,
     (4, 3, 1, 1, 35000, 35000, '2025-08-31', null),
     (5, 3, 2, 1, 35000, 35000, '2026-08-31', null),
     (6, 4, 1, 1, 50000, 0, '2026-08-31', null);
-select setval('tblstudentfees_slno_seq', 100), setval('tblstudents_studentid_seq', 100),
-       setval('tblfeetypes_feetypeid_seq', 100), setval('tblcourses_courseid_seq', 100),
-       setval('tblbranches_branchid_seq', 100), setval('tblsemesters_semesterid_seq', 100);
+select setval('tblstudentfees_slno_seq', 10000), setval('tblstudents_studentid_seq', 10000),
+       setval('tblfeetypes_feetypeid_seq', 10000), setval('tblcourses_courseid_seq', 10000),
+       setval('tblbranches_branchid_seq', 10000), setval('tblsemesters_semesterid_seq', 10000);
 -- Asha paid her bus fee; Priya paid the first year's tuition.
 insert into tblReceipts (ReceiptId, ReceiptNo, StudentId, ReceiptDate, PayMethod, UserId) values
     (1, '1001', 1, '2026-07-10', 'CA', 1), (2, '1002', 3, '2025-07-15', 'CA', 1);
 insert into tblReceiptDetails (ReceiptId, FeeTypeId, YearId, Amount) values (1, 2, 1, 12000), (2, 1, 1, 35000);
-select setval('tblreceipts_receiptid_seq', 100);
+select setval('tblreceipts_receiptid_seq', 10000);
 insert into tblUsers (UserCode, UserName, Password) values ('26CS001', 'Asha Rao', 'asha'), ('25CS003', 'Priya Nair', 'priya');
