@@ -185,3 +185,32 @@ create table tblCouncilingPaymentDetails (
 
 insert into tblTermTypes values (1, 'Year'), (2, 'Semester');
 insert into tblYears values (1, 'I'), (2, 'II'), (3, 'III'), (4, 'IV'), (5, 'V');
+
+-- ===== oldreceipt, StaffFeeCollection, certificate, rptfeecollection =====
+
+-- The names the reports show for the payment methods the counter stores in tblReceipts.PayMethod.
+create table tblPayMethods (
+    PayMethod     varchar(2) primary key,
+    PayMethodName varchar(20) not null
+);
+insert into tblPayMethods values ('CA', 'Cash'), ('DD', 'DD'), ('CH', 'Cheque'), ('CN', 'Challan'),
+    ('CR', 'Card'), ('OE', 'On-Line'), ('UP', 'UPI');
+
+-- Receipt books: the receipt numbers an officer (college) has for an academic year.
+create table tblReceiptBooks (
+    OfficerId integer not null,
+    YearId    integer not null,
+    FromNo    integer not null,
+    ToNo      integer not null,
+    primary key (OfficerId, YearId)
+);
+
+-- Fees paid for certificates (a one-letter certificate code).
+create table tblCertificateReceipts (
+    SerialNo    serial primary key,
+    StudentId   integer not null references tblStudents,
+    Certificate char(1) not null,
+    DOP         date not null,
+    Amount      numeric(12,2) not null,
+    Remarks     varchar(200)
+);

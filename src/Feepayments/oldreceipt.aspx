@@ -1,5 +1,5 @@
 <%@ Page Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true"
-    CodeFile="oldreceipt.aspx.cs" Inherits="Feepayments_oldreceipt" Title="Old Receipt" %>
+    Inherits="Feepayments_oldreceipt" Title="Old Receipt" %>
 
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" runat="Server">
 
@@ -31,8 +31,8 @@ window.onload = function()
 
 function _showReceipts()
 {
-    var fromdate;
-    var todate;
+    var fromdate = '';
+    var todate = '';
     
     if(_ptxtreceiptno.value== '' && _ptxtfromdate.value== '' && _ptxttodate.value== '')
     {
@@ -71,7 +71,7 @@ function _showReceipts()
     }
     _divreceipt.innerHTML = '';
     _showProgressImage(_imgprogress);
-    AjaxGeneral.ShowReceipts(_ptxtreceiptno.value,fromdate,todate,ShowReceipts_CallBack);
+    Feepayments_oldreceipt.ShowReceipts(_ptxtreceiptno.value,fromdate,todate,ShowReceipts_CallBack);
 }
 
 function ShowReceipts_CallBack(response)
@@ -187,10 +187,18 @@ var _pimgprogressid;
 					    "</div>"+
 				    "</div>"+
 				    "<div style='clear: both'>"+
-				    "<iframe style='width:"+(730-2)+"px;height:"+(300-25)+"px;z-index:999999' id='"+frameid+"' name='"+frameid+"' src='/cytano/Feepayments/duereceipt.aspx?ReceiptNo="+encodeURIComponent(rno).replace(/'/g,'%27')+"&Date="+encodeURIComponent(rdate).replace(/'/g,'%27')+"' frameborder='0'>";
-				    win = win + "</iframe>"+"</div></div>";
+				    "<div style='width:"+(730-2)+"px;height:"+(300-25)+"px;overflow:auto;background-color:White' id='"+frameid+"'>";
+				    win = win + "</div>"+"</div></div>";
 				    
-	    document.getElementById("FilmReceipt").innerHTML = win;
+	    var film = document.createElement('div');
+	    film.id = 'FilmReceipt';
+	    document.body.appendChild(film);
+	    film.innerHTML = win;
+	    Feepayments_oldreceipt.ShowReceipts(rno,rdate,'',function(response)
+	    {
+	        document.getElementById(frameid).innerHTML = response.value;
+	        document.getElementById('tblReport').style.display = '';
+	    });
 	    return false;
     }
 
@@ -373,7 +381,7 @@ window.addEventListener('scroll', function() {
                 <input type="radio" id="_ctl2_rbother" name="receipt" />
             </div>
             <div style="float: left; padding-top: 4px;">
-                <select id="_ddlfofficer" class="dropdown">
+                <select id="_ddlfofficer" class="dropdown" onchange="_showReceiptNumber()">
                     <option value="0">--select--</option>
                     <option value="4">Degree  &amp; Diploma College(D)</option>
                     <option value="5">Pharmacy College(P)</option>
@@ -389,9 +397,9 @@ window.addEventListener('scroll', function() {
                 </select>
             </div>
             <div style="float: left; padding-top: 4px;">
-                <input type="radio" id="_rdbyear1" name="rdbyear" value="1" checked="checked" /><label
+                <input type="radio" id="_rdbyear1" name="rdbyear" value="1" checked="checked" onclick="_showReceiptNumber()" /><label
                     for="_rdbyear1">Year 2011 - 2012</label>
-                <input type="radio" id="_rdbyear2" name="rdbyear" value="2" /><label for="_rdbyear2">Year 2012 - 2013</label>
+                <input type="radio" id="_rdbyear2" name="rdbyear" value="2" onclick="_showReceiptNumber()" /><label for="_rdbyear2">Year 2012 - 2013</label>
             </div>
         </div>
         <div style="float: left; width: 160px; margin-top: 10px; margin-left: 60px;">
@@ -399,6 +407,7 @@ window.addEventListener('scroll', function() {
         </div>
         <div style="float: left; padding-top: 2px;">
             <img id="_imgprogress" src="../Images/progress.gif" alt="Progress" style="visibility: hidden" />
+            <img id="_imgotherprgimage" src="../Images/progress.gif" alt="Progress" style="visibility: hidden" />
         </div>
     </div>
     <div style="clear: both">

@@ -10,18 +10,6 @@ public partial class Feepayments_rptfeecollection : System.Web.UI.Page
 {
     NsCAPDAL.CAPAdminDAL objAdmin;
     DataTable dt;
-    protected void Page_Load(object sender, EventArgs e)
-    {
-        Ajax.Utility.RegisterTypeForAjax(typeof(Feepayments_rptfeecollection));
-        if (!IsPostBack)
-        {
-            HtmlGenericControl body = (HtmlGenericControl)Master.FindControl("MasterBody");
-            if (body != null)
-            {
-                body.Attributes.Add("onload", "_onBodyLoad()");
-            }
-        }
-    }
 
     [Ajax.AjaxMethod]
     public string ShowTotalFeeCollections(int courseId, int branchId, int semId, DateTime fromDate, DateTime toDate)

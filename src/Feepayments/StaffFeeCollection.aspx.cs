@@ -9,7 +9,6 @@ using System.Web.UI.HtmlControls;
 using Ajax;
 using System.Text;
 using NsCAPDAL;
-using PDUConverter;
 
 public partial class Feepayments_StaffFeeCollection : System.Web.UI.Page
 {

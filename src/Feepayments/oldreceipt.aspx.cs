@@ -10,8 +10,8 @@ public partial class Feepayments_oldreceipt : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        // Both types are registered because the page script calls AjaxGeneral.ShowReceipts and
-        // AjaxGeneral.ShowReceiptNumbers, not the methods of this class.
+        // Both types are registered because the page script calls ShowReceipts of this class and
+        // AjaxGeneral.ShowReceiptNumbers.
         Ajax.Utility.RegisterTypeForAjax(typeof(Feepayments_oldreceipt));
         Ajax.Utility.RegisterTypeForAjax(typeof(AjaxGeneral));
     }
