@@ -5,13 +5,17 @@ namespace NsCAPDAL
 {
     public partial class CAPAdminDAL
     {
-        // A receipt number with a date and no end date is that one receipt, in the tables
-        // General.ReceiptOnWhitePaper reads; otherwise the receipts with the number and/or in the date
-        // range (both inclusive), and their total.
+        // A receipt number with a date and no end date is that one receipt: the receipt, its lines and
+        // its student (General.ReceiptOnWhitePaper prints it); otherwise the receipts with the number
+        // and/or in the date range (both inclusive), and their total.
         public DataSet SearchReceipts(string receiptNo, string fromDate, string toDate, ref double totalAmount)
         {
             if (receiptNo != "" && fromDate != "" && toDate == "")
-                return GetReceipt(receiptNo, fromDate);
+                return GetDataSet(@"create temp table tmpReceipt on commit drop as
+                        select * from tblReceipts where ReceiptNo = @p0 and ReceiptDate = @p1::date;
+                    select * from tmpReceipt;
+                    select d.* from tblReceiptDetails d join tmpReceipt r on r.ReceiptId = d.ReceiptId;
+                    select s.* from tblStudents s join tmpReceipt r on r.StudentId = s.StudentId", receiptNo, fromDate);
             DataSet ds = GetDataSet(@"select r.ReceiptNo, to_char(r.ReceiptDate, 'DD/MM/YYYY') as ReceiptDate, s.StudentName as ReceivedFrom,
                     (select sum(d.Amount + d.FineAmount) from tblReceiptDetails d where d.ReceiptId = r.ReceiptId) as receiptamount
                 from tblReceipts r join tblStudents s on s.StudentId = r.StudentId

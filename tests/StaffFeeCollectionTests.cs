@@ -1,0 +1,37 @@
+using System.Text.RegularExpressions;
+
+namespace FeePayments.Tests;
+
+public class StaffFeeCollectionTests
+{
+    static Site Open()
+    {
+        var site = new Site();
+        site.Login("clerk1", "clerk1pw");
+        Assert.Contains("var Feepayments_StaffFeeCollection", site.Get("Feepayments/StaffFeeCollection.aspx"));
+        return site;
+    }
+
+    [Fact]
+    public void OneStaffMembersReceiptsInTheRange()
+    {
+        string report = Open().Ajax("Feepayments_StaffFeeCollection", "FeeCollectionReport", "01/03/2019", "31/03/2019", "cash5a");
+        Assert.Contains("<option value='cash5a' selected='selected'>Cashier Five A</option>", report);
+        Assert.Contains("<td class='cellBorder'>590001</td><td class='cellBorder'>01/03/2019</td><td class='cellBorder'>18BP500</td>", report);
+        Assert.Contains("<td class='cellBorder'>Tuition Fee,Bus Fee</td><td class='cellBorder'>10100.00,3000.00</td><td class='cellBorder'>Cash</td>", report);
+        Assert.Contains("<td class='cellBorder'>590002</td>", report);
+        Assert.DoesNotContain("590003", report); // cash5b's
+        Assert.DoesNotContain("590005", report); // April
+        Assert.Contains("SUB TOTAL</td><td align='right' class='cellBorder'>33,100.00</td>", report);
+    }
+
+    [Fact]
+    public void CumulativeSplitsBankFromCashPerStaffMember()
+    {
+        var site = Open();
+        string report = site.Ajax("Feepayments_StaffFeeCollection", "FeeCollectionReport_Cumulative", "01/03/2019", "31/03/2019");
+        Assert.Matches("cash5a</td><td[^>]*>Cashier Five A</td><td[^>]*>20,000.00</td><td[^>]*>13,100.00</td><td[^>]*>33,100.00</td>", report);
+        Assert.Matches("cash5b</td><td[^>]*>Cashier Five B</td><td[^>]*>0.00</td><td[^>]*>1,200.00</td><td[^>]*>1,200.00</td>", report);
+        Assert.Contains("No data found", site.Ajax("Feepayments_StaffFeeCollection", "FeeCollectionReport_Cumulative", "01/01/1990", "02/01/1990"));
+    }
+}
