@@ -131,7 +131,21 @@ namespace NsCAPDAL
     {
         public DataTable GetRevenueHeads()
         {
-            return GetDataSet("select RevenueId, RevenueName from tblRevenueHeads order by RevenueId").Tables[0];
+            return GetRevenueHeads(0);
+        }
+    }
+}
+
+namespace NsCAPDAL
+{
+    public partial class CAPAdminDAL
+    {
+        // Every revenue head, or (semesterId > 0) the heads of the fees the students of that class are committed to.
+        public DataTable GetRevenueHeads(int semesterId)
+        {
+            return GetDataSet("select RevenueId, RevenueName from tblRevenueHeads r where @p0=0 or exists (select 1 from tblStudentFees sf"
+                + " join tblStudents st on st.StudentId=sf.StudentId join tblFeeTypes f on f.FeeTypeId=sf.FeeTypeId"
+                + " where st.SemesterId=@p0 and f.RevenueId=r.RevenueId) order by RevenueId", semesterId).Tables[0];
         }
     }
 }
