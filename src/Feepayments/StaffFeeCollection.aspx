@@ -1,7 +1,6 @@
 <%@ Page Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true" Inherits="Feepayments_StaffFeeCollection" Title="Fee Collection by Staff" %>
 
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" runat="Server">
-    <script src="../JS/General.js" type="text/javascript"></script>
     <script type="text/javascript">
 function _onBodyLoad()
 {
