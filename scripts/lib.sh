@@ -9,6 +9,7 @@ install_missing() {
     command -v fastcgi-mono-server4 >/dev/null || need="$need mono-fastcgi-server4"
     command -v nginx >/dev/null || need="$need nginx-light"
     command -v curl >/dev/null || need="$need curl"
+    command -v npm >/dev/null || need="$need npm"
     if [ -n "$need" ]; then
         apt-get update -qq
         DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $need >/dev/null
@@ -17,6 +18,11 @@ install_missing() {
 
 build_site() {
     dotnet build "$ROOT/FeePayments.csproj" -nologo -v q -clp:ErrorsOnly
+    if [ ! -f "$ROOT/src/Scripts/jquery.js" ]; then
+        (cd "$ROOT" && npm install --no-audit --no-fund --silent)
+        mkdir -p "$ROOT/src/Scripts"
+        cp "$ROOT/node_modules/jquery/dist/jquery.js" "$ROOT/src/Scripts/jquery.js"
+    fi
 }
 
 # start_pg DATADIR PORT: a cluster of its own, trusting local connections.
