@@ -18,10 +18,11 @@ install_missing() {
 
 build_site() {
     dotnet build "$ROOT/FeePayments.csproj" -nologo -v q -clp:ErrorsOnly
-    if [ ! -f "$ROOT/src/Scripts/jquery.js" ]; then
+    # jQuery 1.x, and jquery-migrate, which keeps .attr('checked') reading the box's current state.
+    if [ ! -f "$ROOT/src/Scripts/jquery-migrate.js" ]; then
         (cd "$ROOT" && npm install --no-audit --no-fund --silent)
         mkdir -p "$ROOT/src/Scripts"
-        cp "$ROOT/node_modules/jquery/dist/jquery.js" "$ROOT/src/Scripts/jquery.js"
+        cp "$ROOT/node_modules/jquery/dist/jquery.js" "$ROOT/node_modules/jquery-migrate/dist/jquery-migrate.js" "$ROOT/src/Scripts/"
     fi
 }
 
