@@ -1,4 +1,6 @@
 using System.Net;
+using System.Text;
+using System.Text.Json;
 using System.Text.RegularExpressions;
 using Npgsql;
 using Xunit;
@@ -40,5 +42,24 @@ public class Site
         using var con = new NpgsqlConnection(Db);
         con.Open();
         return new NpgsqlCommand(sql, con).ExecuteScalar();
+    }
+
+    // Calls a page's [AjaxMethod] as the page's script proxy does: POST ajax.ashx?type=&method= with the arguments
+    // as a JSON array, with this session's cookies. Returns the whole response {value, error}.
+    public JsonElement AjaxResponse(string type, string method, params object[] args)
+    {
+        var body = new StringContent(JsonSerializer.Serialize(args), Encoding.UTF8, "text/plain");
+        var response = Http.PostAsync($"ajax.ashx?type={Uri.EscapeDataString(type)}&method={Uri.EscapeDataString(method)}", body).Result;
+        return JsonDocument.Parse(response.Content.ReadAsStringAsync().Result).RootElement;
+    }
+
+    // The response's value (a string as it is, anything else as its JSON text); its error, if any, is thrown.
+    public string Ajax(string type, string method, params object[] args)
+    {
+        var response = AjaxResponse(type, method, args);
+        if (response.GetProperty("error").ValueKind != JsonValueKind.Null)
+            throw new Exception(response.GetProperty("error").GetString());
+        var value = response.GetProperty("value");
+        return value.ValueKind == JsonValueKind.String ? value.GetString() : value.GetRawText();
     }
 }
