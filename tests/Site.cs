@@ -44,12 +44,12 @@ public class Site
         return new NpgsqlCommand(sql, con).ExecuteScalar();
     }
 
-    // Calls a page's [AjaxMethod] as the page's script proxy does: POST ajax.ashx?type=&method= with the arguments
+    // Calls a page's [AjaxMethod] as the page's script proxy does: POST ajax/<type>.ashx?method= with the arguments
     // as a JSON array, with this session's cookies. Returns the whole response {value, error}.
     public JsonElement AjaxResponse(string type, string method, params object[] args)
     {
         var body = new StringContent(JsonSerializer.Serialize(args), Encoding.UTF8, "text/plain");
-        var response = Http.PostAsync($"ajax.ashx?type={Uri.EscapeDataString(type)}&method={Uri.EscapeDataString(method)}", body).Result;
+        var response = Http.PostAsync($"ajax/{type}.ashx?method={Uri.EscapeDataString(method)}", body).Result;
         return JsonDocument.Parse(response.Content.ReadAsStringAsync().Result).RootElement;
     }
 

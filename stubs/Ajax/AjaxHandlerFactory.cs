@@ -1,5 +1,6 @@
-// Stand-in for the Ajax.NET library (namespace Ajax), written from its callers: the handler behind ~/ajax.ashx
-// (registered in web.config). POST ?type=<class>&method=<name> with the arguments as a JSON array in the body:
+// Stand-in for the Ajax.NET library (namespace Ajax), written from its callers: the handler behind ~/ajax/*.ashx
+// (registered in web.config). POST ~/ajax/<class>.ashx?method=<name> with the arguments as a JSON array in the body
+// (one folder down, as the pages' "../TempPhotos" paths in Server.MapPath expect):
 // it makes an instance of the class (page, user control or plain class), calls the [AjaxMethod] method of that
 // name and argument count with the arguments converted to its parameter types, with session state as the
 // attribute says, and answers {"value": ..., "error": null}, or the innermost exception's message as error.
@@ -25,7 +26,7 @@ namespace Ajax
             AjaxHandler handler;
             try
             {
-                string typeName = context.Request.QueryString["type"], name = context.Request.QueryString["method"];
+                string typeName = Path.GetFileNameWithoutExtension(context.Request.FilePath), name = context.Request.QueryString["method"];
                 object[] args = (object[])AjaxHandler.Json().DeserializeObject(new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd()) ?? new object[0];
                 Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName, false)).FirstOrDefault(t => t != null);
                 MethodInfo method = type == null ? null : type.GetMethods().FirstOrDefault(m => m.Name == name
