@@ -30,6 +30,20 @@ public class Feepayments_studentpayments : System.Web.UI.Page
                 hdnType.Value = Session["UserCode"].ToString();
 
             }
+            try
+            {
+                if (Request.QueryString.Count > 0 )
+                {                    
+                    if (Request.QueryString["pt"] != null)
+                    {
+                        hdnType.Value = Request.QueryString["pt"];
+                    }
+
+                }
+            }
+            catch (Exception ex)
+            {
+            }
            
         }
     }

@@ -1,7 +1,9 @@
-<%@ Page Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true" CodeFile="StudentFeeCard.aspx.cs"
-    Inherits="Feepayments_studentfeecard" Title="Untitled Page" %>
+<%@ Page Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true" Inherits="Feepayments_studentfeecard" Title="Untitled Page" %>
 
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" runat="Server">
+                <span id="spnHead" runat="server">Student Fee Card</span>
+    Roll No <input type="text" id="txtRollNo" /> <input type="button" class="buttonStyle" value="Show" onclick="GetStudents()" />
+    <div id="divStudents"></div>
 <script language="javascript" type="text/javascript">
     $(document).ready(function() {
         if ($("#<%=spnHead.ClientID%>").attr("name") != '') {
@@ -12,18 +14,9 @@
                 var year = res[3];
                 var section = res[4];
                 var adtype = res[7];
-                for (i = document.getElementById('ddlCourses').options.length - 1; i >= 5; i -= 1) {
-                    document.getElementById('ddlCourses').options[i] = null;
-                }
-                for (i = document.getElementById('ddlBranch').options.length - 1; i >= 5; i -= 1) {
-                    document.getElementById('ddlBranch').options[i] = null;
-                }
-                for (i = document.getElementById('ddlBatch').options.length - 1; i >= 5; i -= 1) {
-                    document.getElementById('ddlBatch').options[i] = null;
-                }
-                <span id="spnHead" runat="server">Student Fee Card</span>
-                _onShowClick();
-                Ajax.onError = onError;
+                GetStudents();
+            }
+        });
                 function onError(request) {
                     alert('Error');
                 }
@@ -34,9 +27,7 @@
                     var Year = $("#ddlBatch").val();
                     var Section = $("#txtSection").val();
                     var FeeName = $("#ddlTutionFee").val();
-                    $.blockUI({ message: '<h3>Loading, please wait...</h3>' });
-                    var rslt = Feepayments_StudentFeeCard.ShowStudents(CourseId, Branch, Year, Section, FeeName, AdmissionType).value;
-                    $.unblockUI();
+                    var rslt = Feepayments_studentfeecard.ShowFeeCardReport($("#txtRollNo").val()).value;
                     if (rslt != null && rslt != "undefined") {
                         try {
                             json = rslt;
@@ -57,8 +48,6 @@
                         alert(e.Message);
                     }
                 }
-            }
-        });
     </script>
 
 </asp:Content>
