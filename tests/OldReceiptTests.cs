@@ -19,7 +19,7 @@ public class OldReceiptTests
         string byNumber = site.Ajax("Feepayments_oldreceipt", "ShowReceipts", "590001", "", "");
         Assert.Contains("<td align='left'>Divya Teja</td><td align='right'>15000.00</td>", byNumber);
         Assert.Contains("<td align='left'>Anil Kumar</td><td align='right'>13100.00</td>", byNumber);
-        Assert.Contains("_showReceipt(&#39;590001&#39;,&#39;01/03/2019&#39;)", byNumber);
+        Assert.Contains("_showReceipt('590001','01/03/2019')", byNumber);
 
         string byDates = site.Ajax("Feepayments_oldreceipt", "ShowReceipts", "", "01/03/2019", "31/03/2019");
         foreach (string no in new[] { "590001", "590002", "590003" })
@@ -29,6 +29,16 @@ public class OldReceiptTests
         Assert.DoesNotContain("Divya Teja", byDates); // 590001 of 2018
 
         Assert.Contains("No data found !", site.Ajax("Feepayments_oldreceipt", "ShowReceipts", "", "01/01/1990", "02/01/1990"));
+    }
+
+    [Fact]
+    public void ViewsOneReceiptByNumberAndDate()
+    {
+        string receipt = Open().Ajax("Feepayments_oldreceipt", "ShowReceipts", "590001", "01/03/2019", "");
+        Assert.StartsWith("<center><div id='tblReport' style='background-color:White;display:none'>", receipt);
+        Assert.Contains("Anil Kumar", receipt);
+        Assert.Contains("13100.00", receipt);
+        Assert.DoesNotContain("Divya Teja", receipt); // 590001 of 2018
     }
 
     [Fact]

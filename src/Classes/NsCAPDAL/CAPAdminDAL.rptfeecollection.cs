@@ -78,7 +78,7 @@ namespace NsCAPDAL
         // One row a row key and revenue head with the amount under each head's column, and their total.
         static DataSet Pivot(DataSet ds, string name, string total)
         {
-            DataTable rows = new DataTable();
+            DataTable rows = new DataTable("Table");
             rows.Columns.Add("Id", typeof(int));
             rows.Columns.Add("RevenueId", typeof(int));
             rows.Columns.Add(name);
