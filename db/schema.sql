@@ -185,3 +185,7 @@ create table tblCouncilingPaymentDetails (
 
 insert into tblTermTypes values (1, 'Year'), (2, 'Semester');
 insert into tblYears values (1, 'I'), (2, 'II'), (3, 'III'), (4, 'IV'), (5, 'V');
+
+-- ===== Feereport, feeremainders, schdefaulters =====
+-- Reminder letters go to the permanent address (tblStudents.Address), else to the local one.
+alter table tblStudents add column LocalAddress varchar(300);

@@ -1,7 +1,20 @@
-<%@ Page Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true" CodeFile="feeremainders.aspx.cs"
+<%@ Page Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true"
     Inherits="Feepayments_feeremainders" Title="Untitled Page" %>
+<%@ Register Src="~/CourseBranchSemester.ascx" TagName="coursebranchsemester" TagPrefix="CBS" %>
 
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" runat="Server">
+    <CBS:coursebranchsemester ID="CourseBranchSemester1" runat="server" />
+    Pay on or before <input type="text" id="txtDueDate" size="10" />
+    <input type="checkbox" id="chkExcludeScholars" /> Leave out scholarship students
+    <input type="button" class="buttonStyle" value="Show" onclick="_onShowClick()" />
+    <div id="divReport"></div>
+    <script type="text/javascript">
+        function _onCancelClick() { $('#divReport').html(''); }
+        function _onShowClick() {
+            Feepayments_feeremainders.ShowFeeRamainders($('#ddlCourse').val(), $('#ddlBranch').val(), $('#ddlSemester').val(),
+                $('#txtDueDate').val(), $('#chkExcludeScholars').is(':checked'), function (response) { $('#divReport').html(response.value); });
+        }
+    </script>
 
     <script language="javascript" type="text/javascript">
         $(document).ready(function() {

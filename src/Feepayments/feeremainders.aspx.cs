@@ -3,7 +3,6 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using Ajax;
-using NsCAPComponents;
 using NsCAPDAL;
 using System.Web;
 using System.Web.UI;

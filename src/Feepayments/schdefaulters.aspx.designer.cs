@@ -1,0 +1,3 @@
+public partial class Feepayments_schdefaulters {
+    protected global::System.Web.UI.WebControls.DropDownList ddlCategory;
+}
