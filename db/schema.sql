@@ -185,3 +185,24 @@ create table tblCouncilingPaymentDetails (
 
 insert into tblTermTypes values (1, 'Year'), (2, 'Semester');
 insert into tblYears values (1, 'I'), (2, 'II'), (3, 'III'), (4, 'IV'), (5, 'V');
+
+-- ===== FeeDues, FeeDefaultersNew =====
+
+-- The fees a course charges for a year of study, to one admission type of student ('A': all; else as
+-- tblStudents.AdmissionType) and entry type ('A': all), with the amount: FeeDues offers it for each student's dues.
+create table tblCourseFees (
+    CourseId      integer not null references tblCourses,
+    YearId        smallint not null references tblYears,
+    FeeTypeId     integer not null references tblFeeTypes,
+    AdmissionType char(1) not null default 'A',
+    EntryType     char(1) not null default 'A',
+    Amount        numeric(12,2) not null default 0
+);
+
+-- The GSM modem that sends the parents' SMS: its serial port number, baud rate and timeout.
+create table tblModemSettings (
+    PortNo   integer not null,
+    BaudRate integer not null,
+    TimeOut  integer not null
+);
+insert into tblModemSettings (PortNo, BaudRate, TimeOut) values (1, 9600, 300);

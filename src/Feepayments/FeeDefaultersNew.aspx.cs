@@ -23,7 +23,7 @@ public class Feepayments_FeeDefaultersNew : System.Web.UI.Page
     StringBuilder sbFailedData;
     private double _subTotal;
     private double _total;
-    protected ASP.coursebranchsemester_ascx ctlDefaulters;
+    protected CourseBranchSemester ctlDefaulters;
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!IsPostBack)
@@ -259,6 +259,7 @@ public class Feepayments_FeeDefaultersNew : System.Web.UI.Page
                 try
                 {  SmsSubmitPdu pdu;
                     pdu = new SmsSubmitPdu(sendMsg, arrMobileNos[i]);
+                    ComMain.SendMessage(pdu);
                 }
                 catch (Exception ex)
                 {

@@ -109,6 +109,7 @@ public partial class Feepayments_FeeDues : System.Web.UI.Page
                     try
                     {
                         SmsSubmitPdu pdu = new SmsSubmitPdu(msg, arrMobileNos[RowId]);
+                        ComMain.SendMessage(pdu);
                     }
                     catch
                     {
