@@ -20,4 +20,5 @@ cp -r "$ROOT/src" "$RUN/site"
 sed -i "s/Port=5432;Database=feepayments;/Port=$PG_PORT;Database=feepayments_test;/" "$RUN/site/web.config"
 start_web "$RUN/site" "$WEB_PORT" "$RUN/web"
 export FEE_URL="http://127.0.0.1:$WEB_PORT/" FEE_DB="Host=127.0.0.1;Port=$PG_PORT;Username=postgres;Database=feepayments_test"
+export FEE_SITE="$RUN/site"  # the served copy: tests read the files the site writes (App_Data/SentSms.txt)
 dotnet test "$ROOT/tests/FeePayments.Tests.csproj" -nologo "$@"
