@@ -41,9 +41,9 @@ public class FeeDuesTests
     public void SavingAgainChangesTheDueInPlace()
     {
         var site = Open();
-        site.Ajax(Page, "SavePreviousDues", new[] { 702 }, new[] { 1 }, new[] { "100" }, 1);
-        site.Ajax(Page, "SavePreviousDues", new[] { 702 }, new[] { 1 }, new[] { "150" }, 1);
-        Assert.Equal("1|150.00", Site.Scalar("select count(*) || '|' || max(Amount) from tblStudentFees where StudentId=702 and YearId=1"));
+        site.Ajax(Page, "SavePreviousDues", new[] { 703 }, new[] { 1 }, new[] { "100" }, 1);
+        site.Ajax(Page, "SavePreviousDues", new[] { 703 }, new[] { 1 }, new[] { "150" }, 1);
+        Assert.Equal("1|150.00", Site.Scalar("select count(*) || '|' || max(Amount) from tblStudentFees where StudentId=703 and YearId=1"));
     }
 
     [Fact]
