@@ -29,7 +29,10 @@ public class FeeDefaultersNewTests
     [Fact]
     public void TheMatrixListsWhoOwesTheChosenFee()
     {
-        string list = List(Open(), "A", 1);
+        var site = Open();
+        Assert.Contains("<option value='0'>--All--</option><option value='1'>Tuition Fee</option><option value='2'>Bus Fee</option></select>",
+            site.Ajax(Page, "GetFeeTypeByCourse", 700, 701));
+        string list = List(site, "A", 1);
         Assert.Contains("<tr  class='reportHeading1'><td align='left'>RollNo</td><td align='left'>StudentName</td><td align='right'>Tuition Fee</td><td align='right'>Total</td></tr>", list);
         Assert.Contains("<td align='left'>25PH700</td><td align='left'>Ravi Teja</td><td align='right'>20,000.00</td>", list);
         Assert.Contains("<td align='left'>25PH701</td><td align='left'>Meena Kumari</td><td align='right'>60,000.00</td>", list);

@@ -93,7 +93,7 @@ namespace NsCAPDAL
         // The fees committed by the students of a course (and class, when semesterId is not 0).
         public DataTable GetFeeTypes(int courseId, int semesterId)
         {
-            return GetDataSet("select distinct f.FeeTypeId, f.FeeName, coalesce(f.ParentId, 0) as ParentId, f.RevenueId from tblFeeTypes f"
+            return GetDataSet("select distinct f.FeeTypeId, f.FeeName, f.ParentId, f.RevenueId from tblFeeTypes f"
                 + " join tblStudentFees sf on sf.FeeTypeId=f.FeeTypeId join tblStudents st on st.StudentId=sf.StudentId"
                 + " where st.CourseId=@p0 and (@p1=0 or st.SemesterId=@p1) order by f.FeeTypeId", courseId, semesterId).Tables[0];
         }
