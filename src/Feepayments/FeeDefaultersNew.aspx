@@ -3,8 +3,6 @@
 <%@ Register Src="~/CourseBranchSemester.ascx" TagName="coursebranchsemester" TagPrefix="CBS" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" runat="Server">
 
-    <script src="../JS/General.js" type="text/javascript"></script>
-
     <script type="text/javascript">
 
 function _onBodyLoad()

@@ -3,7 +3,7 @@
 <%@ Register Src="~/CourseBranchSemester.ascx" TagName="coursebranchsemester" TagPrefix="CBS" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" runat="Server">
 
-    <script src="../JS/General.js" type="text/javascript"></script>
+    <script src="../JS/Students.js" type="text/javascript"></script>
 
     <script type="text/javascript">
 
