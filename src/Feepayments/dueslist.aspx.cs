@@ -8,7 +8,7 @@ using System.Text;
 using Ajax;
 using NsCAPDAL;
 
-public class Feepayments_dueslist : System.Web.UI.Page
+public partial class Feepayments_dueslist : System.Web.UI.Page
 {
     #region variables
 
@@ -1553,7 +1553,7 @@ public class Feepayments_dueslist : System.Web.UI.Page
                 {
                     bool validdues = true;
                     double[] cdues = new double[dtRevenue.Rows.Count];
-                    byte courseid = Convert.ToByte(drc["courseid"]);
+                    int courseid = Convert.ToInt32(drc["courseid"]);
                     DataRow[] drArr = drCourseAll.Select("courseid=" + drc["courseid"].ToString());
                     if (drArr.Length > 0)
                     {
@@ -1561,7 +1561,7 @@ public class Feepayments_dueslist : System.Web.UI.Page
 
                         foreach (DataRow drYear in drArrYear)
                         {
-                            byte semesterid = Convert.ToByte(drYear["semesterid"]);
+                            int semesterid = Convert.ToInt32(drYear["semesterid"]);
                             drArr = drCourseAll.Select("semesterid=" + drYear["semesterid"].ToString());
                             if (drArr.Length > 0)
                             {
@@ -1700,7 +1700,6 @@ public class Feepayments_dueslist : System.Web.UI.Page
                             htmlStr.Append("</tr>");
                         }
 
-                        if (!validdues)
                         {
                             int i = 0;
                             foreach (DataRow revDr in dtRevenue.Rows)
@@ -1964,7 +1963,7 @@ public class Feepayments_dueslist : System.Web.UI.Page
         objAdmin = new CAPAdminDAL();
         DataSet dsYearDues = objAdmin.GetDuesListByYear(courseid, batch);
 
-        if (dsYearDues != null && dsYearDues.Tables.Count >= 5)
+        if (dsYearDues != null && dsYearDues.Tables.Count >= 6)
         {
             DataTable dtDues = dsYearDues.Tables[0];
             DataTable dtYears = dsYearDues.Tables[3];
@@ -2216,9 +2215,9 @@ public class Feepayments_dueslist : System.Web.UI.Page
                             htmlStr.Append("<td align='right' class='cellBorder'><b>" + General.IndianCultureAmount(grossPaid, false) + "</b></td>");
                             htmlStr.Append("<td align='right' class='cellBorder'><b>" + General.IndianCultureAmount(grossBalance, false) + "</b></td>");
                             htmlStr.Append("</tr>");
-                            htmlStr.Append("</table>");
-                            htmlStr.Append("</td></tr>");
                         }
+                        htmlStr.Append("</table>");
+                        htmlStr.Append("</td></tr>");
                     }
                 }
             }
