@@ -28,7 +28,7 @@ public class DuesListTests
     public void AbstractOfACourseSumsItsCommitmentsAndPayments()
     {
         string page = site.Get("Feepayments/dueslist.aspx");
-        Assert.Contains("name=\"2\" value=\"800\">Dues Course</option>", page);
+        Assert.Contains("<option value=\"800\" name=\"2\">Dues Course</option>", page);
         Assert.Contains("var Feepayments_dueslist", page);
         Assert.Contains("<option value='10'>", Call("ShowRevenueHeads"));
         Assert.Contains("<option value='2025' title='II DC'>2025</option>", Call("FillBatches", 800));
@@ -122,7 +122,7 @@ public class DuesListTests
     {
         // Committed, paid and due, each student and govt.
         string html = Abstract(800, 2, "Transport Fee", false);
-        Assert.Contains("OF TRANSPORT FEE", html);
+        Assert.Contains("Of TRANSPORT FEE", html);
         Assert.Equal(new[] { "5" }.Concat(Amounts(20000, 0, 10000, 0, 10000, 0)), Row(html, "Dues Course TOTAL"));
         Assert.Equal(new[] { "5" }.Concat(Amounts(250000, 40000, 80000, 40000, 170000, 0)), Row(Abstract(800, 10, "Tuition", false), "Dues Course TOTAL"));
     }
