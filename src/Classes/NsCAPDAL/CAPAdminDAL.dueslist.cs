@@ -13,14 +13,14 @@ namespace NsCAPDAL
         const string DuesFrom = " from tblStudents s join tblSemesters sm on sm.SemesterId = s.SemesterId";
         const string DuesWhere = " where (@p0 = 0 or sm.CourseId = @p0) and (@p2 = 0 or sm.Batch = @p2) and (@p3 or not s.IsDetained)";
 
-        // Table 0: the classes (with branchColumns, their branches); table 1: per class, branch, seat type and scholarship,
+        // Table 0: the classes (byBranch: each with its branches); table 1: per class, branch, seat type and scholarship,
         // the tuition and other fees committed, reimbursed, paid and paid by the government, of head @p1 (0: all heads).
-        DataSet GetDuesList(int courseId, int revenueId, int batch, bool includdetained, string branchColumns)
+        DataSet GetDuesList(int courseId, int revenueId, int batch, bool includdetained, bool byBranch)
         {
-            string branch = branchColumns == "" ? "0" : "s.BranchId";
-            return GetDataSet("select distinct sm.CourseId, sm.SemesterId, sm.YearId, sm.Batch, sm.SemesterName" + branchColumns
-                + DuesFrom + (branchColumns == "" ? "" : " join tblBranches b on b.BranchId = s.BranchId") + DuesWhere
-                + " order by sm.CourseId, sm.YearId" + (branchColumns == "" ? "" : ", b.Branch") + ";"
+            string branch = byBranch ? "s.BranchId" : "0";
+            return GetDataSet("select distinct sm.CourseId, sm.SemesterId, sm.YearId, sm.Batch, sm.SemesterName" + (byBranch ? ", s.BranchId, b.Branch" : "")
+                + DuesFrom + " join tblBranches b on b.BranchId = s.BranchId" + DuesWhere
+                + " order by sm.CourseId, sm.YearId" + (byBranch ? ", b.Branch" : "") + ";"
                 + " select sm.CourseId, sm.SemesterId, sm.Batch, " + branch + " as BranchId, coalesce(s.SeatTypeId, 0) as SeatTypeId,"
                 + " coalesce(st.SeatType, '-') as SeatType, case when s.Scholarship then 1 else 0 end as Scholarship1,"
                 + " case when s.Scholarship then 'Yes' else 'No' end as Scholarship, count(distinct s.StudentId) as NoOfStudents,"
@@ -40,14 +40,14 @@ namespace NsCAPDAL
 
         public DataSet GetDuesList(int courseId, int revenueId, bool includdetained)
         {
-            return GetDuesList(courseId, revenueId, 0, includdetained, "");
+            return GetDuesList(courseId, revenueId, 0, includdetained, false);
         }
 
         // By branch, for one course and batch. The page hands the two outputs on to the drill-down as the
         // batch's semester and year, so they are set to those.
         public DataSet GetDuesList(int courseId, int revenueId, int batch, ref int semesterId, ref int yearId, bool includdetained)
         {
-            DataSet ds = GetDuesList(courseId, revenueId, batch, includdetained, ", s.BranchId, b.Branch");
+            DataSet ds = GetDuesList(courseId, revenueId, batch, includdetained, true);
             if (ds.Tables[0].Rows.Count > 0)
             {
                 semesterId = Convert.ToInt32(ds.Tables[0].Rows[0]["SemesterId"]);
