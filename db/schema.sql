@@ -186,6 +186,10 @@ create table tblCouncilingPaymentDetails (
 insert into tblTermTypes values (1, 'Year'), (2, 'Semester');
 insert into tblYears values (1, 'I'), (2, 'II'), (3, 'III'), (4, 'IV'), (5, 'V');
 
+-- ===== Feereport, feeremainders, schdefaulters =====
+-- Reminder letters go to the permanent address (tblStudents.Address), else to the local one.
+alter table tblStudents add column LocalAddress varchar(300);
+
 -- ===== dueslist =====
 -- Each fee commitment with what has been paid against it: Paid at the counter, GovtPaid by government receipts.
 create view vwStudentFeeDues as
