@@ -59,9 +59,7 @@ function _sendSMS(names, phones)
     <div class="formHeading">
         Fee Defaulters
     </div>
-    <table>
-        <CBS:coursebranchsemester ID="ctlDefaulters" runat="server" />
-    </table>
+    <CBS:coursebranchsemester ID="ctlDefaulters" runat="server" />
     <span class="style24">SEAT TYPE</span>
     <select id="ddlSeattype" onchange="RefreshDetails()">
         <option value="A">ALL</option>

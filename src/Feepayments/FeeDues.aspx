@@ -74,9 +74,7 @@ function _saveDues()
     <div class="formHeading">
         Fee Dues
     </div>
-    <table>
-        <CBS:coursebranchsemester ID="ctlDefaulters" runat="server" />
-    </table>
+    <CBS:coursebranchsemester ID="ctlDefaulters" runat="server" />
     <div id="divYears"></div>
     <div id="divDues"></div>
 </asp:Content>
