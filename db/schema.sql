@@ -183,19 +183,18 @@ create table tblCouncilingPaymentDetails (
     RevenueId smallint
 );
 
+-- Each fee commitment with what has been paid against it: Paid at the counter, GovtPaid by government receipts.
+create view vwStudentFeeDues as
+select sf.SlNo, sf.StudentId, sf.YearId, sf.FeeTypeId, ft.RevenueId, sf.Amount, sf.RAmount, sf.DueDate, sf.PermissionDate,
+    coalesce((select sum(d.Amount) from tblReceiptDetails d join tblReceipts r on r.ReceiptId = d.ReceiptId
+        where r.StudentId = sf.StudentId and d.FeeTypeId = sf.FeeTypeId and d.YearId = sf.YearId), 0) as Paid,
+    coalesce((select sum(g.Amount) from tblGovtReceiptDetails g
+        where g.StudentId = sf.StudentId and g.FeeTypeId = sf.FeeTypeId and g.YearId = sf.YearId), 0) as GovtPaid
+from tblStudentFees sf join tblFeeTypes ft on ft.FeeTypeId = sf.FeeTypeId;
+
 insert into tblTermTypes values (1, 'Year'), (2, 'Semester');
 insert into tblYears values (1, 'I'), (2, 'II'), (3, 'III'), (4, 'IV'), (5, 'V');
 
 -- ===== Feereport, feeremainders, schdefaulters =====
 -- Reminder letters go to the permanent address (tblStudents.Address), else to the local one.
 alter table tblStudents add column LocalAddress varchar(300);
-
--- ===== dueslist =====
--- Each fee commitment with what has been paid against it: Paid at the counter, GovtPaid by government receipts.
-create view vwStudentFeeDues as
-select sf.StudentId, sf.YearId, sf.FeeTypeId, ft.RevenueId, sf.Amount, sf.RAmount,
-    coalesce((select sum(d.Amount) from tblReceiptDetails d join tblReceipts r on r.ReceiptId = d.ReceiptId
-        where r.StudentId = sf.StudentId and d.FeeTypeId = sf.FeeTypeId and d.YearId = sf.YearId), 0) as Paid,
-    coalesce((select sum(g.Amount) from tblGovtReceiptDetails g
-        where g.StudentId = sf.StudentId and g.FeeTypeId = sf.FeeTypeId and g.YearId = sf.YearId), 0) as GovtPaid
-from tblStudentFees sf join tblFeeTypes ft on ft.FeeTypeId = sf.FeeTypeId;

@@ -116,15 +116,9 @@ namespace NsCAPDAL
 
         protected const string StudentFeesSql = "select sf.SlNo, sf.StudentId, sf.YearId, y.YearName, sf.FeeTypeId, f.FeeName, f.RevenueId,"
             + " sf.Amount + sf.RAmount as Amount, sf.Amount as StudentAmount, sf.RAmount, sf.DueDate, sf.PermissionDate,"
-            + " coalesce(p.Paid, 0) as PaidAmount, coalesce(g.Paid, 0) as GovtPaid,"
-            + " sf.Amount + sf.RAmount - coalesce(p.Paid, 0) - coalesce(g.Paid, 0) as BalanceAmount"
-            + " from tblStudentFees sf join tblStudents st on st.StudentId=sf.StudentId"
-            + " join tblFeeTypes f on f.FeeTypeId=sf.FeeTypeId join tblYears y on y.YearId=sf.YearId"
-            + " left join (select r.StudentId, d.YearId, d.FeeTypeId, sum(d.Amount) as Paid from tblReceipts r"
-            + " join tblReceiptDetails d on d.ReceiptId=r.ReceiptId group by r.StudentId, d.YearId, d.FeeTypeId) p"
-            + " on p.StudentId=sf.StudentId and p.YearId=sf.YearId and p.FeeTypeId=sf.FeeTypeId"
-            + " left join (select StudentId, YearId, FeeTypeId, sum(Amount) as Paid from tblGovtReceiptDetails"
-            + " group by StudentId, YearId, FeeTypeId) g on g.StudentId=sf.StudentId and g.YearId=sf.YearId and g.FeeTypeId=sf.FeeTypeId";
+            + " sf.Paid as PaidAmount, sf.GovtPaid, sf.Amount + sf.RAmount - sf.Paid - sf.GovtPaid as BalanceAmount"
+            + " from vwStudentFeeDues sf join tblStudents st on st.StudentId=sf.StudentId"
+            + " join tblFeeTypes f on f.FeeTypeId=sf.FeeTypeId join tblYears y on y.YearId=sf.YearId";
     }
 
     public class CAPStoresDAL : CAPAdminDAL
