@@ -2,6 +2,7 @@
 # Sourced, not run. Every step runs on 127.0.0.1 only.
 
 ROOT=$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)
+PGBIN=$(ls -d /usr/lib/postgresql/*/bin | sort -V | tail -1)
 
 install_missing() {
     local need=""
@@ -31,14 +32,14 @@ start_pg() {
     local dir=$1 port=$2
     if [ ! -f "$dir/PG_VERSION" ]; then
         mkdir -p "$dir" && chown postgres "$dir"
-        su postgres -c "initdb -D '$dir' -A trust -U postgres" >/dev/null
+        su postgres -c "$PGBIN/initdb -D '$dir' -A trust -U postgres" >/dev/null
     fi
-    su postgres -c "pg_ctl -D '$dir' status" >/dev/null 2>&1 && return 0
-    su postgres -c "pg_ctl -D '$dir' -l '$dir/server.log' -w -o \"-p $port -k /tmp -c listen_addresses=127.0.0.1\" start" >/dev/null
+    su postgres -c "$PGBIN/pg_ctl -D '$dir' status" >/dev/null 2>&1 && return 0
+    su postgres -c "$PGBIN/pg_ctl -D '$dir' -l '$dir/server.log' -w -o \"-p $port -k /tmp -c listen_addresses=127.0.0.1\" start" >/dev/null
 }
 
 stop_pg() {
-    su postgres -c "pg_ctl -D '$1' -m fast -w stop" >/dev/null 2>&1 || true
+    su postgres -c "$PGBIN/pg_ctl -D '$1' -m fast -w stop" >/dev/null 2>&1 || true
 }
 
 # load_db PORT NAME: creates the database if it is missing and loads db/schema.sql into it.
