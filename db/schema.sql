@@ -185,3 +185,21 @@ create table tblCouncilingPaymentDetails (
 
 insert into tblTermTypes values (1, 'Year'), (2, 'Semester');
 insert into tblYears values (1, 'I'), (2, 'II'), (3, 'III'), (4, 'IV'), (5, 'V');
+
+-- ===== setschno, receiptsoffline, vidyadeevena, rptvidyadeevena =====
+
+-- The number of a student's scholarship application (setschno sets it; the Vidya Deevena sheets name students by it).
+alter table tblStudents add column ApplicationNo varchar(30);
+
+-- Vidya Deevena: the fee reimbursement the government released for a student in a quarter of an academic year,
+-- against a revenue head.
+create table tblVidyaDeevena (
+    AcademicYear integer not null,
+    QuarterNo    smallint not null,
+    StudentId    integer not null references tblStudents,
+    RevenueId    smallint not null references tblRevenueHeads,
+    Amount       numeric(12,2) not null,
+    ReleasedOn   date not null,
+    UserId       smallint,
+    primary key (AcademicYear, QuarterNo, StudentId, RevenueId)
+);

@@ -7,7 +7,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
 using System.Data.SqlClient;
-using System.Data.OleDb;
+using ExcelOleDb;
 using System.Text;
 using Ajax;
 using System.IO;

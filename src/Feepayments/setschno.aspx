@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true" CodeFile="setschno.aspx.cs"
+<%@ Page Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true"
     Inherits="Feepayments_setschno" Title="Set Scholarship.No" %>
 
 <%@ Register Src="../WUCCourseBranch.ascx" TagName="WUCCourseBranch" TagPrefix="uc1" %>
@@ -79,7 +79,7 @@ function onSaveClick()
         var arrRno = new Array();
         var arrAppno = new Array();
         
-        for(var i=1;i<rows;i++)
+        for(var i=1;i<rows-1;i++)
         {
             if(tbl.rows[i].cells[1].getElementsByTagName('input')[0])
             {

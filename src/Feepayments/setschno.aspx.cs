@@ -1,6 +1,6 @@
 using System;
 using System.Data;
-using System.Data.OleDb;
+using ExcelOleDb;
 using System.IO;
 using System.Text;
 using System.Web;

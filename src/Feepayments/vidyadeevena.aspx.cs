@@ -7,7 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Ajax;
-using System.Data.OleDb;
+using ExcelOleDb;
 using System.IO;
 
 public partial class Feepayments_vidyadeevena : System.Web.UI.Page
