@@ -27,7 +27,9 @@ public class ReceiptsOfflineTests
     public void ReceiptsOfEitherLayoutLowerTheStudentsBalances()
     {
         var site = Clerk();
-        Assert.Contains("Feepayments_receiptsoffline", site.Get("Feepayments/receiptsoffline.aspx"));
+        string page = site.Get("Feepayments/receiptsoffline.aspx");
+        Assert.Contains("var Feepayments_receiptsoffline = {", page);
+        Assert.Contains("onload=\"_onBodyLoad()\"", page);
         Assert.Contains("<td class='cellBorder'>Transport Fee</td>", site.Ajax(Page, "showYearsAndHeads"));
         Assert.Equal("", Import(site, "ImportFeeReceipts_F1", F1Head,
             new[] { "OF1", "26PH001", "01/07/2026", "Cash", "", "", "", "", "1", "Tuition Fee", "15000" },

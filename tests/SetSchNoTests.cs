@@ -15,7 +15,9 @@ public class SetSchNoTests
     public void ApplicationNosImportedFromASheetAndTypedShowForTheClass()
     {
         var site = Clerk();
-        Assert.Contains("Feepayments_setschno", site.Get("Feepayments/setschno.aspx"));
+        string page = site.Get("Feepayments/setschno.aspx");
+        Assert.Contains("var Feepayments_setschno = {", page);
+        Assert.Contains("id=\"__ddlSem\"", page);
         byte[] book = Workbook.Xlsx(("Other", new[] { new[] { "x" } }),
             ("Nos", new[] { new[] { "rollno", "appno" }, new[] { "26PH001", "2026AP1200" }, new[] { " 26PH002 ", "2026AP1201" } }));
         string sheets = Workbook.Upload(site, "AppNo", "nos.xlsx", book);

@@ -23,7 +23,7 @@ public class VidyaDeevenaTests
         Assert.Equal("", Import(site, new[] { "studentid", "releasedamount" }, new[] { "AP1203", "17500" }, new[] { "*AP1204 ", "12500.5" }));
         Assert.Equal(30000.5m, Site.Scalar("select sum(Amount) from tblVidyaDeevena where AcademicYear=2026 and QuarterNo=1 and RevenueId=1 and ReleasedOn='2026-07-15'"));
 
-        Assert.Contains("Feepayments_rptvidyadeevena", site.Get("Feepayments/rptvidyadeevena.aspx"));
+        Assert.Contains("var Feepayments_rptvidyadeevena = {", site.Get("Feepayments/rptvidyadeevena.aspx"));
         const string Report = "Feepayments_rptvidyadeevena";
         string released = site.Ajax(Report, "GetVDDetails", 2026, 1, "01/07/2026", "31/07/2026", false);
         Assert.Contains("{\"RollNo\":\"25PH004\",\"StudentName\":\"Dinesh Babu\",\"CourseName\":\"B.Pharm\",\"Branch\":\"Pharmacy\",\"ApplicationNo\":\"AP1203\",\"RevenueName\":\"Tuition Fee\",\"ReleasedAmount\":17500.00,\"ReleasedOn\":\"15/07/2026\"}", released);
