@@ -2,7 +2,7 @@
 // provider (Mono has no OLE DB): OleDbConnection and OleDbConnectionStringBuilder name the workbook (its
 // "data source"), and OleDbDataAdapter answers "select * from [<sheet>$]" by reading that sheet of the .xls or
 // .xlsx with ExcelDataReader: the first row gives the column names (a blank one is F<n>, as Jet names it), the
-// other rows come as text, an empty cell as DBNull, and rows with no value at all are left out.
+// other rows come as text, an empty cell as DBNull.
 using System;
 using System.Data;
 using System.Data.Common;
@@ -90,21 +90,11 @@ namespace ExcelOleDb
                 while (reader.Read())
                 {
                     DataRow row = dataTable.NewRow();
-                    bool empty = true;
                     for (int i = 0; i < columns.Length; i++)
-                    {
-                        string text = Text(reader.GetValue(i));
-                        if (text != "")
-                        {
-                            row[columns[i]] = text;
-                            empty = false;
-                        }
-                    }
-                    if (!empty)
-                    {
-                        dataTable.Rows.Add(row);
-                        count++;
-                    }
+                        if (reader.GetValue(i) != null)
+                            row[columns[i]] = Text(reader.GetValue(i));
+                    dataTable.Rows.Add(row);
+                    count++;
                 }
                 return count;
             }
