@@ -199,6 +199,24 @@ insert into tblYears values (1, 'I'), (2, 'II'), (3, 'III'), (4, 'IV'), (5, 'V')
 -- Reminder letters go to the permanent address (tblStudents.Address), else to the local one.
 alter table tblStudents add column LocalAddress varchar(300);
 
+-- ===== setschno, receiptsoffline, vidyadeevena, rptvidyadeevena =====
+
+-- The number of a student's scholarship application (setschno sets it; the Vidya Deevena sheets name students by it).
+alter table tblStudents add column ApplicationNo varchar(30);
+
+-- Vidya Deevena: the fee reimbursement the government released for a student in a quarter of an academic year,
+-- against a revenue head.
+create table tblVidyaDeevena (
+    AcademicYear integer not null,
+    QuarterNo    smallint not null,
+    StudentId    integer not null references tblStudents,
+    RevenueId    smallint not null references tblRevenueHeads,
+    Amount       numeric(12,2) not null,
+    ReleasedOn   date not null,
+    UserId       smallint,
+    primary key (AcademicYear, QuarterNo, StudentId, RevenueId)
+);
+
 -- ===== FeeDues, FeeDefaultersNew =====
 
 -- The fees a course charges for a year of study, to one admission type of student ('A': all; else as
