@@ -185,3 +185,11 @@ create table tblCouncilingPaymentDetails (
 
 insert into tblTermTypes values (1, 'Year'), (2, 'Semester');
 insert into tblYears values (1, 'I'), (2, 'II'), (3, 'III'), (4, 'IV'), (5, 'V');
+
+-- ===== govtreceipts, govtreceiptsreport, councilingreceipts, rptcouncilingpayments =====
+-- A government receipt line's key: the page updates lines by "Where AccRefNo=<number>" and sends 0 for a new one.
+create sequence tblGovtReceiptDetails_AccRefNo_seq;
+alter table tblGovtReceiptDetails alter column AccRefNo type integer using AccRefNo::integer,
+    alter column AccRefNo set default nextval('tblGovtReceiptDetails_AccRefNo_seq');
+-- The scholarship application number (Appl.No in the government receipts report).
+alter table tblStudents add column if not exists ApplicationNo varchar(20);

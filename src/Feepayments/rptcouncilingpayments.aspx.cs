@@ -124,7 +124,7 @@ public partial class Feepayments_rptcouncilingpayments : System.Web.UI.Page
                 html.Append("</table>");
                 html.Append("</td></tr></table>");
                 html.Append("</div><br>");
-                html.Append(General.AppendUtilityButtons(true,"divReport.innerHTML='';ResizeIFrame();"));
+                html.Append(General.AppendUtilityButtons(true,"divreport.innerHTML='';ResizeIFrame();"));
             }
             else
             {
@@ -195,7 +195,7 @@ public partial class Feepayments_rptcouncilingpayments : System.Web.UI.Page
                 html.Append("</table>");
                 html.Append("</td></tr></table>");
                 html.Append("</div><br>");
-                html.Append(General.AppendUtilityButtons(true, "_divreport.innerHTML='';ResizeIFrame();"));
+                html.Append(General.AppendUtilityButtons(true, "divreport.innerHTML='';ResizeIFrame();"));
             }
             else
             {

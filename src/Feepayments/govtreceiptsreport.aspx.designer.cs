@@ -1,8 +1,5 @@
 #pragma warning disable 1591
 
-namespace ASP {
-    
-    
     /// <summary>
     /// Feepayments_govtreceiptsreport class.
     /// </summary>
@@ -18,7 +15,7 @@ namespace ASP {
         /// Auto-generated field.
         /// To modify move field declaration from designer file to code-behind file.
         /// </remarks>
-        protected global::ASP.coursebranchsemester_ascx CourseBranchSemester1;
+        protected global::CourseBranchSemester CourseBranchSemester1;
         
         /// <summary>
         /// ddlCategory control.
@@ -29,4 +26,3 @@ namespace ASP {
         /// </remarks>
         protected global::System.Web.UI.WebControls.DropDownList ddlCategory;
     }
-}

@@ -19,6 +19,11 @@ public partial class Feepayments_govtreceiptsreport : System.Web.UI.Page, IRequi
         Utility.RegisterTypeForAjax(typeof(Feepayments_govtreceiptsreport));
         if (!IsPostBack)
         {
+            HtmlGenericControl body = (HtmlGenericControl)Master.FindControl("MasterBody");
+            if (body != null)
+            {
+                body.Attributes.Add("onload", "_onBodyLoad()");
+            }
             CourseBranchSemester1.CourseMethods = "_clearData()";
             CourseBranchSemester1.BranchMethods = "_clearData()";
             CourseBranchSemester1.SemesterMethods = "_clearData()";
@@ -30,7 +35,7 @@ public partial class Feepayments_govtreceiptsreport : System.Web.UI.Page, IRequi
             dr["CasteName"] = "-All-";
             dtCats.Rows.InsertAt(dr, 0);
             ddlCategory.DataTextField = "CasteName";
-            ddlCategory.DataValueField = "CasteName";
+            ddlCategory.DataValueField = "CasteId";
             ddlCategory.DataSource = dtCats;
             ddlCategory.DataBind();
         }

@@ -8,29 +8,6 @@ using System.Text;
 
 public partial class Feepayments_govtreceiptsreport : System.Web.UI.Page
 {
-    NsCAPDAL.CAPAdminDAL objAdmin;
-    protected void Page_Load(object sender, EventArgs e)
-    {
-        Ajax.Utility.RegisterTypeForAjax(typeof(Feepayments_govtreceiptsreport));
-        if (!IsPostBack)
-        {
-            HtmlGenericControl body = (HtmlGenericControl)Master.FindControl("MasterBody");
-            if (body != null)
-            {
-                body.Attributes.Add("onload", "_onBodyLoad()");
-            }
-            objAdmin = new NsCAPDAL.CAPAdminDAL();
-            DataTable dt = objAdmin.GetCastes();
-            DataRow dr = dt.NewRow();
-            dr["CasteId"] = 0;
-            dr["CasteName"] = "-All-";
-            dt.Rows.InsertAt(dr, 0);
-            ddlCategory.DataTextField = "CasteName";
-            ddlCategory.DataValueField = "CasteId";
-            ddlCategory.DataSource = dt;
-            ddlCategory.DataBind();
-        }
-    }
     [Ajax.AjaxMethod]
     public string ShowFeeTotals(int courseId, int branchId, int semId, char flag, DateTime fromDate, DateTime toDate, string category)
     {
