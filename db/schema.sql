@@ -162,7 +162,7 @@ create table tblGovtReceiptDetails (
     FeeTypeId integer references tblFeeTypes,
     RevenueId smallint references tblRevenueHeads,
     Amount    numeric(12,2) not null,
-    AccRefNo  varchar(30)
+    AccRefNo  serial              -- the line's key: pages update lines by "Where AccRefNo=<number>"
 );
 
 -- Counselling fees paid by demand draft for a batch's students.
@@ -238,8 +238,3 @@ create table tblModemSettings (
 );
 insert into tblModemSettings (PortNo, BaudRate, TimeOut) values (1, 9600, 300);
 
--- ===== govtreceipts, govtreceiptsreport, councilingreceipts, rptcouncilingpayments =====
--- A government receipt line's key: the page updates lines by "Where AccRefNo=<number>" and sends 0 for a new one.
-create sequence tblGovtReceiptDetails_AccRefNo_seq;
-alter table tblGovtReceiptDetails alter column AccRefNo type integer using AccRefNo::integer,
-    alter column AccRefNo set default nextval('tblGovtReceiptDetails_AccRefNo_seq');
