@@ -162,7 +162,7 @@ create table tblGovtReceiptDetails (
     FeeTypeId integer references tblFeeTypes,
     RevenueId smallint references tblRevenueHeads,
     Amount    numeric(12,2) not null,
-    AccRefNo  varchar(30)
+    AccRefNo  serial              -- the line's key: pages update lines by "Where AccRefNo=<number>"
 );
 
 -- Counselling fees paid by demand draft for a batch's students.
@@ -237,6 +237,8 @@ create table tblModemSettings (
     TimeOut  integer not null
 );
 insert into tblModemSettings (PortNo, BaudRate, TimeOut) values (1, 9600, 300);
+
+
 
 -- ===== oldreceipt, StaffFeeCollection, certificate, rptfeecollection =====
 
