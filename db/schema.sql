@@ -185,3 +185,34 @@ create table tblCouncilingPaymentDetails (
 
 insert into tblTermTypes values (1, 'Year'), (2, 'Semester');
 insert into tblYears values (1, 'I'), (2, 'II'), (3, 'III'), (4, 'IV'), (5, 'V');
+
+-- ===== setstudentfee, feeadjustments, managementstudents, Rptfeeadjustments =====
+-- A fee as first set (Amount is what the student pays after concessions and adjustments), the
+-- academic year it is set for, and whether it is set for a year the student repeats.
+alter table tblStudentFees add column if not exists ActualAmount numeric(12,2);
+alter table tblStudentFees add column if not exists AcadamicYear integer;
+alter table tblStudentFees add column if not exists IsDetained boolean not null default false;
+
+-- Each change of a student's fee: C concession, A adjustment; who made it and when.
+create table tblFeeAdjustments (
+    AdjustmentId   serial primary key,
+    SlNo           integer not null,
+    StudentId      integer not null references tblStudents,
+    YearId         smallint not null references tblYears,
+    FeeTypeId      integer not null references tblFeeTypes,
+    AdjustedAmount numeric(12,2) not null,
+    AdjustmentType char(1) not null,
+    Remarks        varchar(200),
+    ModifiedBy     smallint,
+    ModifiedDate   timestamp not null
+);
+
+-- Fees set (I) and deleted (D) for a student, by whom and when.
+create table tblStudentFeeTransactions (
+    StudentId       integer not null references tblStudents,
+    FeeTypeId       integer not null references tblFeeTypes,
+    YearId          smallint not null references tblYears,
+    TransactionType char(1) not null,
+    TransactionBy   smallint,
+    TransactionDate timestamp not null
+);

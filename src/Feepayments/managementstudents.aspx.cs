@@ -9,7 +9,6 @@ using System.Web.UI.HtmlControls;
 using NsCAPDAL;
 using System.Text;
 using System.Data.SqlClient;
-using NS_CAP_DAL.DataAccessLayer;
 public partial class Feepayments_managementstudents : System.Web.UI.Page
 {
     #region Declarations

@@ -31,7 +31,7 @@ public class Feepayments_rptfeeadjustments :System.Web.UI.Page ,System.Web.Sessi
         #endregion
 
         #region Variables
-        protected ASP.wuccoursebranch_ascx WUCCourseBranch1;
+        protected WUCCourseBranch WUCCourseBranch1;
         CAPAdminDAL objAdmin;
         #endregion
         protected void Page_Load(object sender, EventArgs e)

@@ -8,19 +8,6 @@ using System.Text;
 
 public partial class Feepayments_feeadjustments : System.Web.UI.Page
 {
-    NsCAPDAL.CAPAdminDAL objAdmin;
-    protected void Page_Load(object sender, EventArgs e)
-    {
-        Ajax.Utility.RegisterTypeForAjax(typeof(Feepayments_feeadjustments));
-        if (!IsPostBack)
-        {
-            HtmlGenericControl body = (HtmlGenericControl)Master.FindControl("MasterBody");
-            if (body != null)
-            {
-                body.Attributes.Add("onload", "_onBodyLoad()");
-            }
-        }
-    }
     [Ajax.AjaxMethod]
     public string ShowFeeTotals(int courseId, int branchId, int semId)
     {
