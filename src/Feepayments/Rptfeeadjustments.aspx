@@ -2,7 +2,6 @@
 
 <%@ Register Src="~/WUCCourseBranch.ascx" TagName="WUCCourseBranch" TagPrefix="uc1" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" runat="Server">
-    <script src="../JS/General.js" type="text/javascript"></script>
     <script type="text/javascript">
 var R = Feepayments_rptfeeadjustments;
 function _onBodyLoad()

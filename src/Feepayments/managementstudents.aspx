@@ -6,7 +6,6 @@
 
 
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" runat="Server">
-    <script src="../JS/General.js" type="text/javascript"></script>
     <script type="text/javascript">
 function _onBodyLoad() { }
 function _onShowClick()

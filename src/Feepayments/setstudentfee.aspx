@@ -1,7 +1,6 @@
 <%@ Page Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true" Inherits="Feepayments_setstudentfee" Title="Student Fees" %>
 
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" runat="Server">
-    <script src="../JS/General.js" type="text/javascript"></script>
     <script type="text/javascript">
 var _slNo = 0, _yearId = 0;
 function _onBodyLoad()
