@@ -8,7 +8,7 @@ public class FeeAdjustmentsTests
     {
         var site = new Site();
         site.Login("clerk1", "clerk1pw");
-        Assert.Contains(Page + ".ShowStudents", site.Get("Feepayments/feeadjustments.aspx"));
+        Assert.Contains("var " + Page + " = {", site.Get("Feepayments/feeadjustments.aspx"));
         return site;
     }
 

@@ -8,7 +8,7 @@ public class SetStudentFeeTests
     {
         var site = new Site();
         site.Login("clerk1", "clerk1pw");
-        Assert.Contains(Page + ".ShowStudentFees", site.Get("Feepayments/setstudentfee.aspx"));
+        Assert.Contains("var " + Page + " = {", site.Get("Feepayments/setstudentfee.aspx"));
         return site;
     }
 
