@@ -7,6 +7,7 @@ var F = Feepayments_feeadjustments;
 function _onBodyLoad()
 {
     F.FillSeatTypes(function(r) { $('#spnSeatTypes').html(r.value); });
+    _fillYears();
 }
 function _fillYears()
 {
