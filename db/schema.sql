@@ -186,6 +186,10 @@ create table tblCouncilingPaymentDetails (
 insert into tblTermTypes values (1, 'Year'), (2, 'Semester');
 insert into tblYears values (1, 'I'), (2, 'II'), (3, 'III'), (4, 'IV'), (5, 'V');
 
+-- ===== Feereport, feeremainders, schdefaulters =====
+-- Reminder letters go to the permanent address (tblStudents.Address), else to the local one.
+alter table tblStudents add column LocalAddress varchar(300);
+
 -- ===== setstudentfee, feeadjustments, managementstudents, Rptfeeadjustments =====
 -- A fee as first set (Amount is what the student pays after concessions and adjustments), the
 -- academic year it is set for, and whether it is set for a year the student repeats.
