@@ -183,12 +183,60 @@ create table tblCouncilingPaymentDetails (
     RevenueId smallint
 );
 
+-- Each fee commitment with what has been paid against it: Paid at the counter, GovtPaid by government receipts.
+create view vwStudentFeeDues as
+select sf.SlNo, sf.StudentId, sf.YearId, sf.FeeTypeId, ft.RevenueId, sf.Amount, sf.RAmount, sf.DueDate, sf.PermissionDate,
+    coalesce((select sum(d.Amount) from tblReceiptDetails d join tblReceipts r on r.ReceiptId = d.ReceiptId
+        where r.StudentId = sf.StudentId and d.FeeTypeId = sf.FeeTypeId and d.YearId = sf.YearId), 0) as Paid,
+    coalesce((select sum(g.Amount) from tblGovtReceiptDetails g
+        where g.StudentId = sf.StudentId and g.FeeTypeId = sf.FeeTypeId and g.YearId = sf.YearId), 0) as GovtPaid
+from tblStudentFees sf join tblFeeTypes ft on ft.FeeTypeId = sf.FeeTypeId;
+
 insert into tblTermTypes values (1, 'Year'), (2, 'Semester');
 insert into tblYears values (1, 'I'), (2, 'II'), (3, 'III'), (4, 'IV'), (5, 'V');
 
 -- ===== Feereport, feeremainders, schdefaulters =====
 -- Reminder letters go to the permanent address (tblStudents.Address), else to the local one.
 alter table tblStudents add column LocalAddress varchar(300);
+
+-- ===== setschno, receiptsoffline, vidyadeevena, rptvidyadeevena =====
+
+-- The number of a student's scholarship application (setschno sets it; the Vidya Deevena sheets name students by it).
+alter table tblStudents add column ApplicationNo varchar(30);
+
+-- Vidya Deevena: the fee reimbursement the government released for a student in a quarter of an academic year,
+-- against a revenue head.
+create table tblVidyaDeevena (
+    AcademicYear integer not null,
+    QuarterNo    smallint not null,
+    StudentId    integer not null references tblStudents,
+    RevenueId    smallint not null references tblRevenueHeads,
+    Amount       numeric(12,2) not null,
+    ReleasedOn   date not null,
+    UserId       smallint,
+    primary key (AcademicYear, QuarterNo, StudentId, RevenueId)
+);
+
+-- ===== FeeDues, FeeDefaultersNew =====
+
+-- The fees a course charges for a year of study, to one admission type of student ('A': all; else as
+-- tblStudents.AdmissionType) and entry type ('A': all), with the amount: FeeDues offers it for each student's dues.
+create table tblCourseFees (
+    CourseId      integer not null references tblCourses,
+    YearId        smallint not null references tblYears,
+    FeeTypeId     integer not null references tblFeeTypes,
+    AdmissionType char(1) not null default 'A',
+    EntryType     char(1) not null default 'A',
+    Amount        numeric(12,2) not null default 0
+);
+
+-- The GSM modem that sends the parents' SMS: its serial port number, baud rate and timeout.
+create table tblModemSettings (
+    PortNo   integer not null,
+    BaudRate integer not null,
+    TimeOut  integer not null
+);
+insert into tblModemSettings (PortNo, BaudRate, TimeOut) values (1, 9600, 300);
 
 -- ===== setstudentfee, feeadjustments, managementstudents, Rptfeeadjustments =====
 -- A fee as first set (Amount is what the student pays after concessions and adjustments), the
