@@ -19,5 +19,6 @@ public class ManagementStudentsTests
         students = site.Ajax(Page, "ShowStudents", 600, 0, 600, "M");
         Assert.Contains("Act.Amount</b></td><td style='width:1%'>:</td><td align='left'>90000.00", students);
         Assert.Contains("value='85000.00'", students);
+        Assert.Contains("<span class='style24'>Tuition fee not set for the course</span>", site.Ajax(Page, "ShowStudents", 601, 0, 602, "C"));
     }
 }

@@ -21,6 +21,7 @@ public class SetStudentFeeTests
         Assert.Equal("", site.Ajax(Page, "InsertUpdateFee", 0, 2, 4500.0, 1, 600, "26BS600", "01/09/2026", "", "bus", false, 2026, 0.0, "C", 5000.0));
         string fees = site.Ajax(Page, "ShowStudentFees", "26BS600", true, true, true);
         Assert.Contains("Anil Kumar", fees);
+        Assert.Contains("<td align='left'>Tuition Fee</td><td align='right'>40000.00</td><td align='right' name='0.00'>40000.00</td><td align='right'>10000.00</td>", fees);
         Assert.Contains("<td align='left'>Bus Fee</td><td align='right'>5000.00</td><td align='right' name='0.00'>4500.00</td>", fees);
         Assert.Contains("<td align='left'>01/09/2026</td>", fees);
         int slNo = Convert.ToInt32(Site.Scalar("select SlNo from tblStudentFees where StudentId=600 and FeeTypeId=2"));

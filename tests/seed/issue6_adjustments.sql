@@ -1,5 +1,5 @@
 -- Fee set-up and adjustments (issue 6): B.Sc with two branches and two classes, a Diploma course, their students and fees;
--- earlier adjustments of Farid (II B.Sc), Gita (bus fee) and Hari (Diploma) for the reports' filters.
+-- the management tuition of I B.Sc; earlier adjustments of Farid (II B.Sc), Gita (bus fee) and Hari (Diploma) for the reports' filters.
 insert into tblCourses (CourseId, CourseName, NoOfBranches, TermTypeId) values (600, 'B.Sc', 2, 1), (601, 'Diploma', 1, 1);
 insert into tblBranches (BranchId, CourseId, Branch) values (600, 600, 'Physics'), (601, 600, 'Maths'), (602, 601, 'Civil');
 insert into tblSemesters (SemesterId, CourseId, YearId, SemesterName, Batch) values
@@ -22,3 +22,7 @@ insert into tblFeeAdjustments (SlNo, StudentId, YearId, FeeTypeId, AdjustedAmoun
     (605, 605, 2, 1, 35000, 'C', 'sports quota', 1, '2026-07-01 10:00'),
     (606, 606, 1, 2, 8000, 'A', 'half route', 1, '2026-07-01 10:00'),
     (607, 607, 1, 1, 25000, 'C', 'merit', 1, '2026-07-01 10:00');
+insert into tblCourseFees (CourseId, YearId, FeeTypeId, AdmissionType, Amount) values (600, 1, 1, 'M', 90000);
+-- Anil paid 10000 of his tuition.
+insert into tblReceipts (ReceiptId, ReceiptNo, StudentId, ReceiptDate, PayMethod, UserId) values (600, '6001', 600, '2026-07-10', 'CA', 1);
+insert into tblReceiptDetails (ReceiptId, FeeTypeId, YearId, Amount) values (600, 1, 1, 10000);

@@ -8,18 +8,18 @@ namespace NsCAPDAL
     {
         const string TuitionFee = "(select FeeTypeId from tblFeeTypes where FeeName ilike 'tuition%' and ParentId is null order by FeeTypeId limit 1)";
 
-        // Table 0: the tuition fee and its actual amount for those students; table 1: the students and their committed tuition.
+        // Table 0: the tuition fee and the amount the course sets for those students in the class's year; table 1: the students and their committed tuition.
         public DataSet GetManagementStudents(int courseId, int branchId, int semesterId, ref string message, char admissionType)
         {
             string where = " where st.CourseId=@p0 and (@p1=0 or st.BranchId=@p1) and st.SemesterId=@p2 and st.AdmissionType=@p3";
-            DataSet ds = GetDataSet("select f.FeeTypeId, coalesce((select max(coalesce(sf.ActualAmount, sf.Amount)) from tblStudentFees sf"
-                + " where sf.FeeTypeId=f.FeeTypeId and sf.StudentId in (select st.StudentId from tblStudents st" + where + " and sf.YearId=st.YearId)), 0) as ActualAmount"
-                + " from tblFeeTypes f where f.FeeTypeId=" + TuitionFee + ";"
+            DataSet ds = GetDataSet("select cf.FeeTypeId, cf.Amount as ActualAmount from tblCourseFees cf join tblSemesters s on s.CourseId=cf.CourseId"
+                + " and s.YearId=cf.YearId where cf.CourseId=@p0 and s.SemesterId=@p2 and cf.AdmissionType in (@p3, 'A') and cf.FeeTypeId=" + TuitionFee
+                + " order by cf.AdmissionType<>@p3 limit 1;"
                 + " select st.StudentId, st.RollNo, st.StudentName, sf.Amount as CommitAmount from tblStudents st left join tblStudentFees sf"
                 + " on sf.StudentId=st.StudentId and sf.YearId=st.YearId and sf.FeeTypeId=" + TuitionFee
                 + where + " order by st.RollNo", courseId, branchId, semesterId, admissionType.ToString());
             if (ds.Tables[0].Rows.Count == 0)
-                message = "Tuition fee not found";
+                message = "Tuition fee not set for the course";
             return ds;
         }
 

@@ -17,12 +17,9 @@ namespace NsCAPDAL
                 + " join tblSemesters s on s.SemesterId=st.SemesterId join tblBranches b on b.BranchId=st.BranchId"
                 + " left join tblSeatTypes t on t.SeatTypeId=st.SeatTypeId where st.RollNo=@p0;"
                 + " select sf.SlNo, sf.YearId, f.RevenueId, f.FeeName as FeeType, coalesce(sf.ActualAmount, sf.Amount) as ActualAmount, sf.RAmount,"
-                + " sf.Amount, coalesce(p.Paid, 0) as AmountPaid, to_char(sf.DueDate, 'DD/MM/YYYY') as DueDate,"
+                + " sf.Amount, v.Paid as AmountPaid, to_char(sf.DueDate, 'DD/MM/YYYY') as DueDate,"
                 + " to_char(sf.PermissionDate, 'DD/MM/YYYY') as Permission, sf.Remarks, sf.AcadamicYear from tblStudentFees sf"
-                + " join tblStudents st on st.StudentId=sf.StudentId join tblFeeTypes f on f.FeeTypeId=sf.FeeTypeId"
-                + " left join (select r.StudentId, d.YearId, d.FeeTypeId, sum(d.Amount) as Paid from tblReceipts r join tblReceiptDetails d"
-                + " on d.ReceiptId=r.ReceiptId group by r.StudentId, d.YearId, d.FeeTypeId) p"
-                + " on p.StudentId=sf.StudentId and p.YearId=sf.YearId and p.FeeTypeId=sf.FeeTypeId"
+                + " join vwStudentFeeDues v on v.SlNo=sf.SlNo join tblStudents st on st.StudentId=sf.StudentId join tblFeeTypes f on f.FeeTypeId=sf.FeeTypeId"
                 + " where st.RollNo=@p0 order by sf.YearId, f.RevenueId, sf.SlNo", rollNo);
             return ds.Tables[1].Rows.Count > 0 ? ds : null;
         }
