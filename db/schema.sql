@@ -185,3 +185,34 @@ create table tblCouncilingPaymentDetails (
 
 insert into tblTermTypes values (1, 'Year'), (2, 'Semester');
 insert into tblYears values (1, 'I'), (2, 'II'), (3, 'III'), (4, 'IV'), (5, 'V');
+
+-- ===== rptfeedues, rptacadamicfeedues =====
+
+-- The dues report shows the father's mobile, else the mother's.
+alter table tblStudents add column if not exists MotherPhone varchar(20);
+
+-- The group dues of the academic year pAsyr (a fee of year Y of batch B falls in B + Y - 1) by
+-- course, branch and year of study; pCourse and pBranch are ids, '' or '0' for all. Paid counts
+-- receipts and government receipts.
+create function PRS_GroupDue_report_ByCourseBranchYear(pCourse text, pBranch text, pAsyr text)
+returns table (CourseName varchar, BranchName varchar, YearName varchar, NoOfStudents bigint,
+               Committed numeric, Paid numeric, Balance numeric) language sql as $$
+    select c.CourseName, b.Branch, y.YearName, count(distinct st.StudentId), sum(d.Amount), sum(d.Paid), sum(d.Amount - d.Paid)
+    from (select sf.StudentId, sf.YearId, sf.Amount + sf.RAmount as Amount,
+                 coalesce((select sum(rd.Amount) from tblReceiptDetails rd join tblReceipts r on r.ReceiptId=rd.ReceiptId
+                           where r.StudentId=sf.StudentId and rd.YearId=sf.YearId and rd.FeeTypeId=sf.FeeTypeId), 0)
+               + coalesce((select sum(g.Amount) from tblGovtReceiptDetails g
+                           where g.StudentId=sf.StudentId and g.YearId=sf.YearId and g.FeeTypeId=sf.FeeTypeId), 0) as Paid
+          from tblStudentFees sf) d
+    join tblStudents st on st.StudentId=d.StudentId join tblCourses c on c.CourseId=st.CourseId
+    join tblBranches b on b.BranchId=st.BranchId join tblYears y on y.YearId=d.YearId
+    where (pCourse in ('', '0') or st.CourseId::text=pCourse) and (pBranch in ('', '0') or st.BranchId::text=pBranch)
+      and st.Batch + d.YearId - 1=pAsyr::integer
+    group by c.CourseId, c.CourseName, b.Branch, d.YearId, y.YearName order by c.CourseName, b.Branch, d.YearId
+$$;
+
+create function PRS_GroupDue_report_ByCourse(pCourse text, pBranch text, pAsyr text)
+returns table (CourseName varchar, NoOfStudents numeric, Committed numeric, Paid numeric, Balance numeric) language sql as $$
+    select CourseName, sum(NoOfStudents), sum(Committed), sum(Paid), sum(Balance)
+    from PRS_GroupDue_report_ByCourseBranchYear(pCourse, pBranch, pAsyr) group by CourseName order by CourseName
+$$;

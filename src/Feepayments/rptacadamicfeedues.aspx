@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true" CodeFile="rptacadamicfeedues.aspx.cs" Inherits="Feepayments_rptacadamicfeedues" %>
+<%@ Page Title="" Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true" Inherits="Feepayments_rptacadamicfeedues" %>
 
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" runat="Server">
     <script type="text/javascript" src="../Scripts/Feepayments/rptacadamicfeedues.js"></script>
@@ -14,9 +14,10 @@
                 <td align="left">
                     <asp:DropDownList ID="ddlcourse" runat="server" CssClass="txtBox">
                     </asp:DropDownList>
-                    &nbsp;&nbsp;Year :
+                    &nbsp;&nbsp;Acadamic Year :
                     <asp:DropDownList ID="ddlyear" runat="server" CssClass="txtBox">
                     </asp:DropDownList>
+                    &nbsp;&nbsp;Fee Head : <%= new General().ShowRevenueHeads() %>
                 </td>
             </tr>
             <tr>
@@ -31,6 +32,8 @@
             <tr>
                 <td align="center" valign="top" width="100%">
                     <div id="divreport">
+                    </div>
+                    <div id="divdetails">
                     </div>
                 </td>
             </tr>
