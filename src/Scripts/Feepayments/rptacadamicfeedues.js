@@ -1,9 +1,5 @@
 // rptacadamicfeedues.aspx: the dues of a course (or, with -All-, of every course) for an academic year,
 // and the students behind a figure.
-function togglebtn(id) {
-    document.getElementById(id).disabled = !document.getElementById(id).disabled;
-}
-
 function getDuesReport() {
     var course = document.getElementById('ctl00_CapPlaceHolder_ddlcourse');
     var year = document.getElementById('ctl00_CapPlaceHolder_ddlyear').value;
