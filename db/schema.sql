@@ -183,8 +183,21 @@ create table tblCouncilingPaymentDetails (
     RevenueId smallint
 );
 
+-- Each fee commitment with what has been paid against it: Paid at the counter, GovtPaid by government receipts.
+create view vwStudentFeeDues as
+select sf.SlNo, sf.StudentId, sf.YearId, sf.FeeTypeId, ft.RevenueId, sf.Amount, sf.RAmount, sf.DueDate, sf.PermissionDate,
+    coalesce((select sum(d.Amount) from tblReceiptDetails d join tblReceipts r on r.ReceiptId = d.ReceiptId
+        where r.StudentId = sf.StudentId and d.FeeTypeId = sf.FeeTypeId and d.YearId = sf.YearId), 0) as Paid,
+    coalesce((select sum(g.Amount) from tblGovtReceiptDetails g
+        where g.StudentId = sf.StudentId and g.FeeTypeId = sf.FeeTypeId and g.YearId = sf.YearId), 0) as GovtPaid
+from tblStudentFees sf join tblFeeTypes ft on ft.FeeTypeId = sf.FeeTypeId;
+
 insert into tblTermTypes values (1, 'Year'), (2, 'Semester');
 insert into tblYears values (1, 'I'), (2, 'II'), (3, 'III'), (4, 'IV'), (5, 'V');
+
+-- ===== Feereport, feeremainders, schdefaulters =====
+-- Reminder letters go to the permanent address (tblStudents.Address), else to the local one.
+alter table tblStudents add column LocalAddress varchar(300);
 
 -- ===== rptfeedues, rptacadamicfeedues =====
 
@@ -197,13 +210,9 @@ alter table tblStudents add column if not exists MotherPhone varchar(20);
 create function PRS_GroupDue_report_ByCourseBranchYear(pCourse text, pBranch text, pAsyr text)
 returns table (CourseName varchar, BranchName varchar, YearName varchar, NoOfStudents bigint,
                Committed numeric, Paid numeric, Balance numeric) language sql as $$
-    select c.CourseName, b.Branch, y.YearName, count(distinct st.StudentId), sum(d.Amount), sum(d.Paid), sum(d.Amount - d.Paid)
-    from (select sf.StudentId, sf.YearId, sf.Amount + sf.RAmount as Amount,
-                 coalesce((select sum(rd.Amount) from tblReceiptDetails rd join tblReceipts r on r.ReceiptId=rd.ReceiptId
-                           where r.StudentId=sf.StudentId and rd.YearId=sf.YearId and rd.FeeTypeId=sf.FeeTypeId), 0)
-               + coalesce((select sum(g.Amount) from tblGovtReceiptDetails g
-                           where g.StudentId=sf.StudentId and g.YearId=sf.YearId and g.FeeTypeId=sf.FeeTypeId), 0) as Paid
-          from tblStudentFees sf) d
+    select c.CourseName, b.Branch, y.YearName, count(distinct st.StudentId), sum(d.Amount + d.RAmount), sum(d.Paid + d.GovtPaid),
+           sum(d.Amount + d.RAmount - d.Paid - d.GovtPaid)
+    from vwStudentFeeDues d
     join tblStudents st on st.StudentId=d.StudentId join tblCourses c on c.CourseId=st.CourseId
     join tblBranches b on b.BranchId=st.BranchId join tblYears y on y.YearId=d.YearId
     where (pCourse in ('', '0') or st.CourseId::text=pCourse) and (pBranch in ('', '0') or st.BranchId::text=pBranch)
