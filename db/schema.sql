@@ -162,7 +162,7 @@ create table tblGovtReceiptDetails (
     FeeTypeId integer references tblFeeTypes,
     RevenueId smallint references tblRevenueHeads,
     Amount    numeric(12,2) not null,
-    AccRefNo  varchar(30)
+    AccRefNo  serial              -- the line's key: pages update lines by "Where AccRefNo=<number>"
 );
 
 -- Counselling fees paid by demand draft for a batch's students.
@@ -199,10 +199,50 @@ insert into tblYears values (1, 'I'), (2, 'II'), (3, 'III'), (4, 'IV'), (5, 'V')
 -- Reminder letters go to the permanent address (tblStudents.Address), else to the local one.
 alter table tblStudents add column LocalAddress varchar(300);
 
+-- ===== setschno, receiptsoffline, vidyadeevena, rptvidyadeevena =====
+
+-- The number of a student's scholarship application (setschno sets it; the Vidya Deevena sheets name students by it).
+alter table tblStudents add column ApplicationNo varchar(30);
+
+-- Vidya Deevena: the fee reimbursement the government released for a student in a quarter of an academic year,
+-- against a revenue head.
+create table tblVidyaDeevena (
+    AcademicYear integer not null,
+    QuarterNo    smallint not null,
+    StudentId    integer not null references tblStudents,
+    RevenueId    smallint not null references tblRevenueHeads,
+    Amount       numeric(12,2) not null,
+    ReleasedOn   date not null,
+    UserId       smallint,
+    primary key (AcademicYear, QuarterNo, StudentId, RevenueId)
+);
+
+-- ===== FeeDues, FeeDefaultersNew =====
+
+-- The fees a course charges for a year of study, to one admission type of student ('A': all; else as
+-- tblStudents.AdmissionType) and entry type ('A': all), with the amount: FeeDues offers it for each student's dues.
+create table tblCourseFees (
+    CourseId      integer not null references tblCourses,
+    YearId        smallint not null references tblYears,
+    FeeTypeId     integer not null references tblFeeTypes,
+    AdmissionType char(1) not null default 'A',
+    EntryType     char(1) not null default 'A',
+    Amount        numeric(12,2) not null default 0
+);
+
+-- The GSM modem that sends the parents' SMS: its serial port number, baud rate and timeout.
+create table tblModemSettings (
+    PortNo   integer not null,
+    BaudRate integer not null,
+    TimeOut  integer not null
+);
+insert into tblModemSettings (PortNo, BaudRate, TimeOut) values (1, 9600, 300);
+
+
 -- ===== rptfeedues, rptacadamicfeedues =====
 
 -- The dues report shows the father's mobile, else the mother's.
-alter table tblStudents add column if not exists MotherPhone varchar(20);
+alter table tblStudents add column MotherPhone varchar(20);
 
 -- The group dues of the academic year pAsyr (a fee of year Y of batch B falls in B + Y - 1) by
 -- course, branch and year of study; pCourse and pBranch are ids, '' or '0' for all. Paid counts
