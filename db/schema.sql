@@ -185,3 +185,18 @@ create table tblCouncilingPaymentDetails (
 
 insert into tblTermTypes values (1, 'Year'), (2, 'Semester');
 insert into tblYears values (1, 'I'), (2, 'II'), (3, 'III'), (4, 'IV'), (5, 'V');
+
+-- ===== FeePayments, newpayment, newreceipt =====
+
+-- Late-fee slabs of a fee: each slab charges FineAmount a day for the days up to DueDays past the
+-- due date (counted on from the slab before); days past the last slab go at its rate.
+create table tblFineSlabs (
+    FeeTypeId  integer not null references tblFeeTypes,
+    DueDays    smallint not null,
+    FineAmount numeric(12,2) not null
+);
+
+-- Fees of one group go on one receipt when a payment is split into a receipt per group.
+alter table tblFeeTypes add column GroupId smallint not null default 0;
+alter table tblReceipts add column GroupId smallint not null default 0,
+    add column IsSinglePrint boolean not null default true;

@@ -155,7 +155,7 @@ public partial class FeePayments : System.Web.UI.Page
                                     {
                                         TimeSpan ts = PayDate - dtDueDate;
                                         int daydiff = ts.Days;
-                                        DataRow[] drFine = dtFine.Select("FeeTypeId=" + dRow["revenueid"].ToString(), "DueDays");
+                                        DataRow[] drFine = dtFine.Select("FeeTypeId=" + dRow["FeeTypeId"].ToString(), "DueDays");
                                         if (drFine.Length > 0)
                                         {
                                             int DueDays = 0, nextdays = 0, prevdays = 0;

@@ -14,21 +14,6 @@ using Newtonsoft.Json;
 
 public partial class Feepayments_newpayment : System.Web.UI.Page
 {
-    protected void Page_Load(object sender, EventArgs e)
-    {
-        Ajax.Utility.RegisterTypeForAjax(typeof(Feepayments_newreceipt));
-
-        if (!IsPostBack)
-        {
-            Ajax.Utility.RegisterTypeForAjax(typeof(Feepayments_newpayment));
-
-            HtmlGenericControl body = (HtmlGenericControl)Master.FindControl("MasterBody");
-
-            if (body != null)
-                body.Attributes.Add("onload", "_onBodyLoad()");
-        }
-    }
-
     static CAPAdminDAL capDal = new CAPAdminDAL();
 
     [Ajax.AjaxMethod]

@@ -19,6 +19,7 @@ public partial class Feepayments_newpayment : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         Utility.RegisterTypeForAjax(typeof(Feepayments_newpayment));
+        Utility.RegisterTypeForAjax(typeof(Feepayments_newreceipt));
         if (!IsPostBack)
         {
             HtmlGenericControl body = (HtmlGenericControl)Master.FindControl("MasterBody");
@@ -117,6 +118,7 @@ public partial class Feepayments_newpayment : System.Web.UI.Page
 
                                 foreach (DataRow drSub in drSubs)
                                 {
+                                    tFine = 0;
                                     sb.Append("<tr><td></td>");
 
                                     dueAmnt = System.Convert.ToDouble(drSub["CommitAmount"].ToString());
@@ -364,7 +366,7 @@ public partial class Feepayments_newpayment : System.Web.UI.Page
 
         StringBuilder sbRpt = new StringBuilder();
         StringBuilder sbErr = new StringBuilder();
-        message = objAdmin.InsertFeePaymentDetails(RollNo, DOP, PayMethod, BankId, DDNo, Branch, DDDate, BankName, ref receiptNo, dtFees, ReceiptNo, res, UserId, 0, "");
+        message = objAdmin.InsertFeePaymentDetails(RollNo, DOP, PayMethod, BankId, DDNo, Branch, DDDate, BankName, out receiptNo, dtFees, ReceiptNo, res, UserId, 0, "");
 
         if (message == "")
         {
@@ -388,7 +390,7 @@ public partial class Feepayments_newpayment : System.Web.UI.Page
             sbErr.Append(message);
         }
 
-        return sbRpt.ToString();
+        return sbRpt.Append(sbErr).ToString();
 
     }
 
