@@ -1,4 +1,4 @@
--- Fee counter (FeePayments, newpayment, newreceipt): three B.Tech students and fees of their own.
+-- Fee counter (FeePayments, newpayment, newreceipt): four B.Tech students and fees of their own.
 insert into tblFeeTypes (FeeTypeId, FeeName, RevenueId, ParentId, FinePerDay, GroupId) values
     (400, 'Counter Tuition', 1, null, 10, 1), (401, 'Counter Bus', 2, null, 0, 2), (402, 'Counter Exam', 3, null, 5, 1),
     (403, 'Counter Special', 3, null, 0, 1), (404, 'Counter Library', 3, 403, 2, 1), (405, 'Counter Lab', 3, 403, 0, 1);
@@ -8,11 +8,13 @@ insert into tblStudents (StudentId, RollNo, StudentName, CourseId, BranchId, Sem
         SeatTypeId, AdmissionType, CasteId, Scholarship, Photo) values
     (400, '26CS400', 'Ravi Teja', 1, 1, 1, 1, 1, 2026, 1, 'C', 2, false, 'TempPhotos/26CS400.jpg'),
     (401, '26CS401', 'Meena Iyer', 1, 1, 1, 1, 2, 2026, 2, 'M', 1, true, null),
-    (402, '26CS402', 'Arjun Rao', 1, 2, 1, 1, 1, 2026, 1, 'C', 3, false, null);
+    (402, '26CS402', 'Arjun Rao', 1, 2, 1, 1, 1, 2026, 1, 'C', 3, false, null),
+    (403, '26CS403', 'Lata Sen', 1, 1, 1, 1, 1, 2026, 1, 'C', 1, false, null);
 insert into tblStudentFees (SlNo, StudentId, YearId, FeeTypeId, Amount, RAmount, DueDate) values
     (400, 400, 1, 400, 40000, 5000, '2026-06-30'), (401, 400, 1, 401, 10000, 0, '2026-12-31'),
     (402, 401, 1, 400, 30000, 0, '2026-06-30'), (403, 401, 1, 404, 2000, 0, '2026-06-30'), (404, 401, 1, 405, 3000, 0, '2026-12-31'),
-    (405, 402, 1, 400, 20000, 0, '2026-06-30'), (406, 402, 1, 402, 1000, 0, '2026-06-01'), (407, 402, 1, 401, 8000, 0, '2026-12-31');
+    (405, 402, 1, 400, 20000, 0, '2026-06-30'), (406, 402, 1, 402, 1000, 0, '2026-06-01'), (407, 402, 1, 401, 8000, 0, '2026-12-31'),
+    (408, 403, 1, 400, 25000, 0, '2026-06-30');
 -- Arjun paid his tuition in full.
 insert into tblReceipts (ReceiptId, ReceiptNo, StudentId, ReceiptDate, PayMethod, UserId) values (400, '400', 402, '2026-06-20', 'CA', 1);
 insert into tblReceiptDetails (ReceiptId, FeeTypeId, YearId, Amount) values (400, 400, 1, 20000);
