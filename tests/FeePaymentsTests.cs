@@ -36,7 +36,7 @@ public class FeePaymentsTests
     public void PaymentOfTwoGroupsPrintsAReceiptForEachAndLowersTheBalance()
     {
         var site = Clerk();
-        var args = new List<object>(Payment("26CS400", "", "400|401|", "20000|10000|", "150|0|", "1|2|", "Counter Tuition|Counter Bus|"));
+        var args = new List<object>(Payment("26CS400", "", "400|401|", "20000|4000|", "150|0|", "1|2|", "Counter Tuition|Counter Bus|"));
         args.AddRange(new object[] { new[] { 1, 2 }, "first instalment" });
         string html = site.Ajax("FeePayments", "saveFeePayments_MultipleReceipts", args.ToArray());
 
@@ -47,15 +47,15 @@ public class FeePaymentsTests
         Assert.Contains("Late Fee</td><td align='right'>150.00", receipts[0]);
         Assert.Contains("Total</td><td align='right'>20150.00", receipts[0]);
         Assert.Contains("Rupees Twenty Thousand One Hundred Fifty Only", receipts[0]);
-        Assert.Contains("Counter Bus ( I )</td><td align='right'>10000.00", receipts[1]);
-        Assert.Contains("Rupees Ten Thousand Only", receipts[1]);
+        Assert.Contains("Counter Bus ( I )</td><td align='right'>4000.00", receipts[1]);
+        Assert.Contains("Rupees Four Thousand Only", receipts[1]);
 
         Assert.Equal(2L, Site.Scalar("select count(*) from tblReceipts where StudentId=400 and Remarks='first instalment'"
             + " and UserId=(select UserId from tblUsers where UserCode='clerk1') and ReceiptDate='2026-07-15'"));
-        Assert.Equal(30150m, Site.Scalar("select sum(Amount+FineAmount) from tblReceiptDetails d join tblReceipts r using (ReceiptId) where r.StudentId=400"));
+        Assert.Equal(24150m, Site.Scalar("select sum(Amount+FineAmount) from tblReceiptDetails d join tblReceipts r using (ReceiptId) where r.StudentId=400"));
         html = site.Ajax("FeePayments", "getFeePaymentDetails", "26CS400", true, "15/07/2026");
         Assert.Contains("<span name='spnpayable'>20,000.00</span>", html);
-        Assert.DoesNotContain("Counter Bus", html);
+        Assert.Contains("<span name='spnpayable'>6,000.00</span>", html);
     }
 
     [Fact]
