@@ -48,7 +48,7 @@
             var boxes = checkedBoxes(), total = 0;
             for (var i = 0; i < boxes.length; i++) total += amt($id('txtfee_' + boxes[i].name).value) + amt($id('txtfine_' + boxes[i].name).value);
             $id('txtBeingPaid').value = total.toFixed(2);
-            Feepayments_newpayment.GetAmountInWords(total.toFixed(2), function (res) { $id('spnWords').innerHTML = res.value; });
+            $id('spnWords').innerHTML = Feepayments_newpayment.GetAmountInWords(total.toFixed(2)).value;
         }
         function _onSaveClick() {
             var boxes = checkedBoxes();
