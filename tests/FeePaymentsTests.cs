@@ -81,11 +81,12 @@ public class FeePaymentsTests
     }
 
     [Fact]
-    public void FinesFollowTheSlabsAndSkipFeesNotYetDue()
+    public void FinesFollowTheSlabsAndSkipFeesNotYetDueOrPermitted()
     {
         string html = Clerk().Ajax("FeePayments", "getFeePaymentDetails", "26CS402", true, "16/07/2026");
         Assert.Equal("400.00", Fine(html, "Counter Exam"));   // 45 days: 10 at 5, 20 at 10, 15 more at the last rate
         Assert.Equal("0.00", Fine(html, "Counter Bus"));
+        Assert.Equal("0.00", Fine(html, "Counter Library"));  // permitted till 31 July
         Assert.DoesNotContain("Counter Tuition", html);        // paid in full
     }
 

@@ -5,7 +5,7 @@ namespace FeePayments.Tests;
 public class NewPaymentTests
 {
     static object[] Payment(string rollNo) => new object[] { rollNo, "15/07/2026", "CA", -1, "", "", "", "400|405|", "30000|3000|", "",
-        "150|0|", rollNo + "|Meena Iyer|I B.Tech I Sem", "Counter Tuition~|Counter Lab~Counter Special|", "", "1|3|", "1|1|", "I|I|" };
+        "150|0|", rollNo + "|Meena Iyer|I B.Sc", "Counter Tuition~|Counter Lab~Counter Special|", "", "1|3|", "1|1|", "I|I|" };
 
     [Fact]
     public void CounterTakesAPaymentAndPrintsOriginalAndDuplicate()
@@ -52,8 +52,8 @@ public class NewPaymentTests
     {
         var site = new Site();
         Assert.Contains("var Feepayments_newreceipt", site.Get("Feepayments/newreceipt.aspx"));
-        Assert.Equal("Meena Iyer,B.Tech,OC,B", site.Ajax("Feepayments_newreceipt", "GetStudentDetails", "26CS401"));
-        Assert.Equal("Meena Iyer,B.Tech,OC,B", site.Ajax("Feepayments_newpayment", "GetStudentDetails", "26CS401"));
+        Assert.Equal("Meena Iyer,B.Sc,OC,B", site.Ajax("Feepayments_newreceipt", "GetStudentDetails", "26CS401"));
+        Assert.Equal("Meena Iyer,B.Sc,OC,B", site.Ajax("Feepayments_newpayment", "GetStudentDetails", "26CS401"));
     }
 
     [Theory]

@@ -6,7 +6,8 @@ namespace NsCAPDAL
     public partial class CAPAdminDAL
     {
         // The student, the fee lines (with the parents of sub-heads, ParentId 0 at the top), the banks
-        // and the fine slabs of the student's fees. Paid is what the receipts took for the fee and year.
+        // and the fine slabs of the student's fees. A line's balance is the student's share less what the
+        // counter took; its due date is the permitted one when that is later.
         public DataSet getFeePaymentDeatails(string rollNo)
         {
             const string studentFees = "select sf.FeeTypeId from tblStudentFees sf join tblStudents s on s.StudentId=sf.StudentId where s.RollNo=@p0";
@@ -16,11 +17,9 @@ namespace NsCAPDAL
                 + " from tblStudents s join tblCourses c on c.CourseId=s.CourseId join tblBranches b on b.BranchId=s.BranchId"
                 + " join tblSemesters m on m.SemesterId=s.SemesterId left join tblSeatTypes t on t.SeatTypeId=s.SeatTypeId"
                 + " where s.RollNo=@p0;"
-                + " select sf.SlNo, f.GroupId, sf.FeeTypeId, f.FeeName, coalesce(f.ParentId,0) as ParentId, f.RevenueId, sf.YearId, y.YearName,"
-                + " sf.Amount as CommitAmount, sf.RAmount, p.PaidAmount, sf.Amount-p.PaidAmount as Balance, f.FinePerDay, sf.DueDate"
-                + " from tblStudentFees sf join tblStudents s on s.StudentId=sf.StudentId join tblFeeTypes f on f.FeeTypeId=sf.FeeTypeId"
-                + " join tblYears y on y.YearId=sf.YearId, lateral (select coalesce(sum(d.Amount),0) as PaidAmount from tblReceipts r"
-                + " join tblReceiptDetails d on d.ReceiptId=r.ReceiptId where r.StudentId=sf.StudentId and d.YearId=sf.YearId and d.FeeTypeId=sf.FeeTypeId) p"
+                + " select v.SlNo, f.GroupId, v.FeeTypeId, f.FeeName, coalesce(f.ParentId,0) as ParentId, v.RevenueId, v.YearId, y.YearName,"
+                + " v.Amount as CommitAmount, v.RAmount, v.Paid as PaidAmount, v.Amount-v.Paid as Balance, f.FinePerDay, greatest(v.DueDate, v.PermissionDate) as DueDate"
+                + " from vwStudentFeeDues v join tblStudents s on s.StudentId=v.StudentId join tblFeeTypes f on f.FeeTypeId=v.FeeTypeId join tblYears y on y.YearId=v.YearId"
                 + " where s.RollNo=@p0"
                 + " union all select 0, f.GroupId, f.FeeTypeId, f.FeeName, 0, f.RevenueId, 0, '', 0, 0, 0, 0, f.FinePerDay, null"
                 + " from tblFeeTypes f where f.FeeTypeId in (select ParentId from tblFeeTypes where FeeTypeId in (" + studentFees + "))"
