@@ -162,7 +162,7 @@ create table tblGovtReceiptDetails (
     FeeTypeId integer references tblFeeTypes,
     RevenueId smallint references tblRevenueHeads,
     Amount    numeric(12,2) not null,
-    AccRefNo  varchar(30)
+    AccRefNo  serial              -- the line's key: pages update lines by "Where AccRefNo=<number>"
 );
 
 -- Counselling fees paid by demand draft for a batch's students.
