@@ -238,6 +238,21 @@ create table tblModemSettings (
 );
 insert into tblModemSettings (PortNo, BaudRate, TimeOut) values (1, 9600, 300);
 
+-- ===== FeePayments, newpayment, newreceipt =====
+
+-- Late-fee slabs of a fee: each slab charges FineAmount a day for the days up to DueDays past the
+-- due date (counted on from the slab before); days past the last slab go at its rate.
+create table tblFineSlabs (
+    FeeTypeId  integer not null references tblFeeTypes,
+    DueDays    smallint not null,
+    FineAmount numeric(12,2) not null
+);
+
+-- Fees of one group go on one receipt when a payment is split into a receipt per group.
+alter table tblFeeTypes add column GroupId smallint not null default 0;
+alter table tblReceipts add column GroupId smallint not null default 0,
+    add column IsSinglePrint boolean not null default true;
+
 
 -- ===== rptfeedues, rptacadamicfeedues =====
 
