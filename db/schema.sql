@@ -238,6 +238,80 @@ create table tblModemSettings (
 );
 insert into tblModemSettings (PortNo, BaudRate, TimeOut) values (1, 9600, 300);
 
+-- ===== FeePayments, newpayment, newreceipt =====
+
+-- Late-fee slabs of a fee: each slab charges FineAmount a day for the days up to DueDays past the
+-- due date (counted on from the slab before); days past the last slab go at its rate.
+create table tblFineSlabs (
+    FeeTypeId  integer not null references tblFeeTypes,
+    DueDays    smallint not null,
+    FineAmount numeric(12,2) not null
+);
+
+-- Fees of one group go on one receipt when a payment is split into a receipt per group.
+alter table tblFeeTypes add column GroupId smallint not null default 0;
+alter table tblReceipts add column GroupId smallint not null default 0,
+    add column IsSinglePrint boolean not null default true;
+
+
+-- ===== rptfeedues, rptacadamicfeedues =====
+
+-- The dues report shows the father's mobile, else the mother's.
+alter table tblStudents add column MotherPhone varchar(20);
+
+-- The group dues of the academic year pAsyr (a fee of year Y of batch B falls in B + Y - 1) by
+-- course, branch and year of study; pCourse and pBranch are ids, '' or '0' for all. Paid counts
+-- receipts and government receipts.
+create function PRS_GroupDue_report_ByCourseBranchYear(pCourse text, pBranch text, pAsyr text)
+returns table (CourseName varchar, BranchName varchar, YearName varchar, NoOfStudents bigint,
+               Committed numeric, Paid numeric, Balance numeric) language sql as $$
+    select c.CourseName, b.Branch, y.YearName, count(distinct st.StudentId), sum(d.Amount + d.RAmount), sum(d.Paid + d.GovtPaid),
+           sum(d.Amount + d.RAmount - d.Paid - d.GovtPaid)
+    from vwStudentFeeDues d
+    join tblStudents st on st.StudentId=d.StudentId join tblCourses c on c.CourseId=st.CourseId
+    join tblBranches b on b.BranchId=st.BranchId join tblYears y on y.YearId=d.YearId
+    where (pCourse in ('', '0') or st.CourseId::text=pCourse) and (pBranch in ('', '0') or st.BranchId::text=pBranch)
+      and st.Batch + d.YearId - 1=pAsyr::integer
+    group by c.CourseId, c.CourseName, b.Branch, d.YearId, y.YearName order by c.CourseName, b.Branch, d.YearId
+$$;
+
+create function PRS_GroupDue_report_ByCourse(pCourse text, pBranch text, pAsyr text)
+returns table (CourseName varchar, NoOfStudents numeric, Committed numeric, Paid numeric, Balance numeric) language sql as $$
+    select CourseName, sum(NoOfStudents), sum(Committed), sum(Paid), sum(Balance)
+    from PRS_GroupDue_report_ByCourseBranchYear(pCourse, pBranch, pAsyr) group by CourseName order by CourseName
+$$;
+
+
+-- ===== setstudentfee, feeadjustments, managementstudents, Rptfeeadjustments =====
+-- A fee as first set (Amount is what the student pays after concessions and adjustments), the
+-- academic year it is set for, and whether it is set for a year the student repeats.
+alter table tblStudentFees add column if not exists ActualAmount numeric(12,2);
+alter table tblStudentFees add column if not exists AcadamicYear integer;
+alter table tblStudentFees add column if not exists IsDetained boolean not null default false;
+
+-- Each change of a student's fee: C concession, A adjustment; who made it and when.
+create table tblFeeAdjustments (
+    AdjustmentId   serial primary key,
+    SlNo           integer not null,
+    StudentId      integer not null references tblStudents,
+    YearId         smallint not null references tblYears,
+    FeeTypeId      integer not null references tblFeeTypes,
+    AdjustedAmount numeric(12,2) not null,
+    AdjustmentType char(1) not null,
+    Remarks        varchar(200),
+    ModifiedBy     smallint,
+    ModifiedDate   timestamp not null
+);
+
+-- Fees set (I) and deleted (D) for a student, by whom and when.
+create table tblStudentFeeTransactions (
+    StudentId       integer not null references tblStudents,
+    FeeTypeId       integer not null references tblFeeTypes,
+    YearId          smallint not null references tblYears,
+    TransactionType char(1) not null,
+    TransactionBy   smallint,
+    TransactionDate timestamp not null
+
 
 
 -- ===== oldreceipt, StaffFeeCollection, certificate, rptfeecollection =====
