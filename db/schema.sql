@@ -311,8 +311,7 @@ create table tblStudentFeeTransactions (
     TransactionType char(1) not null,
     TransactionBy   smallint,
     TransactionDate timestamp not null
-
-
+);
 
 -- ===== oldreceipt, StaffFeeCollection, certificate, rptfeecollection =====
 
