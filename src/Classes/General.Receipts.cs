@@ -6,8 +6,6 @@ using NsCAPDAL;
 
 public partial class General
 {
-    static readonly string[] payMethods = { "CA", "Cash", "DD", "DD", "CH", "Cheque", "CN", "Challan", "CR", "Card", "OE", "On-Line", "UP", "UPI" };
-
     // A stored receipt printed on plain paper: read by its number (and date, when given; the callers'
     // DataSet is not read).
     public string ReceiptOnWhitePaper(DataSet dsReceipt, string receiptNo, string receiptDate)
@@ -41,10 +39,8 @@ public partial class General
         amount += fine;
         sb.Append("<tr class='reportHeading1'><td colspan='2' align='right'>Total</td><td align='right'>" + string.Format("{0:0.00}", amount) + "</td></tr>");
         sb.Append("<tr class='reportHeading1'><td colspan='3' align='right'>" + new AmountInWords.AmountInWords().ConvertIntoWords(amount) + "</td></tr>");
-        string payMethod = drReceipt["PayMethod"].ToString();
-        int m = Array.IndexOf(payMethods, payMethod);
-        sb.Append("<tr class='reportData1'><td colspan='3' align='left'>Paid by " + (m < 0 ? payMethod : payMethods[m + 1]));
-        if (payMethod != "CA")
+        sb.Append("<tr class='reportData1'><td colspan='3' align='left'>Paid by " + drReceipt["PayMethodName"]);
+        if (drReceipt["PayMethod"].ToString() != "CA")
             sb.Append(" No. " + HttpUtility.HtmlEncode(drReceipt["DDNo"].ToString()) + (drReceipt["DDDate"] == DBNull.Value ? "" : " Dt. " + Convert.ToDateTime(drReceipt["DDDate"]).ToString("dd/MM/yyyy"))
                 + " " + HttpUtility.HtmlEncode(drReceipt["BankName"] + " " + drReceipt["Branch"]));
         sb.Append("<br/>" + HttpUtility.HtmlEncode(drReceipt["Remarks"].ToString()) + "</td></tr>");

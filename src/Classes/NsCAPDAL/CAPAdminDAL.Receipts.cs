@@ -8,9 +8,10 @@ namespace NsCAPDAL
         // with the receipt's and the student's details.
         public DataTable GetReceipt(string receiptNo, string receiptDate)
         {
-            return GetDataSet("select r.ReceiptNo, r.ReceiptDate, r.PayMethod, r.BankName, r.Branch, r.DDNo, r.DDDate, r.Remarks,"
+            return GetDataSet("select r.ReceiptNo, r.ReceiptDate, r.PayMethod, coalesce(p.PayMethodName, r.PayMethod) as PayMethodName, r.BankName, r.Branch, r.DDNo, r.DDDate, r.Remarks,"
                 + " s.RollNo, s.StudentName, c.CourseName, m.SemesterName, f.FeeName, y.YearName, d.Amount, d.FineAmount"
-                + " from tblReceipts r join tblReceiptDetails d on d.ReceiptId=r.ReceiptId join tblStudents s on s.StudentId=r.StudentId"
+                + " from tblReceipts r left join tblPayMethods p on p.PayMethod=r.PayMethod"
+                + " join tblReceiptDetails d on d.ReceiptId=r.ReceiptId join tblStudents s on s.StudentId=r.StudentId"
                 + " join tblCourses c on c.CourseId=s.CourseId join tblSemesters m on m.SemesterId=s.SemesterId"
                 + " join tblFeeTypes f on f.FeeTypeId=d.FeeTypeId join tblYears y on y.YearId=d.YearId"
                 + " where r.ReceiptId=(select ReceiptId from tblReceipts where ReceiptNo=@p0 and (@p1='' or ReceiptDate=nullif(@p1,'')::date)"
