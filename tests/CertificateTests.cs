@@ -7,8 +7,7 @@ public class CertificateTests
     [Fact]
     public void AReceiptIsAddedChangedAndDeleted()
     {
-        var site = new Site();
-        site.Login("clerk1", "clerk1pw");
+        var site = Site.Clerk();
         Assert.Contains("var Feepayments_certificate", site.Get("Feepayments/certificate.aspx"));
         Assert.DoesNotContain("tblData", site.Ajax(Page, "ShowStudentDetails", "18BP501", true, true, true));
 

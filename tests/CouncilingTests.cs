@@ -7,8 +7,7 @@ public class CouncilingTests
     [Fact]
     public void CounsellingDDOverTwoStudentsIsSavedShownChangedAndDeleted()
     {
-        var site = new Site();
-        site.Login("clerk1", "clerk1pw");
+        var site = Site.Clerk();
         Assert.Contains(">B.Pharm</option>", site.Get("Feepayments/councilingreceipts.aspx"));
         Assert.Contains("<option value='1101'>Pharmacology</option>", site.Ajax(Page, "FillBranches", 1100));
         Assert.Equal("", site.Ajax(Page, "SavePayments", 0, "DD-1150", "01/08/2026", "05/08/2026", "State Bank", "1106,1107,", "40000,40000,", 2026, "1,1,"));
@@ -42,8 +41,7 @@ public class CouncilingTests
     [Fact]
     public void ReportListsTheDDsPaymentsByDDAndByBranch()
     {
-        var site = new Site();
-        site.Login("clerk1", "clerk1pw");
+        var site = Site.Clerk();
         Assert.Contains(">B.Pharm</option>", site.Get("Feepayments/rptcouncilingpayments.aspx"));
         string byDD = site.Ajax(Report, "ShowCouncilingPayments", 2025, 1100, 0, "");
         Assert.Contains("DD-1100, 01/08/2025, Canara Bank", byDD);

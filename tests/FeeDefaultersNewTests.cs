@@ -6,8 +6,7 @@ public class FeeDefaultersNewTests
 
     static Site Open()
     {
-        var site = new Site();
-        site.Login("clerk1", "clerk1pw");
+        var site = Site.Clerk();
         Assert.Contains("Feepayments_FeeDefaultersNew", site.Get("Feepayments/FeeDefaultersNew.aspx"));
         return site;
     }

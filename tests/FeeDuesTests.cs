@@ -8,8 +8,7 @@ public class FeeDuesTests
 
     static Site Open()
     {
-        var site = new Site();
-        site.Login("clerk1", "clerk1pw");
+        var site = Site.Clerk();
         Assert.Contains("Feepayments_FeeDues", site.Get("Feepayments/FeeDues.aspx"));
         return site;
     }

@@ -7,8 +7,7 @@ public class FeePaymentsTests
 {
     static Site Clerk()
     {
-        var site = new Site();
-        site.Login("clerk1", "clerk1pw");
+        var site = Site.Clerk();
         return site;
     }
 

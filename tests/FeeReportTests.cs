@@ -7,17 +7,10 @@ public class FeeReportTests
         1000, 0, 0, 0, "Diploma", "", "All", 0, "-All-", 0, 0, 2, "Year II", excludeScholar, "",
         new[] { 1, 2 }, new[] { "Tuition Fee", "Transport Fee" }, 4);
 
-    static Site Clerk()
-    {
-        var site = new Site();
-        site.Login("clerk1", "clerk1pw");
-        return site;
-    }
-
     [Fact]
     public void FeeReportShowsEachHeadsCommittedPaidAndBalanceWithTheReimbursedShareApart()
     {
-        var site = Clerk();
+        var site = Site.Clerk();
         Assert.Contains("ddlRevenueHead", site.Get("Feepayments/Feereport.aspx"));
         string report = FeeReport(site, false);
         // Ravi's tuition: student 10,000 and reimbursed 20,000 committed, 4,000 paid by him (receipt 10002), 6,000 and 20,000 due.
@@ -37,7 +30,7 @@ public class FeeReportTests
     [Fact]
     public void FeeReportCanLeaveOutScholarshipStudents()
     {
-        string report = FeeReport(Clerk(), true);
+        string report = FeeReport(Site.Clerk(), true);
         Assert.DoesNotContain("Ravi Teja", report);
         Assert.DoesNotContain("Gopal Rao", report);
         Assert.Contains("Lata Mani", report);
@@ -46,7 +39,7 @@ public class FeeReportTests
     [Fact]
     public void ReminderLettersGoToStudentsWhoOweWithThisYearsAndEarlierDues()
     {
-        var site = Clerk();
+        var site = Site.Clerk();
         string letters = site.Ajax("Feepayments_feeremainders", "ShowFeeRamainders", 1000, 1000, 1000, "31/12/2026", false);
         Assert.Contains("Ravi Teja", letters);
         Assert.Contains("Permanent Street 4", letters);
@@ -61,7 +54,7 @@ public class FeeReportTests
     [Fact]
     public void ReminderLettersCanLeaveOutScholarshipStudents()
     {
-        string letters = Clerk().Ajax("Feepayments_feeremainders", "ShowFeeRamainders", 1000, 1000, 1000, "31/12/2026", true);
+        string letters = Site.Clerk().Ajax("Feepayments_feeremainders", "ShowFeeRamainders", 1000, 1000, 1000, "31/12/2026", true);
         Assert.DoesNotContain("Ravi Teja", letters);
         Assert.Contains("Lata Mani", letters);
     }
@@ -69,7 +62,7 @@ public class FeeReportTests
     [Fact]
     public void ScholarshipDefaultersAreScholarsWhoOweInTheCategoryAndAcademicYear()
     {
-        var site = Clerk();
+        var site = Site.Clerk();
         Assert.Contains("-All-", site.Get("Feepayments/schdefaulters.aspx"));
         string report = site.Ajax("Feepayments_schdefaulters", "SearchReport", 1000, 0, "Diploma", "", "SC", 0, 2026);
         Assert.Contains("D25001", report);

@@ -7,8 +7,7 @@ public class GovtReceiptsTests
     [Fact]
     public void GovtReceiptSharedOverTwoStudentsIsSavedListedChangedAndRemoved()
     {
-        var site = new Site();
-        site.Login("clerk1", "clerk1pw");
+        var site = Site.Clerk();
         Assert.Contains("id=\"ddlSemester\"", site.Get("Feepayments/govtreceipts.aspx"));
         string students = site.Ajax(Page, "ShowStudents", 1100, 1100, 1100, "0", 2026);
         Assert.Contains("26PH101", students);
@@ -45,8 +44,7 @@ public class GovtReceiptsTests
     [Fact]
     public void ReportShowsEachStudentsAmountByYearForACategoryOrAll()
     {
-        var site = new Site();
-        site.Login("clerk1", "clerk1pw");
+        var site = Site.Clerk();
         Assert.Contains("<option value=\"0\">-All-</option>", site.Get("Feepayments/govtreceiptsreport.aspx"));
         string all = site.Ajax(Report, "ShowReport", 1100, 1101, "B.Pharm", "Pharmaceutics", "II B.Pharm", "-");
         Assert.Contains("<td class='cellBorder'>AP1104</td><td class='cellBorder'>Gopal Varma</td><td class='cellBorder'>BC</td>"

@@ -7,8 +7,7 @@ public class ManagementStudentsTests
     [Fact]
     public void CommittedTuitionSavedShowsOnReload()
     {
-        var site = new Site();
-        site.Login("clerk1", "clerk1pw");
+        var site = Site.Clerk();
         Assert.Contains("id=\"ddlCourse\"", site.Get("Feepayments/managementstudents.aspx"));
         string students = site.Ajax(Page, "ShowStudents", 600, 0, 600, "M");
         Assert.Contains("<span id='spnFeeId'>1</span>", students);

@@ -10,8 +10,7 @@ public class NewPaymentTests
     [Fact]
     public void CounterTakesAPaymentAndPrintsOriginalAndDuplicate()
     {
-        var site = new Site();
-        site.Login("clerk1", "clerk1pw");
+        var site = Site.Clerk();
         string page = site.Get("Feepayments/newpayment.aspx");
         Assert.Contains(">State Bank</option>", page);
         Assert.Contains("var Feepayments_newreceipt", page);

@@ -4,8 +4,7 @@ public class OldReceiptTests
 {
     static Site Open()
     {
-        var site = new Site();
-        site.Login("clerk1", "clerk1pw");
+        var site = Site.Clerk();
         string page = site.Get("Feepayments/oldreceipt.aspx");
         Assert.Contains("Feepayments_oldreceipt.ShowReceipts(_ptxtreceiptno.value,fromdate,todate,ShowReceipts_CallBack)", page);
         Assert.Contains("var AjaxGeneral", page);

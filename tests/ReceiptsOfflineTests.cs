@@ -6,8 +6,7 @@ public class ReceiptsOfflineTests
 
     static Site Clerk()
     {
-        var site = new Site();
-        site.Login("clerk1", "clerk1pw");
+        var site = Site.Clerk();
         return site;
     }
 

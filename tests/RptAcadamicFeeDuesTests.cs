@@ -13,8 +13,7 @@ public class RptAcadamicFeeDuesTests
     [Fact]
     public void AcadamicYearReportTotalsTheSeedAndListsTheStudentsBehindAFigure()
     {
-        var site = new Site();
-        site.Login("clerk1", "clerk1pw");
+        var site = Site.Clerk();
         string page = site.Get("Feepayments/rptacadamicfeedues.aspx");
         Assert.Contains("<option value=\"900\">B.Sc</option>", page);
         Assert.Contains("<select id='ddlRevenueHead'>", page);

@@ -7,8 +7,7 @@ public class RptFeeAdjustmentsTests
     [Fact]
     public void ReportsFilterByCourseClassAndFeeType()
     {
-        var site = new Site();
-        site.Login("clerk1", "clerk1pw");
+        var site = Site.Clerk();
         Assert.Contains("id=\"__ddlCourse\"", site.Get("Feepayments/Rptfeeadjustments.aspx"));
         Assert.Contains("ddlSeatType", site.Ajax(Report, "FillSeatTypes"));
         Assert.Contains("Tuition Fee", site.Ajax(Report, "ShowFeeTypes", 600, -1, "0"));

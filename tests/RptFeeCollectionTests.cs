@@ -7,8 +7,7 @@ public class RptFeeCollectionTests
 
     static Site Open()
     {
-        var site = new Site();
-        site.Login("clerk1", "clerk1pw");
+        var site = Site.Clerk();
         string page = site.Get("Feepayments/rptfeecollection.aspx");
         Assert.Contains("id=\"__ddlCourse\"", page);
         Assert.Contains("<select id='ddlRevenueHead'>", site.Ajax(Page, "FillFeeTypes", 0));

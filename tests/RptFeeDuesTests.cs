@@ -22,8 +22,7 @@ public class RptFeeDuesTests
     [Fact]
     public void DuesReportShowsCommittedPaidAndBalanceByYearAndHeadForTheBranch()
     {
-        var site = new Site();
-        site.Login("clerk1", "clerk1pw");
+        var site = Site.Clerk();
         Assert.Contains("<option value=\"900\">B.Sc</option>", site.Get("Feepayments/rptfeedues.aspx"));
         Assert.Contains("<option value='900'>MPC</option>", site.Ajax(Page, "FillBranchAndYear", 900));
         Assert.Contains("<option value='2'>Transport Fee</option>", site.Ajax(Page, "ShowFeeTypes", 900, 0, "A"));

@@ -6,8 +6,7 @@ public class SetStudentFeeTests
 
     static Site Clerk()
     {
-        var site = new Site();
-        site.Login("clerk1", "clerk1pw");
+        var site = Site.Clerk();
         Assert.Contains("var " + Page + " = {", site.Get("Feepayments/setstudentfee.aspx"));
         return site;
     }

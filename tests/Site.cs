@@ -30,6 +30,14 @@ public class Site
         return response.Content.ReadAsStringAsync().Result;
     }
 
+    // A browser session logged in as the seed's fee clerk.
+    public static Site Clerk()
+    {
+        var site = new Site();
+        site.Login("clerk1", "clerk1pw");
+        return site;
+    }
+
     public string Login(string userCode, string password) => PostBack("Default.aspx", new()
     {
         ["ctl00$CapPlaceHolder$txtUserCode"] = userCode,

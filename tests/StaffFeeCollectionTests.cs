@@ -6,8 +6,7 @@ public class StaffFeeCollectionTests
 {
     static Site Open()
     {
-        var site = new Site();
-        site.Login("clerk1", "clerk1pw");
+        var site = Site.Clerk();
         Assert.Contains("var Feepayments_StaffFeeCollection", site.Get("Feepayments/StaffFeeCollection.aspx"));
         return site;
     }

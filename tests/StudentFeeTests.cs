@@ -25,8 +25,7 @@ public class StudentFeeTests
     [Fact]
     public void FeeCardOfATypedRollNumberShowsFeesPaymentsAndReceipts()
     {
-        var site = new Site();
-        site.Login("clerk1", "clerk1pw");
+        var site = Site.Clerk();
         Assert.Contains("name=\"26CS001\"", site.Get("Feepayments/StudentFeeCard.aspx?rollno=26CS001"));
         string card = site.Ajax("Feepayments_studentfeecard", "ShowFeeCardReport", "26CS001");
         Assert.Contains("Asha Rao", card);
@@ -60,8 +59,7 @@ public class StudentFeeTests
     [Fact]
     public void DueDatePermissionListsOutstandingFeesWithPermissionUpToTheDate()
     {
-        var site = new Site();
-        site.Login("clerk1", "clerk1pw");
+        var site = Site.Clerk();
         Assert.Contains("id=\"ddlSemester\"", site.Get("Feepayments/duedatepermission.aspx"));
         string all = site.Ajax("Feepayments_duedatepermission", "ShowPermissionStudents", 1, 0, 0, "");
         Assert.Contains("26EC002", all);

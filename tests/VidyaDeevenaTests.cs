@@ -4,8 +4,7 @@ public class VidyaDeevenaTests
 {
     static Site Clerk()
     {
-        var site = new Site();
-        site.Login("clerk1", "clerk1pw");
+        var site = Site.Clerk();
         return site;
     }
 
