@@ -38,6 +38,34 @@ namespace NsCAPDAL
             }
         }
 
+        // Runs the work in one transaction and keeps it when the work answers "": else its answer, or the error's text.
+        protected static string InTransaction(Func<NpgsqlConnection, string> work)
+        {
+            try
+            {
+                using (NpgsqlConnection con = new NpgsqlConnection(ConnectionString))
+                {
+                    con.Open();
+                    using (NpgsqlTransaction tran = con.BeginTransaction())
+                    {
+                        string message = work(con);
+                        if (message == "")
+                            tran.Commit();
+                        return message;
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                return e.Message;
+            }
+        }
+
+        protected static string InTransaction(Action<NpgsqlConnection> work)
+        {
+            return InTransaction(delegate (NpgsqlConnection con) { work(con); return ""; });
+        }
+
         static NpgsqlCommand Command(NpgsqlConnection con, string sql, object[] values)
         {
             NpgsqlCommand cmd = new NpgsqlCommand(sql, con);

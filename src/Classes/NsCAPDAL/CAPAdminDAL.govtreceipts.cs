@@ -98,28 +98,6 @@ namespace NsCAPDAL
             });
         }
 
-        // Runs the work in one transaction: "" when it is committed, else the error's text.
-        static string InTransaction(Action<NpgsqlConnection> work)
-        {
-            try
-            {
-                using (NpgsqlConnection con = new NpgsqlConnection(ConnectionString))
-                {
-                    con.Open();
-                    using (NpgsqlTransaction tran = con.BeginTransaction())
-                    {
-                        work(con);
-                        tran.Commit();
-                    }
-                }
-                return "";
-            }
-            catch (Exception e)
-            {
-                return e.Message;
-            }
-        }
-
         // Runs each statement of a batch the pages write with no ';' between them (" Update ... Delete ...").
         static void RunBatch(NpgsqlConnection con, string sql)
         {

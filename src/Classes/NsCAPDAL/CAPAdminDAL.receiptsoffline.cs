@@ -22,47 +22,33 @@ namespace NsCAPDAL
         // line goes to the student's fee of that head and year, the one still owing first. All or nothing.
         public string ImportFeeReceipts(DataTable receipts, DataTable details, int userId)
         {
-            try
+            return InTransaction(delegate (NpgsqlConnection con)
             {
-                using (NpgsqlConnection con = new NpgsqlConnection(ConnectionString))
+                foreach (DataRow r in receipts.Rows)
                 {
-                    con.Open();
-                    using (NpgsqlTransaction tran = con.BeginTransaction())
+                    NpgsqlCommand cmd = Command(con, "insert into tblReceipts (ReceiptNo, StudentId, ReceiptDate, PayMethod, DDNo, DDDate, BankName, Branch, UserId)"
+                        + " select @p1, StudentId, @p2::date, upper(@p3), @p4::varchar, @p5::date, @p6::varchar, @p7::varchar, @p8 from tblStudents where RollNo=@p0"
+                        + " returning ReceiptId, StudentId", new object[] { r["RollNo"], r["ReceiptNo"], r["ReceiptDate"], r["PayMode"], r["DDNo"], r["DDDate"], r["Bank"], r["Branch"], (short)userId });
+                    int receiptId, studentId;
+                    using (NpgsqlDataReader reader = cmd.ExecuteReader())
                     {
-                        foreach (DataRow r in receipts.Rows)
-                        {
-                            NpgsqlCommand cmd = Command(con, "insert into tblReceipts (ReceiptNo, StudentId, ReceiptDate, PayMethod, DDNo, DDDate, BankName, Branch, UserId)"
-                                + " select @p1, StudentId, @p2::date, upper(@p3), @p4::varchar, @p5::date, @p6::varchar, @p7::varchar, @p8 from tblStudents where RollNo=@p0"
-                                + " returning ReceiptId, StudentId", new object[] { r["RollNo"], r["ReceiptNo"], r["ReceiptDate"], r["PayMode"], r["DDNo"], r["DDDate"], r["Bank"], r["Branch"], (short)userId });
-                            cmd.Transaction = tran;
-                            int receiptId, studentId;
-                            using (NpgsqlDataReader reader = cmd.ExecuteReader())
-                            {
-                                if (!reader.Read())
-                                    return "No student with roll.no " + r["RollNo"];
-                                receiptId = reader.GetInt32(0);
-                                studentId = reader.GetInt32(1);
-                            }
-                            foreach (DataRow d in details.Select("RefNo=" + r["SerialNo"]))
-                            {
-                                cmd = Command(con, "insert into tblReceiptDetails (ReceiptId, FeeTypeId, YearId, Amount, FineAmount)"
-                                    + " select @p0, FeeTypeId, YearId, @p4, coalesce(@p5::numeric, 0) from (" + StudentFeesSql + ") fees"
-                                    + " where StudentId=@p1 and RevenueId=@p2 and YearId=@p3 order by BalanceAmount<=0, FeeTypeId limit 1",
-                                    new object[] { receiptId, studentId, d["RevenueId"], d["YearId"], d["PayingAmount"], d["FineAmount"] });
-                                cmd.Transaction = tran;
-                                if (cmd.ExecuteNonQuery() == 0)
-                                    return "No fee of revenue head " + d["RevenueId"] + " and year " + d["YearId"] + " to roll.no " + r["RollNo"];
-                            }
-                        }
-                        tran.Commit();
+                        if (!reader.Read())
+                            return "No student with roll.no " + r["RollNo"];
+                        receiptId = reader.GetInt32(0);
+                        studentId = reader.GetInt32(1);
+                    }
+                    foreach (DataRow d in details.Select("RefNo=" + r["SerialNo"]))
+                    {
+                        cmd = Command(con, "insert into tblReceiptDetails (ReceiptId, FeeTypeId, YearId, Amount, FineAmount)"
+                            + " select @p0, FeeTypeId, YearId, @p4, coalesce(@p5::numeric, 0) from (" + StudentFeesSql + ") fees"
+                            + " where StudentId=@p1 and RevenueId=@p2 and YearId=@p3 order by BalanceAmount<=0, FeeTypeId limit 1",
+                            new object[] { receiptId, studentId, d["RevenueId"], d["YearId"], d["PayingAmount"], d["FineAmount"] });
+                        if (cmd.ExecuteNonQuery() == 0)
+                            return "No fee of revenue head " + d["RevenueId"] + " and year " + d["YearId"] + " to roll.no " + r["RollNo"];
                     }
                 }
                 return "";
-            }
-            catch (Exception ex)
-            {
-                return ex.Message;
-            }
+            });
         }
     }
 }

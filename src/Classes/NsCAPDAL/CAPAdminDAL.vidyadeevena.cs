@@ -11,33 +11,20 @@ namespace NsCAPDAL
         // amount imported again for the same year, quarter and head replaces the earlier one. All or nothing.
         public string ImportVidyaDeevenaAmount(int academicyear, int quarterno, int revenueid, short userId, string releasedon, DataTable dtStData)
         {
-            try
+            return InTransaction(delegate (NpgsqlConnection con)
             {
-                using (NpgsqlConnection con = new NpgsqlConnection(ConnectionString))
+                foreach (DataRow dr in dtStData.Rows)
                 {
-                    con.Open();
-                    using (NpgsqlTransaction tran = con.BeginTransaction())
-                    {
-                        foreach (DataRow dr in dtStData.Rows)
-                        {
-                            NpgsqlCommand cmd = Command(con, "insert into tblVidyaDeevena (AcademicYear, QuarterNo, StudentId, RevenueId, Amount, ReleasedOn, UserId)"
-                                + " select @p0, @p1, StudentId, @p2, @p3, @p4::date, @p5 from tblStudents where ApplicationNo=@p6"
-                                + " on conflict (AcademicYear, QuarterNo, StudentId, RevenueId) do update set Amount=excluded.Amount,"
-                                + " ReleasedOn=excluded.ReleasedOn, UserId=excluded.UserId",
-                                new object[] { academicyear, (short)quarterno, (short)revenueid, dr["RNo"], releasedon, userId, dr["AppNo"] });
-                            cmd.Transaction = tran;
-                            if (cmd.ExecuteNonQuery() == 0)
-                                return "No student with studentid " + dr["AppNo"];
-                        }
-                        tran.Commit();
-                    }
+                    NpgsqlCommand cmd = Command(con, "insert into tblVidyaDeevena (AcademicYear, QuarterNo, StudentId, RevenueId, Amount, ReleasedOn, UserId)"
+                        + " select @p0, @p1, StudentId, @p2, @p3, @p4::date, @p5 from tblStudents where ApplicationNo=@p6"
+                        + " on conflict (AcademicYear, QuarterNo, StudentId, RevenueId) do update set Amount=excluded.Amount,"
+                        + " ReleasedOn=excluded.ReleasedOn, UserId=excluded.UserId",
+                        new object[] { academicyear, (short)quarterno, (short)revenueid, dr["RNo"], releasedon, userId, dr["AppNo"] });
+                    if (cmd.ExecuteNonQuery() == 0)
+                        return "No student with studentid " + dr["AppNo"];
                 }
                 return "";
-            }
-            catch (Exception ex)
-            {
-                return ex.Message;
-            }
+            });
         }
     }
 }
