@@ -61,20 +61,10 @@ public class FeeDefaultersNewTests
         Assert.Matches("_sendSMS\\('[^']*Ravi Teja,[^']*','[^']*9200000700,", list);
     }
 
-    [Fact]
-    public void SmsGoesToEachParent()
-    {
-        var site = Open();
-        string sent = Sent(() => site.Ajax(Page, "SendSMS", "Ravi Teja,Meena Kumari,", "9200000700,9200000701,", "Tuition Fee"), out string failed);
-        Assert.Equal("9200000700\tDear parent please pay Tuition Fee of your child Ravi Teja\n"
-            + "9200000701\tDear parent please pay Tuition Fee of your child Meena Kumari\n", sent);
-        Assert.Equal("<table border='0'><tr><td style='width:60%'></td><td></td></tr></table>", failed);
-    }
-
     [Theory]
     [InlineData("Feepayments_FeeDefaultersNew")]
     [InlineData("Feepayments_FeeDues")]
-    public void AnEmptyNumberIsSkippedAndAFailedSendListedBack(string page)
+    public void EachParentWithANumberIsTextedAndAFailedSendListedBack(string page)
     {
         var site = Open();
         string sent = Sent(() => site.Ajax(page, "SendSMS", "Ravi Teja,Meena Kumari,Sita Devi,Arjun Reddy,", "9200000700,,92-x,9200000702,", "Bus Fee"), out string failed);
