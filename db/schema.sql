@@ -285,9 +285,9 @@ $$;
 -- ===== setstudentfee, feeadjustments, managementstudents, Rptfeeadjustments =====
 -- A fee as first set (Amount is what the student pays after concessions and adjustments), the
 -- academic year it is set for, and whether it is set for a year the student repeats.
-alter table tblStudentFees add column if not exists ActualAmount numeric(12,2);
-alter table tblStudentFees add column if not exists AcadamicYear integer;
-alter table tblStudentFees add column if not exists IsDetained boolean not null default false;
+alter table tblStudentFees add column ActualAmount numeric(12,2);
+alter table tblStudentFees add column AcadamicYear integer;
+alter table tblStudentFees add column IsDetained boolean not null default false;
 
 -- Each change of a student's fee: C concession, A adjustment; who made it and when.
 create table tblFeeAdjustments (
