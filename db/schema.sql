@@ -289,13 +289,10 @@ alter table tblStudentFees add column ActualAmount numeric(12,2);
 alter table tblStudentFees add column AcadamicYear integer;
 alter table tblStudentFees add column IsDetained boolean not null default false;
 
--- Each change of a student's fee: C concession, A adjustment; who made it and when.
+-- Each change of a student's fee (tblStudentFees.SlNo): C concession, A adjustment; who made it and when.
 create table tblFeeAdjustments (
     AdjustmentId   serial primary key,
     SlNo           integer not null,
-    StudentId      integer not null references tblStudents,
-    YearId         smallint not null references tblYears,
-    FeeTypeId      integer not null references tblFeeTypes,
     AdjustedAmount numeric(12,2) not null,
     AdjustmentType char(1) not null,
     Remarks        varchar(200),

@@ -18,10 +18,10 @@ insert into tblStudentFees (SlNo, StudentId, YearId, FeeTypeId, Amount, ActualAm
     (602, 602, 1, 1, 40000, 40000, '2026-08-31'), (603, 603, 1, 2, 10000, 10000, '2026-08-31'),
     (604, 604, 1, 1, 90000, null, '2026-08-31'), (605, 605, 2, 1, 35000, 40000, '2026-08-31'),
     (606, 606, 1, 2, 8000, 10000, '2026-08-31'), (607, 607, 1, 1, 25000, 30000, '2026-08-31');
-insert into tblFeeAdjustments (SlNo, StudentId, YearId, FeeTypeId, AdjustedAmount, AdjustmentType, Remarks, ModifiedBy, ModifiedDate) values
-    (605, 605, 2, 1, 35000, 'C', 'sports quota', 1, '2026-07-01 10:00'),
-    (606, 606, 1, 2, 8000, 'A', 'half route', 1, '2026-07-01 10:00'),
-    (607, 607, 1, 1, 25000, 'C', 'merit', 1, '2026-07-01 10:00');
+insert into tblFeeAdjustments (SlNo, AdjustedAmount, AdjustmentType, Remarks, ModifiedBy, ModifiedDate) values
+    (605, 35000, 'C', 'sports quota', 1, '2026-07-01 10:00'),
+    (606, 8000, 'A', 'half route', 1, '2026-07-01 10:00'),
+    (607, 25000, 'C', 'merit', 1, '2026-07-01 10:00');
 insert into tblCourseFees (CourseId, YearId, FeeTypeId, AdmissionType, Amount) values (600, 1, 1, 'M', 90000);
 -- Anil paid 10000 of his tuition.
 insert into tblReceipts (ReceiptId, ReceiptNo, StudentId, ReceiptDate, PayMethod, UserId) values (600, '6001', 600, '2026-07-10', 'CA', 1);

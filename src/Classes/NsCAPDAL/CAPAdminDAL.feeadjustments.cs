@@ -26,8 +26,8 @@ namespace NsCAPDAL
                 ExecuteNonQuery("with u as (update tblStudentFees sf set ActualAmount=coalesce(sf.ActualAmount, sf.Amount), Amount=t.amt,"
                     + " DueDate=to_date(nullif(t.due, ''), 'DD/MM/YYYY'), Remarks=t.rem from unnest(@p0, @p1, @p2, @p3) t(no, amt, due, rem)"
                     + " where sf.SlNo=t.no returning sf.*)"
-                    + " insert into tblFeeAdjustments (SlNo, StudentId, YearId, FeeTypeId, AdjustedAmount, AdjustmentType, Remarks, ModifiedBy, ModifiedDate)"
-                    + " select SlNo, StudentId, YearId, FeeTypeId, Amount, @p4, Remarks, @p5, @p6 from u",
+                    + " insert into tblFeeAdjustments (SlNo, AdjustedAmount, AdjustmentType, Remarks, ModifiedBy, ModifiedDate)"
+                    + " select SlNo, Amount, @p4, Remarks, @p5, @p6 from u",
                     Array.ConvertAll(strNos.Split(sep, StringSplitOptions.RemoveEmptyEntries), int.Parse),
                     Array.ConvertAll(strAmounts.Split(sep, StringSplitOptions.RemoveEmptyEntries), decimal.Parse),
                     strDates.Split(sep), strRemarks.Split(sep), adjustmentType.ToString(), userId, General.ConvertUTCTimeToIndianTime());

@@ -41,8 +41,8 @@ namespace NsCAPDAL
                     + " where sf.SlNo=@p1 and st.StudentId=@p2 and st.RollNo=@p3),"
                     + " u as (update tblStudentFees sf set (YearId, FeeTypeId, Amount, RAmount, DueDate, PermissionDate, Remarks, ActualAmount,"
                     + " AcadamicYear, IsDetained) = (" + values + ") from o where sf.SlNo=o.SlNo returning sf.*),";
-            sql += " a as (insert into tblFeeAdjustments (SlNo, StudentId, YearId, FeeTypeId, AdjustedAmount, AdjustmentType, Remarks, ModifiedBy,"
-                + " ModifiedDate) select u.SlNo, u.StudentId, u.YearId, u.FeeTypeId, u.Amount, @p14, u.Remarks, @p11, @p16 from u"
+            sql += " a as (insert into tblFeeAdjustments (SlNo, AdjustedAmount, AdjustmentType, Remarks, ModifiedBy, ModifiedDate)"
+                + " select u.SlNo, u.Amount, @p14, u.Remarks, @p11, @p16 from u"
                 + (flag == 'I' ? " where u.Amount<>u.ActualAmount)" : " join o on o.SlNo=u.SlNo where u.Amount<>o.Amount)")
                 + " select count(*) from u";
             try
