@@ -5,12 +5,6 @@ namespace FeePayments.Tests;
 
 public class FeePaymentsTests
 {
-    static Site Clerk()
-    {
-        var site = Site.Clerk();
-        return site;
-    }
-
     // The late fine shown in a fee's row of either counter screen.
     public static string Fine(string html, string fee) =>
         Regex.Match(html, fee + "</td>.*?(?:name='fineamt'|id='txtfine_\\d+') value='([^']*)'").Groups[1].Value;
@@ -21,7 +15,7 @@ public class FeePaymentsTests
     [Fact]
     public void ClerkSeesTheStudentAndTheDuesWithTheirFines()
     {
-        var site = Clerk();
+        var site = Site.Clerk();
         Assert.Contains("FeePaymentsOnLoad()", site.Get("Feepayments/FeePayments.aspx"));
         string html = site.Ajax("FeePayments", "getFeePaymentDetails", "26CS400", true, "15/07/2026");
         Assert.Contains("<span id='spnName'>Ravi Teja</span>", html);
@@ -34,7 +28,7 @@ public class FeePaymentsTests
     [Fact]
     public void PaymentOfTwoGroupsPrintsAReceiptForEachAndLowersTheBalance()
     {
-        var site = Clerk();
+        var site = Site.Clerk();
         var args = new List<object>(Payment("26CS400", "", "400|401|", "20000|4000|", "150|0|", "1|2|", "Counter Tuition|Counter Bus|"));
         args.AddRange(new object[] { new[] { 1, 2 }, "first instalment" });
         string html = site.Ajax("FeePayments", "saveFeePayments_MultipleReceipts", args.ToArray());
@@ -60,7 +54,7 @@ public class FeePaymentsTests
     [Fact]
     public void SingleReceiptKeepsTheClerksReceiptNumber()
     {
-        string html = Clerk().Ajax("FeePayments", "saveFeePayments", Payment("26CS403", "M-403", "400|", "5000.5|", "0|", "1|", "Counter Tuition|"));
+        string html = Site.Clerk().Ajax("FeePayments", "saveFeePayments", Payment("26CS403", "M-403", "400|", "5000.5|", "0|", "1|", "Counter Tuition|"));
         Assert.Contains("M-403", html);
         Assert.Contains("Rupees Five Thousand and Fifty Paise Only", html);
         Assert.Equal(5000.5m, Site.Scalar("select sum(Amount) from tblReceiptDetails d join tblReceipts r using (ReceiptId) where r.ReceiptNo='M-403' and r.StudentId=403"));
@@ -82,7 +76,7 @@ public class FeePaymentsTests
     [Fact]
     public void FinesFollowTheSlabsAndSkipFeesNotYetDueOrPermitted()
     {
-        string html = Clerk().Ajax("FeePayments", "getFeePaymentDetails", "26CS402", true, "16/07/2026");
+        string html = Site.Clerk().Ajax("FeePayments", "getFeePaymentDetails", "26CS402", true, "16/07/2026");
         Assert.Equal("400.00", Fine(html, "Counter Exam"));   // 45 days: 10 at 5, 20 at 10, 15 more at the last rate
         Assert.Equal("0.00", Fine(html, "Counter Bus"));
         Assert.Equal("0.00", Fine(html, "Counter Library"));  // permitted till 31 July
@@ -92,7 +86,7 @@ public class FeePaymentsTests
     [Fact]
     public void SubHeadsStandUnderTheirParentFee()
     {
-        string html = Clerk().Ajax("FeePayments", "getFeePaymentDetails_WithSubHeads", "26CS401", true, "15/07/2026");
+        string html = Site.Clerk().Ajax("FeePayments", "getFeePaymentDetails_WithSubHeads", "26CS401", true, "15/07/2026");
         Assert.Matches("<b>Counter Special</b>.*Counter Library.*Counter Lab", html);
         Assert.Contains("<input type='text' id='txt1' value='30.00'", html);   // library: 15 days at 2
         Assert.Contains("<input type='text' id='txt2' value='0.00'", html);    // lab: not yet due
