@@ -51,13 +51,13 @@ namespace NsCAPDAL
         // branch (0: all) and semester (0: all): the rows, the heads and the revenue heads.
         public DataSet GetTotalFeeCollections(int courseId, int branchId, int semId, DateTime fromDate, DateTime toDate)
         {
-            return Pivot(GetCollections("d.YearId, y.YearName || ' Year Fee'", courseId, branchId, semId, fromDate, toDate), "FeeDesc", "TOTAL");
+            return Pivot(GetCollections("d.YearId, y.YearName || ' Year Fee'", courseId, branchId, semId, fromDate, toDate), "FeeDesc");
         }
 
         // The same by student.
         public DataSet GetTotalStudentCollections(int courseId, int branchId, int semId, DateTime fromDate, DateTime toDate)
         {
-            return Pivot(GetCollections("s.StudentId, s.StudentName", courseId, branchId, semId, fromDate, toDate), "StudentName", "Total");
+            return Pivot(GetCollections("s.StudentId, s.StudentName", courseId, branchId, semId, fromDate, toDate), "StudentName");
         }
 
         DataSet GetCollections(string row, int courseId, int branchId, int semId, DateTime fromDate, DateTime toDate)
@@ -75,14 +75,15 @@ namespace NsCAPDAL
                 courseId, branchId, semId, fromDate, toDate);
         }
 
-        // One row a row key and revenue head with the amount under each head's column, and their total.
-        static DataSet Pivot(DataSet ds, string name, string total)
+        // One row a row key and revenue head with the amount under each head's column, and their total
+        // (the callers read it as TOTAL and Total: DataRow lookups ignore case).
+        static DataSet Pivot(DataSet ds, string name)
         {
             DataTable rows = new DataTable("Table");
             rows.Columns.Add("Id", typeof(int));
             rows.Columns.Add("RevenueId", typeof(int));
             rows.Columns.Add(name);
-            rows.Columns.Add(total, typeof(decimal));
+            rows.Columns.Add("Total", typeof(decimal));
             foreach (DataRow head in ds.Tables[1].Rows)
                 rows.Columns.Add(head[0].ToString(), typeof(decimal));
             foreach (DataRow fee in ds.Tables[0].Rows)
@@ -90,7 +91,7 @@ namespace NsCAPDAL
                 DataRow[] found = rows.Select("Id=" + fee[0] + " and RevenueId=" + fee[2]);
                 DataRow row = found.Length > 0 ? found[0] : rows.Rows.Add(fee[0], fee[2], fee[1], 0m);
                 row[fee[3].ToString()] = fee[4];
-                row[total] = (decimal)row[total] + (decimal)fee[4];
+                row["Total"] = (decimal)row["Total"] + (decimal)fee[4];
             }
             DataSet result = new DataSet();
             result.Tables.Add(rows);
