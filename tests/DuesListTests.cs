@@ -37,7 +37,7 @@ public class DuesListTests
         // Committed, paid and due, each tuition (student, govt) and other (student, govt).
         string[] total = Row(html, "Dues Course TOTAL");
         Assert.Equal(new[] { "5" }.Concat(Amounts(250000, 40000, 25000, 0, 80000, 40000, 15000, 0, 170000, 0, 10000, 0)), total);
-        decimal committed = (decimal)Site.Scalar("select sum(Amount) from tblStudentFees f join tblStudents s using (StudentId) where s.CourseId=800 and not s.IsDetained");
+        decimal committed = (decimal)Site.Scalar("select sum(Amount + RAmount) from tblStudentFees f join tblStudents s using (StudentId) where s.CourseId=800 and not s.IsDetained");
         decimal paid = (decimal)Site.Scalar("select sum(d.Amount) from tblReceiptDetails d join tblReceipts r using (ReceiptId) join tblStudents s using (StudentId) where s.CourseId=800 and not s.IsDetained")
             + (decimal)Site.Scalar("select sum(g.Amount) from tblGovtReceiptDetails g join tblStudents s using (StudentId) where s.CourseId=800 and not s.IsDetained");
         Assert.Equal(committed, total.Skip(1).Take(4).Sum(c => decimal.Parse(c)));

@@ -16,7 +16,7 @@ insert into tblStudents (StudentId, RollNo, StudentName, CourseId, BranchId, Sem
     (805, 'DC805', 'Dues F', 800, 801, 801, 2, 2025, 1, false, false, true),
     (806, 'DC806', 'Dues G', 801, 802, 802, 1, 2026, 2, false, false, false);
 insert into tblStudentFees (SlNo, StudentId, YearId, FeeTypeId, Amount, RAmount) values
-    (800, 800, 1, 800, 40000, 40000), (801, 800, 1, 801, 10000, 0),
+    (800, 800, 1, 800, 0, 40000), (801, 800, 1, 801, 10000, 0),
     (802, 801, 1, 800, 60000, 0), (803, 801, 1, 801, 10000, 0),
     (804, 802, 1, 800, 60000, 0),
     (805, 803, 1, 800, 50000, 0), (806, 803, 2, 800, 50000, 0), (807, 803, 2, 802, 5000, 0),

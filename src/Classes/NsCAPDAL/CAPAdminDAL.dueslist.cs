@@ -5,7 +5,7 @@ namespace NsCAPDAL
 {
     /// <summary>
     /// The fee dues abstract (dueslist): figures summed from the commitments and what was paid against them
-    /// (vwStudentFeeDues). Revenue head 10 is tuition; detained students count only when asked for.
+    /// (StudentFeesSql). Revenue head 10 is tuition; detained students count only when asked for.
     /// </summary>
     public partial class CAPAdminDAL
     {
@@ -26,14 +26,14 @@ namespace NsCAPDAL
                 + " case when s.Scholarship then 'Yes' else 'No' end as Scholarship, count(distinct s.StudentId) as NoOfStudents,"
                 + " coalesce(sum(f.Amount) filter (where f.RevenueId = 10), 0) as ActTutionFee,"
                 + " coalesce(sum(f.RAmount) filter (where f.RevenueId = 10), 0) as RAmount,"
-                + " coalesce(sum(f.Paid + f.GovtPaid) filter (where f.RevenueId = 10), 0) as PaidTutionFee,"
+                + " coalesce(sum(f.PaidAmount + f.GovtPaid) filter (where f.RevenueId = 10), 0) as PaidTutionFee,"
                 + " coalesce(sum(f.GovtPaid) filter (where f.RevenueId = 10), 0) as paidscholartuition,"
                 + " coalesce(sum(f.Amount) filter (where f.RevenueId <> 10), 0) as ActOtherFee,"
                 + " coalesce(sum(f.RAmount) filter (where f.RevenueId <> 10), 0) as OthRAmount,"
-                + " coalesce(sum(f.Paid + f.GovtPaid) filter (where f.RevenueId <> 10), 0) as PaidOtherFee,"
+                + " coalesce(sum(f.PaidAmount + f.GovtPaid) filter (where f.RevenueId <> 10), 0) as PaidOtherFee,"
                 + " coalesce(sum(f.GovtPaid) filter (where f.RevenueId <> 10), 0) as paidscholarother"
                 + DuesFrom + " left join tblSeatTypes st on st.SeatTypeId = s.SeatTypeId"
-                + " left join vwStudentFeeDues f on f.StudentId = s.StudentId and (@p1 = 0 or f.RevenueId = @p1)" + DuesWhere
+                + " left join (" + StudentFeesSql + ") f on f.StudentId = s.StudentId and (@p1 = 0 or f.RevenueId = @p1)" + DuesWhere
                 + " group by 1, 2, 3, 4, 5, 6, 7, 8 order by 1, 2, 4, 5, 7",
                 courseId, revenueId, batch, includdetained);
         }
@@ -60,8 +60,8 @@ namespace NsCAPDAL
         public DataSet GetDuesList(bool excludescholar)
         {
             return GetDataSet("select s.CourseId, case when s.IsDetained then -1 when s.IsAlumni then -2 else s.SemesterId end as semesterid,"
-                + " s.BranchId, f.RevenueId, sum(f.Amount - f.Paid - f.GovtPaid) as dueamount"
-                + " from tblStudents s join vwStudentFeeDues f on f.StudentId = s.StudentId where not (@p0 and s.Scholarship) group by 1, 2, 3, 4;"
+                + " s.BranchId, f.RevenueId, sum(f.BalanceAmount) as dueamount"
+                + " from tblStudents s join (" + StudentFeesSql + ") f on f.StudentId = s.StudentId where not (@p0 and s.Scholarship) group by 1, 2, 3, 4;"
                 + " select CourseId, CourseName from tblCourses order by CourseName;"
                 + " select sm.CourseId, sm.SemesterId, y.YearName from tblSemesters sm join tblYears y on y.YearId = sm.YearId order by sm.CourseId, sm.YearId;"
                 + " select CourseId, BranchId, Branch from tblBranches order by CourseId, Branch;"
@@ -82,13 +82,13 @@ namespace NsCAPDAL
         // year, the heads. feeTypeId 10 is tuition alone, 0 the other heads, any other a head of its own.
         DataSet StudentsDues(int courseId, int branchId, int semesterId, int seatTypeId, int feeTypeId, int yearId, int scholar, bool includedetained)
         {
-            string students = " from tblStudents s join vwStudentFeeDues f on f.StudentId = s.StudentId"
+            string students = " from tblStudents s join (" + StudentFeesSql + ") f on f.StudentId = s.StudentId"
                 + " where s.CourseId = @p0 and (@p1 = 0 or s.BranchId = @p1) and (@p2 = 0 or s.SemesterId = @p2)"
                 + " and (@p3 = 0 or s.SeatTypeId = @p3) and (@p5 = 0 or s.YearId = @p5) and (@p6 < 0 or s.Scholarship = (@p6 = 1))"
                 + " and (@p7 or not s.IsDetained) and case @p4 when 10 then f.RevenueId = 10 when 0 then f.RevenueId <> 10 else f.RevenueId = @p4 end";
             return GetDataSet("select BranchId, Branch as BranchName from tblBranches where CourseId = @p0 and (@p1 = 0 or BranchId = @p1) order by Branch;"
-                + " select distinct s.StudentId, s.RollNo, s.StudentName, s.BranchId" + students + " and f.Amount - f.Paid - f.GovtPaid > 0 order by s.RollNo;"
-                + " select f.StudentId, f.RevenueId, f.YearId, sum(f.Amount - f.Paid - f.GovtPaid) as BalanceAmount" + students + " group by 1, 2, 3;"
+                + " select distinct s.StudentId, s.RollNo, s.StudentName, s.BranchId" + students + " and f.BalanceAmount > 0 order by s.RollNo;"
+                + " select f.StudentId, f.RevenueId, f.YearId, sum(f.BalanceAmount) as BalanceAmount" + students + " group by 1, 2, 3;"
                 + " select RevenueId, RevenueName from tblRevenueHeads order by RevenueId",
                 courseId, branchId, semesterId, seatTypeId, feeTypeId, yearId, scholar, includedetained);
         }
@@ -104,10 +104,10 @@ namespace NsCAPDAL
                 + " count(*)::int as noofstudents" + students + where + " group by 2, 3, 4;"
                 + " select " + group + " as referenceid, f.YearId,"
                 + " coalesce(sum(f.Amount) filter (where f.RevenueId = 10), 0) as tuitioncommit,"
-                + " coalesce(sum(f.Paid + f.GovtPaid) filter (where f.RevenueId = 10), 0) as paidtuition,"
+                + " coalesce(sum(f.PaidAmount + f.GovtPaid) filter (where f.RevenueId = 10), 0) as paidtuition,"
                 + " coalesce(sum(f.Amount) filter (where f.RevenueId <> 10), 0) as othercommit,"
-                + " coalesce(sum(f.Paid + f.GovtPaid) filter (where f.RevenueId <> 10), 0) as paidother"
-                + students + " left join vwStudentFeeDues f on f.StudentId = s.StudentId" + where
+                + " coalesce(sum(f.PaidAmount + f.GovtPaid) filter (where f.RevenueId <> 10), 0) as paidother"
+                + students + " left join (" + StudentFeesSql + ") f on f.StudentId = s.StudentId" + where
                 + " group by sm.CourseId, sm.SemesterId, coalesce(s.SeatTypeId, 0), f.YearId;"
                 + " select CourseId, CourseName from tblCourses where @p0 = 0 or CourseId = @p0 order by CourseName;"
                 + " select distinct sm.CourseId, f.YearId, y.YearName" + students
@@ -120,8 +120,8 @@ namespace NsCAPDAL
         public DataTable GetBranchAbstractDuesList(int courseid)
         {
             return GetDataSet("select s.StudentId, f.YearId as studentyearid, s.BranchId, b.Branch, sum(f.Amount) as committedfee,"
-                + " sum(f.Paid + f.GovtPaid) as studentpaid, sum(f.Amount - f.Paid - f.GovtPaid) as balance"
-                + " from tblStudents s join tblBranches b on b.BranchId = s.BranchId join vwStudentFeeDues f on f.StudentId = s.StudentId"
+                + " sum(f.PaidAmount + f.GovtPaid) as studentpaid, sum(f.BalanceAmount) as balance"
+                + " from tblStudents s join tblBranches b on b.BranchId = s.BranchId join (" + StudentFeesSql + ") f on f.StudentId = s.StudentId"
                 + " where s.CourseId = @p0 group by 1, 2, 3, 4 order by b.Branch, 2", courseid).Tables[0];
         }
     }
