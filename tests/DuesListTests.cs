@@ -7,9 +7,7 @@ namespace FeePayments.Tests;
 // tuition), B in part, C nothing (batch 2026); D, and the alumnus F, of batch 2025; E detained; course 801 has G alone.
 public class DuesListTests
 {
-    readonly Site site = new();
-
-    public DuesListTests() => site.Login("clerk1", "clerk1pw");
+    readonly Site site = Site.Clerk();
 
     string Call(string method, params object[] args) => site.Ajax("Feepayments_dueslist", method, args);
 
