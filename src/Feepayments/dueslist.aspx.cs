@@ -1551,7 +1551,6 @@ public partial class Feepayments_dueslist : System.Web.UI.Page
                 double[] total = new double[dtRevenue.Rows.Count];
                 foreach (DataRow drc in dtCourse.Rows)
                 {
-                    bool validdues = true;
                     double[] cdues = new double[dtRevenue.Rows.Count];
                     int courseid = Convert.ToInt32(drc["courseid"]);
                     DataRow[] drArr = drCourseAll.Select("courseid=" + drc["courseid"].ToString());
@@ -1614,7 +1613,6 @@ public partial class Feepayments_dueslist : System.Web.UI.Page
                                 }
                                 else
                                 {
-                                    validdues = false;
                                     //No Branch data
                                     rowtotal = 0;
                                     int j = 0;
