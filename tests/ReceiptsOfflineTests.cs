@@ -4,12 +4,6 @@ public class ReceiptsOfflineTests
 {
     const string Page = "Feepayments_receiptsoffline";
 
-    static Site Clerk()
-    {
-        var site = Site.Clerk();
-        return site;
-    }
-
     static readonly string[] F1Head = { "ReceiptNo", "RollNo", "ReceiptDate", "PayMode", "DDNo", "DDDate", "Bank", "Branch", "Year", "FeeType", "Amount" };
     static readonly string[] F2Head = { "RollNo", "ReceiptNo", "Year", "ReceiptDate", "PayMode", "DDNo", "DDDate", "Bank", "Branch", "Remarks", "Tuition Fee", "Transport Fee" };
 
@@ -25,7 +19,7 @@ public class ReceiptsOfflineTests
     [Fact]
     public void ReceiptsOfEitherLayoutLowerTheStudentsBalances()
     {
-        var site = Clerk();
+        var site = Site.Clerk();
         string page = site.Get("Feepayments/receiptsoffline.aspx");
         Assert.Contains("var Feepayments_receiptsoffline = {", page);
         Assert.Contains("onload=\"_onBodyLoad()\"", page);
@@ -49,7 +43,7 @@ public class ReceiptsOfflineTests
     [Fact]
     public void RowsThatCantBeUsedAreReportedAndNothingIsSaved()
     {
-        var site = Clerk();
+        var site = Site.Clerk();
         Assert.Equal("<div>Check revenue(Hostel Fee) head to : RollNo, ReceiptNo => 26PH003, R8</div><div>No student details to : RollNo, ReceiptNo => XX999, R9</div>",
             Import(site, "ImportFeeReceipts_F1", F1Head,
                 new[] { "R8", "26PH003", "01/07/2026", "CA", "", "", "", "", "1", "Hostel Fee", "100" },

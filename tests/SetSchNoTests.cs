@@ -4,16 +4,10 @@ public class SetSchNoTests
 {
     const string Page = "Feepayments_setschno";
 
-    static Site Clerk()
-    {
-        var site = Site.Clerk();
-        return site;
-    }
-
     [Fact]
     public void ApplicationNosImportedFromASheetAndTypedShowForTheClass()
     {
-        var site = Clerk();
+        var site = Site.Clerk();
         string page = site.Get("Feepayments/setschno.aspx");
         Assert.Contains("var Feepayments_setschno = {", page);
         Assert.Contains("id=\"__ddlSem\"", page);
@@ -34,7 +28,7 @@ public class SetSchNoTests
     [Fact]
     public void ImportRefusesDuplicatesUnknownRollNosAndOtherFiles()
     {
-        var site = Clerk();
+        var site = Site.Clerk();
         Workbook.Upload(site, "AppNo", "d.xlsx", Workbook.Xlsx(("S", new[] { new[] { "rollno", "appno" }, new[] { "26PH003", "A1" }, new[] { "26PH003", "A2" } })));
         Assert.Equal("Duplicate roll.no(26PH003) exists, please remove", site.Ajax(Page, "ImportApplicationNo", ".xlsx", "S", false));
         Workbook.Upload(site, "AppNo", "d.xlsx", Workbook.Xlsx(("S", new[] { new[] { "rollno", "appno" }, new[] { "26PH003", "A1" }, new[] { "26PH002", "A1" } })));

@@ -2,12 +2,6 @@ namespace FeePayments.Tests;
 
 public class VidyaDeevenaTests
 {
-    static Site Clerk()
-    {
-        var site = Site.Clerk();
-        return site;
-    }
-
     static string Import(Site site, params string[][] rows)
     {
         string file = Workbook.Upload(site, "VD", "vd.xlsx", Workbook.Xlsx(("vd", rows)));
@@ -17,7 +11,7 @@ public class VidyaDeevenaTests
     [Fact]
     public void ReleasedAmountsAreStoredAndReportedForTheirDatesWithTheStudentsNotPaid()
     {
-        var site = Clerk();
+        var site = Site.Clerk();
         Assert.Contains("id='ddlRevenueHead'", site.Get("Feepayments/vidyadeevena.aspx"));
         Assert.Equal("", Import(site, new[] { "studentid", "releasedamount" }, new[] { "AP1203", "17500" }, new[] { "*AP1204 ", "12500.5" }));
         Assert.Equal(30000.5m, Site.Scalar("select sum(Amount) from tblVidyaDeevena where AcademicYear=2026 and QuarterNo=1 and RevenueId=1 and ReleasedOn='2026-07-15'"));
@@ -38,7 +32,7 @@ public class VidyaDeevenaTests
     [Fact]
     public void ImportReportsTheRowItCantUseAndSavesNothing()
     {
-        var site = Clerk();
+        var site = Site.Clerk();
         Assert.Equal("No studentid in row:2", Import(site, new[] { "studentid", "releasedamount" }, new[] { "AP1205", "100" }, new[] { "", "100" }));
         Assert.Equal("No student with studentid XX1", Import(site, new[] { "studentid", "releasedamount" }, new[] { "AP1205", "100" }, new[] { "XX1", "100" }));
         Assert.StartsWith("Input string was not in a correct format", Import(site, new[] { "studentid", "releasedamount" }, new[] { "AP1205", "ten" }));
