@@ -36,15 +36,14 @@ namespace NsCAPDAL
             });
         }
 
-        // A line with FeeTypeId 0 goes to the student's fee of that year under the line's revenue head.
+        // A line with FeeTypeId 0 goes to the student's fee of that year under the line's revenue head; its AccRefNo comes from the column's serial.
         static void InsertGovtReceiptDetails(NpgsqlConnection con, int serialNo, DataTable lines)
         {
             foreach (DataRow dr in lines.Rows)
-                Command(con, "insert into tblGovtReceiptDetails (SerialNo, StudentId, YearId, FeeTypeId, RevenueId, Amount, AccRefNo)"
+                Command(con, "insert into tblGovtReceiptDetails (SerialNo, StudentId, YearId, FeeTypeId, RevenueId, Amount)"
                     + " values (@p0, @p1, @p2, coalesce(nullif(@p3, 0), (select sf.FeeTypeId from tblStudentFees sf join tblFeeTypes f on f.FeeTypeId=sf.FeeTypeId"
-                    + " where sf.StudentId=@p1 and sf.YearId=@p2 and f.RevenueId=@p4 order by sf.FeeTypeId limit 1)), @p4, @p5,"
-                    + " coalesce(@p6::integer, nextval('tblgovtreceiptdetails_accrefno_seq')))",
-                    new object[] { serialNo, dr["StudentId"], dr["YearId"], dr["FeeTypeId"], dr["RevenueId"], dr["Amount"], dr["AccRefNo"] }).ExecuteNonQuery();
+                    + " where sf.StudentId=@p1 and sf.YearId=@p2 and f.RevenueId=@p4 order by sf.FeeTypeId limit 1)), @p4, @p5)",
+                    new object[] { serialNo, dr["StudentId"], dr["YearId"], dr["FeeTypeId"], dr["RevenueId"], dr["Amount"] }).ExecuteNonQuery();
         }
 
         // updateSql: the page's statements on tblGovtReceiptDetails; ins: the lines added.
