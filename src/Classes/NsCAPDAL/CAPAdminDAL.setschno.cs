@@ -17,27 +17,15 @@ namespace NsCAPDAL
         // passed over. Nothing is stored when a roll number names no student.
         public string SaveScholarApplicationNo(DataTable applicationNos)
         {
-            string missing = "";
-            using (NpgsqlConnection con = new NpgsqlConnection(ConnectionString))
+            return InTransaction(delegate (NpgsqlConnection con)
             {
-                con.Open();
-                using (NpgsqlTransaction tran = con.BeginTransaction())
-                {
-                    foreach (DataRow dr in applicationNos.Rows)
-                    {
-                        if (dr["RNo"].ToString() == "")
-                            continue;
-                        NpgsqlCommand cmd = Command(con, "update tblStudents set ApplicationNo=@p1::varchar where RollNo=@p0", new object[] { dr["RNo"], dr["AppNo"] });
-                        cmd.Transaction = tran;
-                        if (cmd.ExecuteNonQuery() == 0)
-                            missing += " " + dr["RNo"];
-                    }
-                    if (missing != "")
-                        return "No student with roll.no:" + missing;
-                    tran.Commit();
-                }
-            }
-            return "";
+                string missing = "";
+                foreach (DataRow dr in applicationNos.Rows)
+                    if (dr["RNo"].ToString() != "" && Command(con, "update tblStudents set ApplicationNo=@p1::varchar where RollNo=@p0",
+                        new object[] { dr["RNo"], dr["AppNo"] }).ExecuteNonQuery() == 0)
+                        missing += " " + dr["RNo"];
+                return missing == "" ? "" : "No student with roll.no:" + missing;
+            });
         }
     }
 }
