@@ -108,6 +108,16 @@ public class DuesListTests
     }
 
     [Fact]
+    public void DrillDownOfTheStudentAndGovtFiguresTotalsEachFigure()
+    {
+        // Course 1500 (tests/seed/issue15_mends.sql): a scholar owes 8000 of his own share and the 30000 reimbursed.
+        string html = Call("ShowDuesList_New", 1500, new[] { 1500 }, new[] { "Scholar Course" }, 10, "Tuition", 0, false);
+        Assert.Equal(Amounts(8000, 30000), Row(html, "1")[^2..]);
+        Assert.Equal(Amounts(8000, 8000), Row(Call("ShowDetailedReport", 1500, 0, 1500, 1, 10, 1, 0, false), "GRAND TOTALS"));
+        Assert.Equal(Amounts(30000, 30000), Row(Call("ShowDetailedReport", 1500, 0, 1500, 1, 10, 1, 1, false), "GRAND TOTALS"));
+    }
+
+    [Fact]
     public void DetainedStudentsCountOnlyWhenIncluded()
     {
         Assert.Equal(new[] { "6" }.Concat(Amounts(310000, 40000, 25000, 0, 80000, 40000, 15000, 0, 230000, 0, 10000, 0)),

@@ -55,6 +55,14 @@ public class FeeAdjustmentsTests
     }
 
     [Fact]
+    public void DeletingAFeeWhoseIdIsAbove255DeletesAndLogsIt()
+    {
+        Assert.Equal("", Clerk().Ajax(Page, "DeleteFees", "1501,", 921, 1, new[] { 1501 }));
+        Assert.Equal(0L, Site.Scalar("select count(*) from tblStudentFees where SlNo=1501"));
+        Assert.Equal(1L, Site.Scalar("select count(*) from tblStudentFeeTransactions where StudentId=1501 and FeeTypeId=921 and TransactionType='D'"));
+    }
+
+    [Fact]
     public void FeeTotalsAndStudentsFeesOfAClass()
     {
         var site = Clerk();

@@ -42,6 +42,13 @@ public class GovtReceiptsTests
     }
 
     [Fact]
+    public void ReceiptsListInDateOrder()
+    {
+        // 15/11/2023 comes before 05/12/2023 (tests/seed/issue15_mends.sql).
+        Assert.Matches("GR-ORD1.*GR-ORD2", Site.Clerk().Ajax(Page, "ShowReceipts", "", ""));
+    }
+
+    [Fact]
     public void ReportShowsEachStudentsAmountByYearForACategoryOrAll()
     {
         var site = Site.Clerk();

@@ -142,7 +142,7 @@ public partial class Feepayments_feeadjustments : System.Web.UI.Page
         objAdmin = new CAPAdminDAL();
         DataTable dt = new DataTable();
         dt.Columns.Add("studentid", typeof(Int32));
-        dt.Columns.Add("revenueid", typeof(byte));
+        dt.Columns.Add("revenueid", typeof(Int32));
         dt.Columns.Add("yearid", typeof(byte));
         dt.Columns.Add("transactiontype", typeof(char));
         dt.Columns.Add("transactionby", typeof(Int16));

@@ -190,9 +190,13 @@ var _pimgprogressid;
 				    "<div style='width:"+(730-2)+"px;height:"+(300-25)+"px;overflow:auto;background-color:White' id='"+frameid+"'>";
 				    win = win + "</div>"+"</div></div>";
 				    
-	    var film = document.createElement('div');
-	    film.id = 'FilmReceipt';
-	    document.body.appendChild(film);
+	    var film = document.getElementById('FilmReceipt');
+	    if (film == null)
+	    {
+	        film = document.createElement('div');
+	        film.id = 'FilmReceipt';
+	        document.body.appendChild(film);
+	    }
 	    film.innerHTML = win;
 	    Feepayments_oldreceipt.ShowReceipts(rno,rdate,'',function(response)
 	    {

@@ -78,17 +78,19 @@ namespace NsCAPDAL
             return StudentsDues(courseId, branchId, semesterId, seatTypeId, feeTypeId, yearId, -1, includedetained);
         }
 
-        // The drill-down: the course's branches, the students who owe (scholar -1: all), their balances by head and
-        // year, the heads. feeTypeId 10 is tuition alone, 0 the other heads, any other a head of its own.
+        // The drill-down: the course's branches, the students who owe, what they owe by head and year, the heads. scholar 0 is
+        // the students' own share still due, 1 the reimbursed share still due, -1 the whole balance.
+        // feeTypeId 10 is tuition alone, 0 the other heads, any other a head of its own.
         DataSet StudentsDues(int courseId, int branchId, int semesterId, int seatTypeId, int feeTypeId, int yearId, int scholar, bool includedetained)
         {
+            string due = "case @p6 when 0 then f.StudentAmount - f.PaidAmount when 1 then f.RAmount - f.GovtPaid else f.BalanceAmount end";
             string students = " from tblStudents s join (" + StudentFeesSql + ") f on f.StudentId = s.StudentId"
                 + " where s.CourseId = @p0 and (@p1 = 0 or s.BranchId = @p1) and (@p2 = 0 or s.SemesterId = @p2)"
-                + " and (@p3 = 0 or s.SeatTypeId = @p3) and (@p5 = 0 or s.YearId = @p5) and (@p6 < 0 or s.Scholarship = (@p6 = 1))"
+                + " and (@p3 = 0 or s.SeatTypeId = @p3) and (@p5 = 0 or s.YearId = @p5)"
                 + " and (@p7 or not s.IsDetained) and case @p4 when 10 then f.RevenueId = 10 when 0 then f.RevenueId <> 10 else f.RevenueId = @p4 end";
             return GetDataSet("select BranchId, Branch as BranchName from tblBranches where CourseId = @p0 and (@p1 = 0 or BranchId = @p1) order by Branch;"
-                + " select distinct s.StudentId, s.RollNo, s.StudentName, s.BranchId" + students + " and f.BalanceAmount > 0 order by s.RollNo;"
-                + " select f.StudentId, f.RevenueId, f.YearId, sum(f.BalanceAmount) as BalanceAmount" + students + " group by 1, 2, 3;"
+                + " select distinct s.StudentId, s.RollNo, s.StudentName, s.BranchId" + students + " and " + due + " > 0 order by s.RollNo;"
+                + " select f.StudentId, f.RevenueId, f.YearId, sum(" + due + ") as BalanceAmount" + students + " group by 1, 2, 3;"
                 + " select RevenueId, RevenueName from tblRevenueHeads order by RevenueId",
                 courseId, branchId, semesterId, seatTypeId, feeTypeId, yearId, scholar, includedetained);
         }

@@ -66,7 +66,7 @@ namespace NsCAPDAL
                 : DateTime.ParseExact(recDate.Trim(), "dd/MM/yyyy", CultureInfo.InvariantCulture);
             return GetDataSet("select SerialNo, RefNo, to_char(RecDate, 'DD/MM/YYYY') as RecDate, Amount as RecAmount, DDNo,"
                 + " to_char(DDDate, 'DD/MM/YYYY') as DDDate, Bank from tblGovtReceipts"
-                + " where (@p0='' or RefNo=@p0) and (@p1::date is null or RecDate=@p1::date) order by RecDate, SerialNo", refNo, date).Tables[0];
+                + " where (@p0='' or RefNo=@p0) and (@p1::date is null or RecDate=@p1::date) order by tblGovtReceipts.RecDate, SerialNo", refNo, date).Tables[0];
         }
 
         public DataTable GetGovtReceiptDetails(int serialNo)
