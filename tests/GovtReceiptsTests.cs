@@ -13,9 +13,9 @@ public class GovtReceiptsTests
         Assert.Contains("26PH101", students);
         Assert.DoesNotContain("26PH102", students);                    // not a scholarship student
         Assert.Equal("", site.Ajax(Page, "SaveReceipts", 0, 55000, "14/12/2026", "GR-1150", "1100,1101,", "30000|25000|", "1,1,", "0,0,",
-            "DD900", "10/12/2026", "State Bank", "10,10,"));
+            "DD900", "10/12/2026", "St. Mary's Bank", "10,10,"));
         int serial = (int)Site.Scalar("select SerialNo from tblGovtReceipts where RefNo='GR-1150'");
-        Assert.Contains("_onViewClick(" + serial + ",'GR-1150','14/12/2026',55000.00,'DD900','10/12/2026','State Bank')",
+        Assert.Contains("_onViewClick(" + serial + ",'GR-1150','14/12/2026',55000.00,'DD900','10/12/2026','St. Mary\\u0027s Bank')",
             site.Ajax(Page, "ShowReceipts", "GR-1150", "14/12/2026"));
         // Fee type 0 goes to the year's fee under the line's revenue head, which the dues reports read as paid.
         Assert.Equal(55000m, Site.Scalar($"select sum(Amount) from tblGovtReceiptDetails where SerialNo={serial} and FeeTypeId=1100"));
@@ -35,10 +35,22 @@ public class GovtReceiptsTests
     }
 
     [Fact]
-    public void SaveWithoutASessionAnswersSE()
+    public void SaveAndDeleteWithoutASessionAnswerSE()
     {
         Assert.Equal("SE", new Site().Ajax(Page, "SaveReceipts", 0, 100, "14/12/2026", "GR-1151", "1100,", "100|", "1,", "0,", "", "", "", "10,"));
         Assert.Equal(0L, Site.Scalar("select count(*) from tblGovtReceipts where RefNo='GR-1151'"));
+        Assert.Equal("SE", new Site().Ajax(Page, "DeleteStudentReceipt", 1600, 1600, true, 1, 1600));
+        Assert.Equal("SE", new Site().Ajax(Page, "RemoveGovtReceipt", 1600));
+        Assert.Equal(1L, Site.Scalar("select count(*) from tblGovtReceiptDetails where SerialNo=1600"));
+    }
+
+    [Fact]
+    public void StudentsNamesAreShownAsText()
+    {
+        // Mary D'Souza: tests/seed/issue19_a.sql.
+        var site = Site.Clerk();
+        Assert.Contains("<td align='left'>Mary D&#39;Souza</td>", site.Ajax(Page, "ShowStudents", 1600, 1600, 1600, "0", 2026));
+        Assert.Contains("<td align='left'>Mary D&#39;Souza</td>", site.Ajax(Report, "ShowStudents", 1600, 0, 0, "A", "01/11/2026", "30/11/2026", "0"));
     }
 
     [Fact]

@@ -57,6 +57,17 @@ public class StudentFeeTests
     }
 
     [Fact]
+    public void AStudentSeesOnlyTheirOwnCardAndPaymentsAndAVisitorNone()
+    {
+        var student = new Site();
+        student.Login("26CS300", "meena");
+        Assert.Contains("Meena Iyer", student.Ajax("Feepayments_studentfeecard", "ShowFeeCardReport", "26CS001"));
+        Assert.Contains("Meena Iyer", student.Ajax("Feepayments_studentpayments", "ShowPaymentsReport", "26CS001"));
+        Assert.Equal("SE", new Site().Ajax("Feepayments_studentfeecard", "ShowFeeCardReport", "26CS001"));
+        Assert.Equal("SE", new Site().Ajax("Feepayments_studentpayments", "ShowPaymentsReport", "26CS001"));
+    }
+
+    [Fact]
     public void DueDatePermissionListsOutstandingFeesWithPermissionUpToTheDate()
     {
         var site = Site.Clerk();

@@ -46,10 +46,10 @@ public partial class Feepayments_certificate : System.Web.UI.Page
             {
                 DataRow dr = dtStudent.Rows[0];
                 sbMsg.Append("<table width='100%' class='innerTable' id='tblStudent' cellspacing='0'>");
-                sbMsg.Append("<tr><td style='width:40%' align='right'>Name</td><td style='width:1%'>:</td><td align='left'><span id='spnName'>" + dr["StudentName"].ToString() + "</span></td></tr>");
+                sbMsg.Append("<tr><td style='width:40%' align='right'>Name</td><td style='width:1%'>:</td><td align='left'><span id='spnName'>" + HttpUtility.HtmlEncode(dr["StudentName"].ToString()) + "</span></td></tr>");
                 if (dr["BranchName"].ToString() != "")
-                    sbMsg.Append("<tr><td align='right'>Branch</td><td>:</td><td align='left'>" + dr["BranchName"].ToString() + "</td></tr>");
-                sbMsg.Append("<tr><td align='right'>Semester/Year</td><td>:</td><td align='left'>" + dr["SemesterName"].ToString() + "</td></tr>");
+                    sbMsg.Append("<tr><td align='right'>Branch</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(dr["BranchName"].ToString()) + "</td></tr>");
+                sbMsg.Append("<tr><td align='right'>Semester/Year</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(dr["SemesterName"].ToString()) + "</td></tr>");
                 sbMsg.Append("<tr><td><span id='spnId' style='display:none'>" + dr["StudentId"].ToString() + "</span></td></tr>");
                 sbMsg.Append("</table>");
 
@@ -61,9 +61,9 @@ public partial class Feepayments_certificate : System.Web.UI.Page
                     byte m = 1;
                     foreach (DataRow dr1 in dtReceipts.Rows)
                     {
-                        sbMsg.Append("<tr><td style='display:none'>" + dr1["SerialNo"].ToString() + "</td><td align='left'>" + dr1["Certificate"].ToString() + "</td>");
+                        sbMsg.Append("<tr><td style='display:none'>" + dr1["SerialNo"].ToString() + "</td><td align='left'>" + HttpUtility.HtmlEncode(dr1["Certificate"].ToString()) + "</td>");
                         sbMsg.Append("<td align='left'>" + dr1["DOP"].ToString() + "</td><td align='right'>" + dr1["Amount"].ToString() + "</td>");
-                        sbMsg.Append("<td align='left'>" + dr1["Remarks"].ToString() + "</td><td><span class='spanLink' onclick='_onEditClick(" + m + ")' style='display:" + (AllowEdit ?"block":"none") + "'>Edit</span></td>");
+                        sbMsg.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr1["Remarks"].ToString()) + "</td><td><span class='spanLink' onclick='_onEditClick(" + m + ")' style='display:" + (AllowEdit ?"block":"none") + "'>Edit</span></td>");
                         sbMsg.Append("<td><span class='spanLink' onclick='_onDeleteClick(" + dr1["SerialNo"].ToString() + ")' style='display:" + (AllowDelete ? "block" : "none") + "'>Delete</span></td></tr>");
                         m++;
                     }
@@ -88,9 +88,11 @@ public partial class Feepayments_certificate : System.Web.UI.Page
         return sbMsg.ToString();
     }
 
-    [AjaxMethod]
+    [AjaxMethod(HttpSessionStateRequirement.Read)]
     public string SaveCertificateReceipt(int SerialNo, int StudentId, string Certificate, string Amount, string Remarks, string DOP)
     {
+        if (Session["LevelId"] == null)
+            return "SE";
         objDal = new CAPAdminDAL();
 
         DOP = General.DateConversion(DOP);
@@ -98,9 +100,11 @@ public partial class Feepayments_certificate : System.Web.UI.Page
         return objDal.SaveCertificateReceipt(SerialNo, StudentId, Convert.ToDouble(Amount), Convert.ToChar(Certificate), DOP, Remarks);
     }
 
-    [AjaxMethod]
+    [AjaxMethod(HttpSessionStateRequirement.Read)]
     public string DeleteCertificateReceipt(int SerialNo)
     {
+        if (Session["LevelId"] == null)
+            return "SE";
         objDal = new CAPAdminDAL();
         return objDal.DeleteCertificateReceipt(SerialNo);
     }

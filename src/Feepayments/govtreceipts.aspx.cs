@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
@@ -81,9 +82,9 @@ public class Feepayments_govtreceipts : System.Web.UI.Page
                 sb.Append("<tr>");
                 sb.Append("<td>" + sno + "</td>");
                 sb.Append("<td><input type='checkbox' id='chk" + sno + "' checked='checked' title='" + dr["StudentId"].ToString() + "' onclick='_onCheckBoxClick(this)'/></td>");
-                sb.Append("<td align='left' title='" + dr["SeatType"].ToString() + "'>" + dr["RollNo"].ToString() + "</td>");
-                sb.Append("<td align='left'>" + dr["StudentName"].ToString() + "</td>");
-                sb.Append("<td align='left'>" + dr["Caste"].ToString() + "</td>");
+                sb.Append("<td align='left' title='" + HttpUtility.HtmlEncode(dr["SeatType"].ToString()) + "'>" + HttpUtility.HtmlEncode(dr["RollNo"].ToString()) + "</td>");
+                sb.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["StudentName"].ToString()) + "</td>");
+                sb.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["Caste"].ToString()) + "</td>");
 
                 sb1 = new StringBuilder();
                 sb1.Append("<select id='ddlYear" +sno.ToString()+ "'>");
@@ -226,10 +227,10 @@ public class Feepayments_govtreceipts : System.Web.UI.Page
                 Amt = dr["RecAmount"].ToString();
 
                 sb.Append("<tr>");
-                sb.Append("<td title='" + strDDNo + "'>" + strRefNo + "</td>");
-                sb.Append("<td title='" + strDDDate + "'>" + strRecDate + "</td>");
-                sb.Append("<td align='right' title='" + strbank + "'>" + Amt + "</td>");
-                sb.Append("<td><a href='#' class='spanLink' onclick=\"_onViewClick(" + dr["SerialNo"].ToString() + ",'" + strRefNo + "','" + strRecDate + "'," + Amt + ",'" + strDDNo + "','" + strDDDate + "','" + strbank + "')\">View</a></td>");
+                sb.Append("<td title='" + HttpUtility.HtmlEncode(strDDNo) + "'>" + HttpUtility.HtmlEncode(strRefNo) + "</td>");
+                sb.Append("<td title='" + HttpUtility.HtmlEncode(strDDDate) + "'>" + HttpUtility.HtmlEncode(strRecDate) + "</td>");
+                sb.Append("<td align='right' title='" + HttpUtility.HtmlEncode(strbank) + "'>" + Amt + "</td>");
+                sb.Append("<td><a href='#' class='spanLink' onclick=\"_onViewClick(" + dr["SerialNo"].ToString() + ",'" + HttpUtility.HtmlEncode(HttpUtility.JavaScriptStringEncode(strRefNo)) + "','" + HttpUtility.HtmlEncode(HttpUtility.JavaScriptStringEncode(strRecDate)) + "'," + Amt + ",'" + HttpUtility.HtmlEncode(HttpUtility.JavaScriptStringEncode(strDDNo)) + "','" + HttpUtility.HtmlEncode(HttpUtility.JavaScriptStringEncode(strDDDate)) + "','" + HttpUtility.HtmlEncode(HttpUtility.JavaScriptStringEncode(strbank)) + "')\">View</a></td>");
                 sb.Append("</tr>");
             }
             sb.Append("</table></center>");
@@ -245,16 +246,20 @@ public class Feepayments_govtreceipts : System.Web.UI.Page
         objAdmin = new NsCAPDAL.CAPAdminDAL();
         return objAdmin.GetGovtReceiptDetails(SerialNo);
     }
-    [Ajax.AjaxMethod]
+    [Ajax.AjaxMethod(Ajax.HttpSessionStateRequirement.Read)]
     public string DeleteStudentReceipt(int serialNo, int studentId, bool masterAlso, int yearId, int feeId)
     {
+        if (Session["UserId"] == null)
+            return "SE";
         objAdmin = new NsCAPDAL.CAPAdminDAL();
         return objAdmin.DeleteGovtStudentReceipt(serialNo, studentId, masterAlso, yearId, feeId);
     }
 
-    [Ajax.AjaxMethod]
+    [Ajax.AjaxMethod(Ajax.HttpSessionStateRequirement.Read)]
     public string RemoveGovtReceipt(int serialno)
     {
+        if (Session["UserId"] == null)
+            return "SE";
         objAdmin = new NsCAPDAL.CAPAdminDAL();
         return objAdmin.DeleteGovtReceipt(serialno);
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
@@ -75,10 +76,10 @@ public partial class Feepayments_govtreceiptsreport : System.Web.UI.Page
             {
                 sb.Append("<tr>");
                 sb.Append("<td>" + sno + "</td>");
-                sb.Append("<td align='left' title='" + dr["SeatType"].ToString() + "'>" + dr["RegNo"].ToString() + "</td>");
-                sb.Append("<td align='left'>" + dr["StudentName"].ToString() + "</td>");
+                sb.Append("<td align='left' title='" + HttpUtility.HtmlEncode(dr["SeatType"].ToString()) + "'>" + HttpUtility.HtmlEncode(dr["RegNo"].ToString()) + "</td>");
+                sb.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["StudentName"].ToString()) + "</td>");
                 sb.Append("<td align='left'>"+dr["BatchNumber"].ToString()+"</td>");
-                sb.Append("<td align='left'>" + dr["Category"].ToString() + "</td>");
+                sb.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["Category"].ToString()) + "</td>");
 
                 foreach (DataRow dh in dtFees.Rows)
                 {

@@ -88,12 +88,12 @@ public partial class Feepayments_govtreceiptsreport : System.Web.UI.Page, IRequi
                         studTot = 0;
                         str.Append(@"<tr align='left'>");
                         str.Append(@"<td class='cellBorder'>" + k + "</td>");
-                        str.Append(@"<td class='cellBorder'>" + dr["RollNo"].ToString() + "</td>");
-                        str.Append(@"<td class='cellBorder'>" + dr["ApplicationNo"].ToString() + "</td>");
-                        str.Append(@"<td class='cellBorder'>" + dr["StudentName"].ToString() + "</td>");
+                        str.Append(@"<td class='cellBorder'>" + HttpUtility.HtmlEncode(dr["RollNo"].ToString()) + "</td>");
+                        str.Append(@"<td class='cellBorder'>" + HttpUtility.HtmlEncode(dr["ApplicationNo"].ToString()) + "</td>");
+                        str.Append(@"<td class='cellBorder'>" + HttpUtility.HtmlEncode(dr["StudentName"].ToString()) + "</td>");
                         if (category == "-")
                         {
-                            str.Append(@"<td class='cellBorder'>" + dr["Category"].ToString() + "</td>");
+                            str.Append(@"<td class='cellBorder'>" + HttpUtility.HtmlEncode(dr["Category"].ToString()) + "</td>");
                         }
                         int colcount = 0;
                         foreach (DataRow dr2 in dt.Rows)
@@ -176,8 +176,8 @@ public partial class Feepayments_govtreceiptsreport : System.Web.UI.Page, IRequi
                     double amt = Convert.ToDouble(dr["amount"]);
                     str.Append("<tr>");
                     str.Append("<td class='cellBorder'>" + slno + "</td>");
-                    str.Append("<td class='cellBorder' align='left'>" + dr["rollno"].ToString() + "</td>");
-                    str.Append("<td class='cellBorder' align='left'>" + dr["studentname"].ToString() + "</td>");
+                    str.Append("<td class='cellBorder' align='left'>" + HttpUtility.HtmlEncode(dr["rollno"].ToString()) + "</td>");
+                    str.Append("<td class='cellBorder' align='left'>" + HttpUtility.HtmlEncode(dr["studentname"].ToString()) + "</td>");
                     str.Append("<td class='cellBorder' align='left'>" + dr["yearname"].ToString() + "</td>");
                     str.Append("<td class='cellBorder' align='right'>" + General.IndianCultureAmount(amt, false) + "</td>");
                     str.Append("</tr>");
@@ -246,7 +246,7 @@ public partial class Feepayments_govtreceiptsreport : System.Web.UI.Page, IRequi
                     double amt = dr["recamount"] != DBNull.Value ? Convert.ToDouble(dr["recamount"]) : 0d;
                     str.Append("<tr>");
                     str.Append("<td class='cellBorder'  align='center' >" + slno + "</td>");
-                    str.Append("<td class='cellBorder' align='left'>" + dr["refno"].ToString() + "</td>");
+                    str.Append("<td class='cellBorder' align='left'>" + HttpUtility.HtmlEncode(dr["refno"].ToString()) + "</td>");
                     str.Append("<td class='cellBorder' align='center'>" + dr["recdate"].ToString() + "</td>");
                     str.Append("<td class='cellBorder' align='right'>" + General.IndianCultureAmount(amt, false) + "</td>");
                     str.Append("</tr>");
@@ -260,6 +260,7 @@ public partial class Feepayments_govtreceiptsreport : System.Web.UI.Page, IRequi
                 str.Append("</tr>");
 
                 str.Append(@"</table>");
+                str.Append(@"</td></tr></table>");
 
                 str.Append(@"</div>");
 

@@ -37,6 +37,13 @@ public partial class Feepayments_studentfeecard : System.Web.UI.Page
     {
         General gnl = new General();
 
+        // Staff see any student's card; a student only their own, and a caller without a session none.
+        if (Session["LevelId"] == null)
+        {
+            if (Session["UserCode"] == null)
+                return "SE";
+            rollNo = Session["UserCode"].ToString();
+        }
         // If Roll no. is not specified , it will take it from Session variable 
         if (rollNo == string.Empty && Session["UserCode"] != null)
         {

@@ -27,6 +27,8 @@ public class Feepayments_studentpayments : System.Web.UI.Page
             }
             if (Session["LevelId"] == null)
             {
+                if (Session["UserCode"] == null)
+                    Response.Redirect(@"..\Default.aspx");
                 hdnType.Value = Session["UserCode"].ToString();
 
             }
@@ -47,9 +49,16 @@ public class Feepayments_studentpayments : System.Web.UI.Page
            
         }
     }
-    [Ajax.AjaxMethod]
+    [Ajax.AjaxMethod(Ajax.HttpSessionStateRequirement.Read)]
     public string ShowPaymentsReport(string rollNo)
     {
+        // Staff see any student's payments; a student only their own, and a caller without a session none.
+        if (Session["LevelId"] == null)
+        {
+            if (Session["UserCode"] == null)
+                return "SE";
+            rollNo = Session["UserCode"].ToString();
+        }
         StringBuilder sbResult = new StringBuilder();
 
         General g = new General();
