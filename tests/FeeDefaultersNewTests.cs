@@ -61,6 +61,17 @@ public class FeeDefaultersNewTests
         Assert.Matches("_sendSMS\\('[^']*Ravi Teja,[^']*','[^']*9200000700,", list);
     }
 
+    [Fact]
+    public void ANameWithAnApostropheAndAnAmpersandShowsAsStoredInBothListsAndTheSmsButton()
+    {
+        var site = Open();
+        Assert.Contains("<td align='left'>C8001</td><td align='left'>D&#39;Souza &amp; Sons</td>",
+            site.Ajax(Page, "ShowFeeDefaultersList", 1800, 1800, 1800, 1, "A", 0, "C8 Course", "C8 Branch", "I C8", "", true));
+        string list = site.Ajax(Page, "ShowAllDefaultersList", true);
+        Assert.Contains("<td>C8001</td><td>D&#39;Souza &amp; Sons</td>", list);
+        Assert.Matches(@"_sendSMS\('[^']*D\\u0027Souza &amp; Sons,[^']*','[^']*9200001800,", list);
+    }
+
     [Theory]
     [InlineData("Feepayments_FeeDefaultersNew")]
     [InlineData("Feepayments_FeeDues")]
@@ -71,5 +82,6 @@ public class FeeDefaultersNewTests
         Assert.Equal("9200000700\tDear parent please pay Bus Fee of your child Ravi Teja\n"
             + "9200000702\tDear parent please pay Bus Fee of your child Arjun Reddy\n", sent);
         Assert.Equal("<table border='0'><tr><td style='width:60%'></td><td></td></tr><tr><td>Sita Devi</td><td>92-x</td></tr></table>", failed);
+        Assert.Contains("<tr><td>D&#39;Souza &amp; Sons</td><td>92-x</td></tr>", site.Ajax(page, "SendSMS", "D'Souza & Sons,", "92-x,", "Bus Fee"));
     }
 }

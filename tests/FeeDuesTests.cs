@@ -51,5 +51,6 @@ public class FeeDuesTests
         var site = Open();
         Assert.Equal("<span class='style24'>No students</span>", site.Ajax(Page, "ShowPreviousDues", 700, 700, 700, 1, 1));
         Assert.Equal("<span class='style24'>No fee types</span>", site.Ajax(Page, "ShowPreviousDues", 700, 700, 701, 1, 2));
+        Assert.Contains("<td>D&#39;Souza &amp; Sons</td>", site.Ajax(Page, "ShowPreviousDues", 1800, 1800, 1800, 1, 1));
     }
 }

@@ -162,7 +162,7 @@ public class Feepayments_FeeDefaultersNew : System.Web.UI.Page
                 int colspan = 3 + dtHeads.Rows.Count;
                 sbResult.Append("<tr><td colspan='" + colspan.ToString() + "'><hr/></td></tr>");
 
-                foreach (DataRow dr in dt.Rows)
+                foreach (DataRow dr in dt.DefaultView.ToTable(true, "RollNo", "StudentName", "MobileNo").Rows)
                 {
                     if (dr["MobileNo"] != DBNull.Value)
                     {
@@ -193,7 +193,7 @@ public class Feepayments_FeeDefaultersNew : System.Web.UI.Page
                         }
                         else
                         {
-                            sbResult.Append("<td align='left'>" + drRow[dc.ColumnName] + "</td>");
+                            sbResult.Append("<td align='left'>" + HttpUtility.HtmlEncode(drRow[dc.ColumnName].ToString()) + "</td>");
                         }
                         i++;
                     }
@@ -240,10 +240,16 @@ public class Feepayments_FeeDefaultersNew : System.Web.UI.Page
         string[] arrMobileNos = MobileNos.Split(',');
         sbFailedData.Append("<table border='0'><tr><td style='width:60%'></td><td></td></tr>");
         comm1.Open();
-        SMSSending(portInfo[0], portInfo[1], portInfo[2], arrNames, arrMobileNos, 0, comm1, FeeName);
-        sbFailedData.Append("</table>");
-        if (comm1 != null && comm1.IsConnected())
-            comm1.Close();
+        try
+        {
+            SMSSending(portInfo[0], portInfo[1], portInfo[2], arrNames, arrMobileNos, 0, comm1, FeeName);
+            sbFailedData.Append("</table>");
+        }
+        finally
+        {
+            if (comm1 != null && comm1.IsConnected())
+                comm1.Close();
+        }
         return sbFailedData.ToString();
     }
 
@@ -348,7 +354,7 @@ public class Feepayments_FeeDefaultersNew : System.Web.UI.Page
                 int colspan = 2 + dtHeads.Rows.Count;
                 sbResult.Append("<tr><td colspan='" + Convert.ToString(colspan + 1) + "'><hr/></td></tr>");
 
-                foreach (DataRow dr in dt.Rows)
+                foreach (DataRow dr in dt.DefaultView.ToTable(true, "RollNo", "StudentName", "MobileNo").Rows)
                 {
                     if (dr["MobileNo"] != DBNull.Value)
                     {
@@ -379,7 +385,7 @@ public class Feepayments_FeeDefaultersNew : System.Web.UI.Page
                         }
                         else
                         {
-                            sbResult.Append("<td>" + drRow[dc.ColumnName] + "</td>");
+                            sbResult.Append("<td>" + HttpUtility.HtmlEncode(drRow[dc.ColumnName].ToString()) + "</td>");
                         }
                         i++;
                     }
@@ -400,7 +406,7 @@ public class Feepayments_FeeDefaultersNew : System.Web.UI.Page
                 sbResult.Append("</table></td></tr>");
                 sbResult.Append("</table>");
                 sbResult.Append("</div><br/><br/><input type='button' class='buttonStyle' value='Print' onclick='PrintReport()' " + (AllowPrint ? "" : "disabled='disabled'") + ">&nbsp;");
-                sbResult.Append("<input type='button' value='Send SMS' class='buttonStyle' onclick=\"_sendSMS('" + sbStudentName.ToString() + "','" + sbPhoneNo.ToString() + "')\">");
+                sbResult.Append("<input type='button' value='Send SMS' class='buttonStyle' onclick=\"_sendSMS('" + HttpUtility.HtmlEncode(HttpUtility.JavaScriptStringEncode(sbStudentName.ToString())) + "','" + HttpUtility.HtmlEncode(HttpUtility.JavaScriptStringEncode(sbPhoneNo.ToString())) + "')\">");
             }
             else
             {
@@ -428,7 +434,7 @@ public class Feepayments_FeeDefaultersNew : System.Web.UI.Page
                 double Balance = Convert.ToDouble(drRow["Balance"]);
 
                 sbResult.Append("<tr style='background-color:White' class='reportData2'><td>" + _rowIndex + "</td><td align='left'>" + dr["RollNo"].ToString() + "</td>");
-                sbResult.Append("<td align='left'>" + dr["StudentName"].ToString() + "</td>");
+                sbResult.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["StudentName"].ToString()) + "</td>");
                 sbResult.Append("<td align='left'>" + drRow["FeeName"].ToString() + "</td>");
                 sbResult.Append("<td align='right'>" + Amount.ToString("#.00") + "</td>");
                 sbResult.Append("<td align='right'>" + PaidAmount.ToString("#.00") + "</td>");

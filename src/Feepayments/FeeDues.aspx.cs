@@ -81,12 +81,17 @@ public partial class Feepayments_FeeDues : System.Web.UI.Page
         string[] arrMobileNos = MobileNos.Split(',');
         sbFailedData.Append("<table border='0'><tr><td style='width:60%'></td><td></td></tr>");
         ComMain.Open();
-        SMSSending(ModemData[0], ModemData[1], ModemData[2], arrNames, arrMobileNos, 0, ComMain, FeeName);
-        sbFailedData.Append("</table>");
-
-        if (ComMain != null)
-            if (ComMain.IsConnected())
-                ComMain.Close();
+        try
+        {
+            SMSSending(ModemData[0], ModemData[1], ModemData[2], arrNames, arrMobileNos, 0, ComMain, FeeName);
+            sbFailedData.Append("</table>");
+        }
+        finally
+        {
+            if (ComMain != null)
+                if (ComMain.IsConnected())
+                    ComMain.Close();
+        }
 
 
         return sbFailedData.ToString();
@@ -113,7 +118,7 @@ public partial class Feepayments_FeeDues : System.Web.UI.Page
                     }
                     catch
                     {
-                        sbFailedData.Append("<tr><td>" + arrNames[RowId] + "</td><td>"+arrMobileNos[RowId]+"</td></tr>");
+                        sbFailedData.Append("<tr><td>" + HttpUtility.HtmlEncode(arrNames[RowId]) + "</td><td>"+HttpUtility.HtmlEncode(arrMobileNos[RowId])+"</td></tr>");
                         SMSSending(PortId, BaudRate, TimeOut, arrNames, arrMobileNos, RowId+1, ComMain, FeeName);
                         return;
                     }
@@ -149,7 +154,7 @@ public partial class Feepayments_FeeDues : System.Web.UI.Page
                 _balance = Convert.ToDouble(drFee["Balance"]);
 
                 sb.Append("<tr style='background-color:White' class='reportData2'><td>" + _rowIndex + "</td><td align='left'>" + drCourseStudent["RollNo"].ToString() + "</td>");
-                sb.Append("<td align='left'>" + drCourseStudent["StudentName"].ToString() + "</td>");
+                sb.Append("<td align='left'>" + HttpUtility.HtmlEncode(drCourseStudent["StudentName"].ToString()) + "</td>");
                 sb.Append("<td align='left'>" + drFee["FeeName"].ToString() + "</td>");
                 sb.Append("<td align='right'>" + _amount.ToString("#.00") + "</td>");
                 sb.Append("<td align='right'>" + _paidAmount.ToString("#.00") + "</td>");
@@ -244,7 +249,7 @@ public partial class Feepayments_FeeDues : System.Web.UI.Page
                         _studentId = Convert.ToInt32(drStudent["StudentId"]);
                         sb.Append("<tr align='left'>");
                         sb.Append("<td><input type='checkbox' checked='checked' title='"+_studentId+"' onclick=\"OnClickRowCheckBox('tblDues',0)\"/>" + sl_no + "</td>");
-                        sb.Append("<td><input type='text' value='" + drStudent["RollNo"].ToString() + "' readonly='readonly' style='border-width:0;width:99%'/></td><td>" + drStudent["StudentName"].ToString() + "</td>");
+                        sb.Append("<td><input type='text' value='" + drStudent["RollNo"].ToString() + "' readonly='readonly' style='border-width:0;width:99%'/></td><td>" + HttpUtility.HtmlEncode(drStudent["StudentName"].ToString()) + "</td>");
                         _seatType = Convert.ToChar(drStudent["SeatType"]);
 
                         for (i = 0; i < _totalFees; i++)
