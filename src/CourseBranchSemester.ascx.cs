@@ -74,7 +74,7 @@ public partial class CourseBranchSemester : System.Web.UI.UserControl
         {
             sb.Append("<td><span class='style24'>SECTION</span></td><td>");
 
-            sb.Append("<select id='ddlSection' class='dropDownListStyle' onchange='" + SeattypeMethods + "'>");
+            sb.Append("<select id='ddlSection' class='dropDownListStyle' onchange='" + SectionMethods + "'>");
 
             dt = dal.GetSection();
 

@@ -50,6 +50,7 @@ public class FeeDefaultersNewTests
         Assert.Contains("25PH703", List(site, "A", 0, 2));
         Assert.DoesNotContain("25PH700", List(site, "M", 0));
         Assert.Equal("<span class='style24'>No data found</span>", List(site, "F", 0));
+        Assert.Contains("<select id='ddlSection' class='dropDownListStyle' onchange='RefreshDetails()'>", site.Get("Feepayments/FeeDefaultersNew.aspx"));
     }
 
     [Fact]
