@@ -71,4 +71,14 @@ public class FeeAdjustmentsTests
         string students = site.Ajax(Page, "ShowStudents", 601, 0, 602);
         Assert.Contains("<td align='left'>Hari Prasad</td><td align='right'>25000.00</td><td align='right'>25000.00</td>", students);
     }
+
+    [Fact]
+    public void ANameAndARemarkWithAnApostropheAndSignsShowAsStored()
+    {
+        var site = Clerk();
+        string students = site.Ajax(Page, "ShowStudents", 1800, 1800, 0, 1800, 0, "", true, true, 1);
+        Assert.Contains("<td >D&#39;Souza &amp; Sons</td>", students);
+        Assert.Contains("id='txtRemarks_1' value='fee &lt; 500 &amp; father&#39;s leave'/>", students);
+        Assert.Contains("<td align='left'>D&#39;Souza &amp; Sons</td>", site.Ajax(Page, "ShowStudents", 1800, 0, 1800));
+    }
 }

@@ -74,7 +74,7 @@ public partial class Feepayments_feeadjustments : System.Web.UI.Page
                 sb.Append("<tr>");
                 sb.Append("<td>" + sno + "</td>");
                 sb.Append("<td align='left' title='"+dr["SeatType"].ToString()+"'>" + dr["RollNo"].ToString() + "</td>");
-                sb.Append("<td align='left'>" + dr["StudentName"].ToString() + "</td>");
+                sb.Append("<td align='left'>" + System.Web.HttpUtility.HtmlEncode(dr["StudentName"].ToString()) + "</td>");
 
                 foreach (DataRow dh in dtFees.Rows)
                 {

@@ -79,11 +79,11 @@ public partial class Feepayments_feeadjustments : System.Web.UI.Page
                     strBuilder.Append("<td>" + i + "</td>");
                     strBuilder.Append("<td><input type='checkbox' id='chk_" + i + "' title='" + dr["SlNo"].ToString() + "' onclick='_onCheckBoxClick(this)' value='" + dr["studentid"].ToString() + "'></td>");
                     strBuilder.Append("<td >" + dr["RollNo"].ToString() + "</td>");
-                    strBuilder.Append("<td >" + dr["StudentName"].ToString() + "</td>");
+                    strBuilder.Append("<td >" + HttpUtility.HtmlEncode(dr["StudentName"].ToString()) + "</td>");
                     fineAmount = Convert.ToDouble(dr["Amount"]);
                     strBuilder.Append("<td align='right'><input type='text' id='txt_" + i + "' value='" + fineAmount.ToString("#.00") + "' style='text-align:right;width:95%' disabled='disabled' title='" + fineAmount.ToString("#.00") + "'/></td>");
                     strBuilder.Append("<td align='left'><input type='text' disabled='disabled' style='width:75%' id='txtDate_" + i + "' value='" + dr["DueDate"].ToString() + "' title='" + dr["DueDate"].ToString() + "'/></td>");
-                    strBuilder.Append("<td align='left'><input type='text' disabled='disabled' maxlength='100' id='txtRemarks_" + i + "' value='" + dr["Remarks"].ToString() + "'/></td>");
+                    strBuilder.Append("<td align='left'><input type='text' disabled='disabled' maxlength='100' id='txtRemarks_" + i + "' value='" + HttpUtility.HtmlEncode(dr["Remarks"].ToString()) + "'/></td>");
                     strBuilder.Append("</tr>");
                     i++;
                 }
@@ -120,7 +120,7 @@ public partial class Feepayments_feeadjustments : System.Web.UI.Page
         int userId = 0;
         if (Session["UserId"] != null)
         {
-            userId = Convert.ToInt16(Session["UserId"]);
+            userId = Convert.ToInt32(Session["UserId"]);
         }
         if (userId > 0)
         {
