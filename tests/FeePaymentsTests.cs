@@ -23,6 +23,8 @@ public class FeePaymentsTests
         Assert.Equal("150.00", Fine(html, "Counter Tuition"));   // 15 days late at 10 a day
         Assert.Equal("0.00", Fine(html, "Counter Bus"));          // due in December
         Assert.Contains("<option value='1' >State Bank</option>", html);
+        Assert.Contains("<span id='spnName'>D&#39;Souza &amp; Sons</span>", site.Ajax("FeePayments", "getFeePaymentDetails", "C8001", true, "15/07/2026"));
+        Assert.Contains("<span id='spnName'>D&#39;Souza &amp; Sons</span>", site.Ajax("FeePayments", "getFeePaymentDetails_WithSubHeads", "C8001", true, "15/07/2026"));
     }
 
     [Fact]

@@ -18,6 +18,7 @@ public class NewPaymentTests
         Assert.Equal("150.00", FeePaymentsTests.Fine(fees, "Counter Tuition"));
         Assert.Equal("30.00", FeePaymentsTests.Fine(fees, "Counter Library"));
         Assert.Equal("0.00", FeePaymentsTests.Fine(fees, "Counter Lab"));   // not due: no fine carried over from the library fee
+        Assert.Contains("<span id='spnName'>D&#39;Souza &amp; Sons</span>", site.Ajax("Feepayments_newpayment", "ShowFees", "C8001", "15/07/2026"));
 
         string html = site.Ajax("Feepayments_newpayment", "SaveFeePayments", Payment("26CS401"));
         Assert.StartsWith("<div id='tblReport'", html);

@@ -60,7 +60,7 @@ public partial class FeePayments : System.Web.UI.Page
                 strBuilder.Append("<tr>");
                 strBuilder.Append("<td align='right'><b>Name</b></td>");
                 strBuilder.Append(" <td> :</td>");
-                strBuilder.Append(" <td align='left'><span id='spnName'>" + drStudentDetails["StudentName"].ToString() + "</span></td>");
+                strBuilder.Append(" <td align='left'><span id='spnName'>" + HttpUtility.HtmlEncode(drStudentDetails["StudentName"].ToString()) + "</span></td>");
                 strBuilder.Append("<td>&nbsp;</td>");
                 strBuilder.Append("<td align='right'><b>Semester</b></td>");
                 strBuilder.Append(" <td> :</td>");
@@ -333,7 +333,7 @@ public partial class FeePayments : System.Web.UI.Page
         string _strReceiptNo = "";
         if (Session["LevelId"] != null && Session["UserId"] != null)
         {
-            int UserId = Convert.ToInt16(Session["UserId"]);
+            int UserId = Convert.ToInt32(Session["UserId"]);
             DataTable dtFees = new DataTable();
             dtFees.TableName = "TblFees";
             dtFees.Columns.Add("FeeTypeId", Type.GetType("System.Int32"));
@@ -402,7 +402,7 @@ public partial class FeePayments : System.Web.UI.Page
         string _strReceiptNo = "";
         if (Session["UserId"] != null)
         {
-            int UserId = Convert.ToInt16(Session["UserId"]);
+            int UserId = Convert.ToInt32(Session["UserId"]);
             DataTable dtFees = new DataTable();
             dtFees.Columns.Add("FeeTypeId", Type.GetType("System.Int32"));
             dtFees.Columns.Add("RevenueId", Type.GetType("System.Int32"));
@@ -492,7 +492,7 @@ public partial class FeePayments : System.Web.UI.Page
                 {
                     IsCheck = true;
                     strbbuilder.Append(objGeneral.ReceiptOnWhitePaper(null, collGroupIds[rowindex], DOP));
-                    if (rowindex < collGroupIds.Length - 1 && collGroupIds[collGroupIds.Length - 1] != "error")
+                    if (collGroupIds.Skip(rowindex + 1).Any(g => g != "" && g != "error"))
                     {
                         strbbuilder.Append("<div style='page-break-after:always'></div>");
                     }
@@ -583,7 +583,7 @@ public partial class FeePayments : System.Web.UI.Page
                 strBuilder.Append("<tr>");
                 strBuilder.Append("<td align='right'><b>Name</b></td>");
                 strBuilder.Append(" <td> :</td>");
-                strBuilder.Append(" <td align='left'><span id='spnName'>" + dsFee.Tables[0].Rows[0]["StudentName"].ToString() + "</span></td>");
+                strBuilder.Append(" <td align='left'><span id='spnName'>" + HttpUtility.HtmlEncode(dsFee.Tables[0].Rows[0]["StudentName"].ToString()) + "</span></td>");
                 strBuilder.Append("<td>&nbsp;</td>");
                 strBuilder.Append("<td align='right'><b>Semester</b></td>");
                 strBuilder.Append(" <td> :</td>");

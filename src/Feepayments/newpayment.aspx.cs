@@ -55,7 +55,7 @@ public partial class Feepayments_newpayment : System.Web.UI.Page
             {
                 DataRow drStudent = dt.Rows[0];
                 sb.Append("<table id='tblStudent' class='popupTable' width='80%'>");
-                sb.Append("<tr><td align='right' style='width:35%'>Name</td><td style='width:1%'>:</td><td align='left'><span id='spnName'>" + drStudent["StudentName"].ToString() + "</span></td></tr>");
+                sb.Append("<tr><td align='right' style='width:35%'>Name</td><td style='width:1%'>:</td><td align='left'><span id='spnName'>" + HttpUtility.HtmlEncode(drStudent["StudentName"].ToString()) + "</span></td></tr>");
                 sb.Append("<tr><td align='right'>Semester</td><td>:</td><td align='left'><span id='spnSem'>" + drStudent["SemesterName"].ToString() + "</span></td></tr>");
 
                 if (drStudent["BranchName"].ToString() != "")
@@ -325,7 +325,7 @@ public partial class Feepayments_newpayment : System.Web.UI.Page
         CAPAdminDAL objAdmin = new CAPAdminDAL();
         DOP = General.DateConversion(DOP);
         string receiptNo = "";
-        int UserId = Convert.ToInt16(Session["UserId"]);
+        int UserId = Convert.ToInt32(Session["UserId"]);
 
         DataTable dtFees = new DataTable();
         dtFees.TableName = "TblFees";
