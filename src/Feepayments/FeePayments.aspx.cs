@@ -333,7 +333,7 @@ public partial class FeePayments : System.Web.UI.Page
         string _strReceiptNo = "";
         if (Session["LevelId"] != null && Session["UserId"] != null)
         {
-            int UserId = Convert.ToInt32(Session["UserId"]);
+            int UserId = Convert.ToInt16(Session["UserId"]);
             DataTable dtFees = new DataTable();
             dtFees.TableName = "TblFees";
             dtFees.Columns.Add("FeeTypeId", Type.GetType("System.Int32"));
@@ -402,7 +402,7 @@ public partial class FeePayments : System.Web.UI.Page
         string _strReceiptNo = "";
         if (Session["UserId"] != null)
         {
-            int UserId = Convert.ToInt32(Session["UserId"]);
+            int UserId = Convert.ToInt16(Session["UserId"]);
             DataTable dtFees = new DataTable();
             dtFees.Columns.Add("FeeTypeId", Type.GetType("System.Int32"));
             dtFees.Columns.Add("RevenueId", Type.GetType("System.Int32"));

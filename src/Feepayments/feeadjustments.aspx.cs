@@ -120,7 +120,7 @@ public partial class Feepayments_feeadjustments : System.Web.UI.Page
         int userId = 0;
         if (Session["UserId"] != null)
         {
-            userId = Convert.ToInt32(Session["UserId"]);
+            userId = Convert.ToInt16(Session["UserId"]);
         }
         if (userId > 0)
         {

@@ -325,7 +325,7 @@ public partial class Feepayments_newpayment : System.Web.UI.Page
         CAPAdminDAL objAdmin = new CAPAdminDAL();
         DOP = General.DateConversion(DOP);
         string receiptNo = "";
-        int UserId = Convert.ToInt32(Session["UserId"]);
+        int UserId = Convert.ToInt16(Session["UserId"]);
 
         DataTable dtFees = new DataTable();
         dtFees.TableName = "TblFees";
