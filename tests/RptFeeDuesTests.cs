@@ -50,4 +50,24 @@ public class RptFeeDuesTests
         var all = new[] { "25BS903", "26BS900", "26BS901", "26BS902", "26BS904", "26BZ905" };
         Assert.Equal(all.Where(r => r != leftOut), Rolls(Report(new Site(), 0, "0", excludeScholars, excludePermission, totalDue)).OrderBy(r => r));
     }
+
+    [Fact]
+    public void BranchLayoutLeavesOutScholarsAndDuesWithAPermissionAhead()
+    {
+        var site = Site.Clerk();
+        string BranchReport(bool excludeScholars, bool excludePermission) =>
+            site.Ajax(Page, "ShowDuesReportNew", 900, 0, 0, 0, "A", excludeScholars, excludePermission, 0, 0, "", "B.Sc");
+        string GrandTotal(string html) => Regex.Match(html, "GRAND TOTALS</td>(?:(?!</tr>).)*<td align='right'>([^<]*)</td></tr>").Groups[1].Value.Replace(",", "");
+        string all = BranchReport(false, false);
+        Assert.Contains("Bina Roy", all);
+        Assert.Equal("150000.00", GrandTotal(all));
+        string noScholars = BranchReport(true, false);
+        Assert.DoesNotContain("Bina Roy", noScholars);
+        Assert.Equal("130000.00", GrandTotal(noScholars));
+        // 26BS904's tuition of 30,000 has a permission up to 2099: it is neither listed nor totalled.
+        string noPermission = BranchReport(false, true);
+        Assert.Equal("120000.00", GrandTotal(noPermission));
+        Assert.DoesNotContain("30", Regex.Match(noPermission, "<td>26BS904</td>.*?</tr>").Value);
+    }
+
 }

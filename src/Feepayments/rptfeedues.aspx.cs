@@ -307,8 +307,8 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
 
     /// <summary>
     /// This variant lays out one table per branch, with a column for each fee head returned in
-    /// table 3 and a TOTAL column. excludeScholars and excludePermission are accepted, but the
-    /// shown code only builds the permission filter string.
+    /// table 3 and a TOTAL column. excludeScholars leaves out scholarship students and
+    /// excludePermission the dues whose (permitted) due date is still ahead.
     /// </summary>
     [AjaxMethod]
     public string ShowDuesReportNew(int courseId, int branchId, int semesterId, int feeTypeId, string seatType, bool excludeScholars, bool excludePermission, int batch, int yearId, string yearName, string semName)
@@ -351,6 +351,7 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
                 }
             }
 
+            string excludeScholarship = (excludeScholars == true) ? " And Scholarship=false" : "";
             string excludePerm = (excludePermission == true) ? " And (DueDate<#" + General.ConvertUTCTimeToIndianTime() + "# Or DueDate Is Null)" : "";
 
             // When a batch is given, the batch number replaces the semester name in the heading.
@@ -390,7 +391,7 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
 
             for (int i = 0; i < arrBranchId.Length; i++)
             {
-                DataRow[] drBranchStudents = dtStudents.Select("BranchId=" + arrBranchId[i]);
+                DataRow[] drBranchStudents = dtStudents.Select("BranchId=" + arrBranchId[i] + excludeScholarship);
 
                 // A fresh array is created for each branch for the branch totals, while
                 // grandTotalRow spans all branches.
@@ -417,7 +418,7 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
                         {
                             // Only the first dues row for a student and head is shown. A student
                             // with no rows still gets a line of blank cells.
-                            DataRow[] drRevFee = dtStudDues.Select("StudentId=" + drStud["StudentId"].ToString() + " And RevenueId=" + drRevs["RevenueId"].ToString());
+                            DataRow[] drRevFee = dtStudDues.Select("StudentId=" + drStud["StudentId"].ToString() + " And RevenueId=" + drRevs["RevenueId"].ToString() + excludePerm);
                             
                             if (drRevFee.Length > 0)
                             {
@@ -530,8 +531,8 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
                 }
             }
 
-            // This version filters on the Permission column, unlike ShowDuesReportNew, which has
-            // no permission filter at all.
+            // This version filters on the Permission column, unlike ShowDuesReportNew, which
+            // filters on DueDate.
             string excludePerm = (excludePermission == true) ? " And (Permission<#" + General.ConvertUTCTimeToIndianTime() + "# Or Permission Is Null)" : "";
 
             semName = (batch == 0) ? semName : " BATCH " + batch;

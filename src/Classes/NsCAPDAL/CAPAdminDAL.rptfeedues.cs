@@ -9,16 +9,17 @@ namespace NsCAPDAL
     {
         const string DuesBranchesSql = "select BranchId, Branch as BranchName from tblBranches where CourseId=@p0 and (@p2=0 or BranchId=@p2) order by Branch";
 
-        // The form ShowDuesReportNew reads: each student's balance by head (all years), the heads shown
-        // (feeTypeId is a revenue head, 0 for all). seatType is the student's admission type.
+        // The form ShowDuesReportNew reads: each student's balance by head (all years) with the latest due date
+        // (a permission's if later), the heads shown (feeTypeId is a revenue head, 0 for all). seatType is the
+        // student's admission type.
         public DataSet ShowStudentsDuesList(int courseId, int semesterId, int branchId, int feeTypeId, char seatType, int batch, int yearId)
         {
             string students = " st.CourseId=@p0 and (@p1=0 or st.SemesterId=@p1) and (@p2=0 or st.BranchId=@p2)"
                 + " and (@p4='A' or st.AdmissionType=@p4) and (@p5=0 or st.Batch=@p5) and (@p6=0 or st.YearId=@p6)";
             string heads = " (@p3=0 or f.RevenueId=@p3)";
             return GetDataSet(DuesBranchesSql
-                + "; select st.BranchId, st.RollNo, st.StudentName, st.StudentId from tblStudents st where" + students + " order by st.RollNo"
-                + "; select d.StudentId, d.RevenueId, sum(d.BalanceAmount) as BalanceAmount from (" + StudentFeesSql + " where" + students + " and" + heads
+                + "; select st.BranchId, st.RollNo, st.StudentName, st.StudentId, st.Scholarship from tblStudents st where" + students + " order by st.RollNo"
+                + "; select d.StudentId, d.RevenueId, sum(d.BalanceAmount) as BalanceAmount, max(greatest(d.DueDate, d.PermissionDate)) as DueDate from (" + StudentFeesSql + " where" + students + " and" + heads
                 + ") d group by d.StudentId, d.RevenueId"
                 + "; select RevenueId, RevenueName from tblRevenueHeads f where" + heads + " order by RevenueId",
                 courseId, semesterId, branchId, feeTypeId, seatType.ToString(), batch, yearId);
