@@ -575,9 +575,8 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
 
                 if (drBranchStudents.Length > 0)
                 {
-                    // cols + 5 is intended to cover the three leading columns, the heads and the
-                    // total.
-                    reportStr.Append("<tr class='reportHeading2WithBackground'><td align='left' colspan='" + (cols + 5) + "' class='cellBorder'>" + HttpUtility.HtmlEncode(arrBranchName[i]) + "</td></tr>");
+                    // cols + 3 covers the three leading columns, the heads and the total.
+                    reportStr.Append("<tr class='reportHeading2WithBackground'><td align='left' colspan='" + (cols + 3) + "' class='cellBorder'>" + HttpUtility.HtmlEncode(arrBranchName[i]) + "</td></tr>");
                     reportStr.Append(reportHeading.ToString());
 
                     slNo = 1;
@@ -798,10 +797,9 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
                 if (drRevs.Length > 0)
                 {
                     // A year's heading spans three cells per head. For example, 4 heads give
-                    // colspan 12. cols grows by only one per head, so it counts heads and not
-                    // cells.
+                    // colspan 12, and cols grows by the same 12 cells.
                     reportHeading.Append("<td colspan='" + System.Convert.ToString(drRevs.Length * 3) + "' class='cellBorder' align='center'>" + HttpUtility.HtmlEncode(arrYearName[i]) + "</td>");
-                    cols += drRevs.Length;
+                    cols += drRevs.Length * 3;
                     revCount = 0;
                     foreach (DataRow drRevDisplay in drRevs)
                     {
@@ -816,7 +814,7 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
                     if (arrYearId.Length > 1)
                     {
                         reportHeading.Append("<td class='cellBorder' colspan='3'>-</td>");
-                        cols++;
+                        cols += 3;
                     }
                 }
             }
@@ -917,8 +915,8 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
 
                 if (drBranchStudents.Length > 0)
                 {
-                    // cols + 5 is meant to span the whole row: cols starts at 3 and adds one per
-                    // head and one per year subtotal, plus the five leading columns.
+                    // cols + 5 spans the whole row: cols starts at the 3 total cells and adds three
+                    // per head and three per year subtotal, plus the five leading columns.
                     reportStr.Append("<tr class='reportHeading2WithBackground'><td align='left' colspan='" + (cols + 5) + "' class='cellBorder'>" + HttpUtility.HtmlEncode(arrBranchName[i]) + "</td></tr>");
 
                     reportStr.Append(reportHeading.ToString());
