@@ -70,4 +70,12 @@ public class RptFeeDuesTests
         Assert.DoesNotContain("30", Regex.Match(noPermission, "<td>26BS904</td>.*?</tr>").Value);
     }
 
+    [Fact]
+    public void BranchLayoutByNumericSeatTypeAddsAHeadsDuesOfEveryYear()
+    {
+        // 25BS903 owes tuition of year II only (year I paid) and transport of year II.
+        string html = Site.Clerk().Ajax(Page, "ShowDuesReportNew_VALSAVAN", 900, 0, 0, 0, 0, false, false, 0, 0, "", "B.Sc");
+        Assert.Equal(new[] { "30000.00", "10000.00", "40000.00" }, Regex.Matches(Regex.Match(html, ">25BS903<.*?</tr>").Value, "<td[^>]*>([^<]*)</td>")
+            .Select(m => m.Groups[1].Value.Replace(",", "")).Skip(1).Where(c => c != "&nbsp;"));
+    }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using Ajax;
 using System.Text;
 using System.Web;
@@ -605,7 +606,8 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
 
                                     if (drRevFee.Length > 0)
                                     {
-                                        double balance = System.Convert.ToDouble(drRevFee[0]["BalanceAmount"]);
+                                        // The rows are the head's dues of each year: all of them count.
+                                        double balance = drRevFee.Sum(drYearFee => System.Convert.ToDouble(drYearFee["BalanceAmount"]));
                                         rowHeading.Append("<td align='right' class='cellBorder'>" + string.Format("{0:0,0.00}", balance) + "</td>");
                                         rowTotal += balance;
                                         rowTotalArray[k] += balance;
