@@ -1,3 +1,5 @@
+using System.Text.RegularExpressions;
+
 namespace FeePayments.Tests;
 
 // Feereport, feeremainders and schdefaulters on the Diploma course of tests/seed/issue10_reports.sql.
@@ -34,6 +36,21 @@ public class FeeReportTests
         Assert.DoesNotContain("Ravi Teja", report);
         Assert.DoesNotContain("Gopal Rao", report);
         Assert.Contains("Lata Mani", report);
+    }
+
+    [Fact]
+    public void GrandTotalOfAnUnsplitHeadAddsTheFiguresItsCellsShow()
+    {
+        // Course 1900 (tests/seed/issue19_d.sql): a bus fee of 10,000 with no reimbursed share, 4,000 of it paid by the government.
+        string report = Site.Clerk().Ajax("Feepayments_feereport", "ShowFeeReport", 1900, 0, 0, 0, "Govt Paid Course", "", "All", 0, "-All-",
+            0, 0, 0, "", false, "", new[] { 2 }, new[] { "Transport Fee" }, 4);
+        string[] Cells(string label)
+        {
+            int at = report.IndexOf(label);
+            return Regex.Matches(report.Substring(at, report.IndexOf("</tr>", at) - at), "<td[^>]*>(.*?)</td>").Select(m => m.Groups[1].Value).ToArray();
+        }
+        Assert.Equal(new[] { "10,000.00", "4,000.00", "6,000.00" }, Cells("D9001, Nisha Verma")[^4..].Where((c, i) => i != 2));
+        Assert.Equal(new[] { "10,000.00", "4,000.00", "6,000.00" }, Cells("Grand Total")[^4..].Where((c, i) => i != 2));
     }
 
     [Fact]

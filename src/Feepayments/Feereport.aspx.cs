@@ -467,6 +467,10 @@ public partial class Feepayments_feereport : System.Web.UI.Page
                                     sbrows.Append("<td class='cellBorder' align='right' " + clrsc2 + " name='P'>" + General.IndianCultureAmount(paidamt) + "</td>");
                                     sbrows.Append("<td class='cellBorder' align='center' " + clrsc4 + " name='D'>" + HttpUtility.HtmlEncode(drrs[0]["receiptdetails"].ToString()).Replace("~", "<br/>") + "</td>");
                                     sbrows.Append("<td class='cellBorder' align='right' " + clrsc3 + " name='B'>" + General.IndianCultureAmount(bal) + "</td>");
+                                    // The totals below add the split figures: here the paid cell's
+                                    // figure counts as the student's, so they add what is shown.
+                                    reimpaidamt = paidamt;
+                                    reimbal = 0;
                                 }
                                 // The per-row totals always use the split figures, including for
                                 // unsplit fee types. For those types the student committed amount
