@@ -219,7 +219,7 @@ public partial class Feepayments_feereport : System.Web.UI.Page
                 {
                     sb.Append("<tr><td class='reportHeading2' align='right'>Seat Type</td><td>:</td><td align='left' class='reportData1'>" + HttpUtility.HtmlEncode(seattypename) + "</td></tr>");
                 }
-                sb.Append("</table>");
+                sb.Append("</table></td></tr>");
                 // This gives distinct fee types from the committed table. It is used only to set
                 // the colspan of the amount-in-words cell.
                 DataTable dtFeeType = dtCommittedFee.DefaultView.ToTable(true, "RevenueId","feetypename");
@@ -603,8 +603,6 @@ public partial class Feepayments_feereport : System.Web.UI.Page
                     }
                 }
                 sb.Append("</tr>");
-                sb.Append("</table></td></tr>");
-                sb.Append("</table>");
                 AmountInWords.AmountInWords objTakaWords = new AmountInWords.AmountInWords();
                 sb.Append("<tr>");
                 // The colspan is the number of distinct fee types plus seven.
@@ -621,6 +619,8 @@ public partial class Feepayments_feereport : System.Web.UI.Page
                 sb.Append("&nbsp;&nbsp;&nbsp;Reimbrusment:" + objTakaWords.ConvertIntoWords(Convert.ToDecimal(ftot[5])));
                 sb.Append("</b></td>");
                 sb.Append("</tr>");            
+                sb.Append("</table></td></tr>");
+                sb.Append("</table>");
                 sb.Append("</div>");
                                 
                 // The script argument passed here clears #divReport and calls ResizeIFrame.
