@@ -316,7 +316,6 @@ public class Feepayments_rptfeeadjustments :System.Web.UI.Page ,System.Web.Sessi
                   sbBody.Append("<td class='cellBorder' align='right'>" + General.IndianCultureAmount(notPaidActAmt, false) + "</td>");
                   sbBody.Append("<td class='cellBorder' align='right'>" + General.IndianCultureAmount(notPaidDiffAmt, false) + "</td>");
                   sbBody.Append("<td class='cellBorder' align='right'>" + General.IndianCultureAmount(notPaidPAbleAmt, false) + "</td>");
-                  sbBody.Append("<td class='cellBorder'>&nbsp;</td>");
                   sbBody.Append("</tr>");
                   n = n + 1;
 	          }
