@@ -81,7 +81,7 @@ public partial class Feepayments_managementstudents : System.Web.UI.Page
                     dblActAmount = Convert.ToDouble(dtFees.Rows[0]["ActualAmount"]);
                     sbHTML.Append("<table width='80%' cellspacing='0' cellpadding='2' >");
                     sbHTML.Append("<tr><td align='right' style='width:40%'><b>Act.Amount</b></td><td style='width:1%'>:</td><td align='left'>" + dblActAmount.ToString("#.00") + "</td>");
-                    sbHTML.Append("<td style='display:none'><span id='spnFeeId'>" + dtFees.Rows[0]["FeeTypeId"].ToString() + "</span></td></tr></table>");
+                    sbHTML.Append("<td style='display:none'><span id='spnFeeId'>" + dtFees.Rows[0]["FeeTypeId"].ToString() + "</span></td></tr>");
                     sbHTML.Append("</table>");
                 }
                 //Student Tables
