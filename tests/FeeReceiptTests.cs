@@ -15,7 +15,7 @@ public class FeeReceiptTests
     public void ChequeReceiptShowsTheChequeLineEncoded()
     {
         string page = new Site().Get("Feepayments/FeeReceipt.aspx?amt=900&sname=A+%26+B&pmode=Cheque&bank=SBI&chqdt=02-03-2026&chqno=445&towards=Bus&recpno=9");
-        Assert.Contains("<b>No: </b>445  <b>Date :</b>02-03-2026 drawn onSBI", page);
+        Assert.Contains("<b>No: </b>445  <b>Date :</b>02-03-2026 drawn on SBI", page);
         Assert.Contains("from A &amp; B Rupees 900 by Cheque</td>", page);
         Assert.Contains("towards Bus", page);
     }

@@ -28,7 +28,7 @@ public partial class FeeReceipt : System.Web.UI.Page
             sb.Append("<tr><td colspan='2' style='font-size:14px'>&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;Received with thanks from " + sname + " Rupees " + amt + " by " + pmode);
             if (pmode != "Cash")
             {
-                sb.Append("</td></tr><tr><td colspan='2'><b>No: </b>" + chqno + "  <b>Date :</b>" + chqdt + " drawn on" + bank + "</td></tr>");
+                sb.Append("</td></tr><tr><td colspan='2'><b>No: </b>" + chqno + "  <b>Date :</b>" + chqdt + " drawn on " + bank + "</td></tr>");
                 sb.Append("<tr><td colspan='2' style='font-size:14px'>towards " + towards + "</td></tr>");
             }
             else
