@@ -219,7 +219,7 @@ public partial class Feepayments_feereport : System.Web.UI.Page
                 {
                     sb.Append("<tr><td class='reportHeading2' align='right'>Seat Type</td><td>:</td><td align='left' class='reportData1'>" + HttpUtility.HtmlEncode(seattypename) + "</td></tr>");
                 }
-                sb.Append("</table>");
+                sb.Append("</table></td></tr>");
                 // This gives distinct fee types from the committed table. It is used only to set
                 // the colspan of the amount-in-words cell.
                 DataTable dtFeeType = dtCommittedFee.DefaultView.ToTable(true, "RevenueId","feetypename");
@@ -467,6 +467,10 @@ public partial class Feepayments_feereport : System.Web.UI.Page
                                     sbrows.Append("<td class='cellBorder' align='right' " + clrsc2 + " name='P'>" + General.IndianCultureAmount(paidamt) + "</td>");
                                     sbrows.Append("<td class='cellBorder' align='center' " + clrsc4 + " name='D'>" + HttpUtility.HtmlEncode(drrs[0]["receiptdetails"].ToString()).Replace("~", "<br/>") + "</td>");
                                     sbrows.Append("<td class='cellBorder' align='right' " + clrsc3 + " name='B'>" + General.IndianCultureAmount(bal) + "</td>");
+                                    // The totals below add the split figures: here the paid cell's
+                                    // figure counts as the student's, so they add what is shown.
+                                    reimpaidamt = paidamt;
+                                    reimbal = 0;
                                 }
                                 // The per-row totals always use the split figures, including for
                                 // unsplit fee types. For those types the student committed amount
@@ -599,8 +603,6 @@ public partial class Feepayments_feereport : System.Web.UI.Page
                     }
                 }
                 sb.Append("</tr>");
-                sb.Append("</table></td></tr>");
-                sb.Append("</table>");
                 AmountInWords.AmountInWords objTakaWords = new AmountInWords.AmountInWords();
                 sb.Append("<tr>");
                 // The colspan is the number of distinct fee types plus seven.
@@ -617,6 +619,8 @@ public partial class Feepayments_feereport : System.Web.UI.Page
                 sb.Append("&nbsp;&nbsp;&nbsp;Reimbrusment:" + objTakaWords.ConvertIntoWords(Convert.ToDecimal(ftot[5])));
                 sb.Append("</b></td>");
                 sb.Append("</tr>");            
+                sb.Append("</table></td></tr>");
+                sb.Append("</table>");
                 sb.Append("</div>");
                                 
                 // The script argument passed here clears #divReport and calls ResizeIFrame.

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using Ajax;
 using System.Text;
 using System.Web;
@@ -307,8 +308,8 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
 
     /// <summary>
     /// This variant lays out one table per branch, with a column for each fee head returned in
-    /// table 3 and a TOTAL column. excludeScholars and excludePermission are accepted, but the
-    /// shown code only builds the permission filter string.
+    /// table 3 and a TOTAL column. excludeScholars leaves out scholarship students and
+    /// excludePermission the dues whose (permitted) due date is still ahead.
     /// </summary>
     [AjaxMethod]
     public string ShowDuesReportNew(int courseId, int branchId, int semesterId, int feeTypeId, string seatType, bool excludeScholars, bool excludePermission, int batch, int yearId, string yearName, string semName)
@@ -351,6 +352,7 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
                 }
             }
 
+            string excludeScholarship = (excludeScholars == true) ? " And Scholarship=false" : "";
             string excludePerm = (excludePermission == true) ? " And (DueDate<#" + General.ConvertUTCTimeToIndianTime() + "# Or DueDate Is Null)" : "";
 
             // When a batch is given, the batch number replaces the semester name in the heading.
@@ -390,7 +392,7 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
 
             for (int i = 0; i < arrBranchId.Length; i++)
             {
-                DataRow[] drBranchStudents = dtStudents.Select("BranchId=" + arrBranchId[i]);
+                DataRow[] drBranchStudents = dtStudents.Select("BranchId=" + arrBranchId[i] + excludeScholarship);
 
                 // A fresh array is created for each branch for the branch totals, while
                 // grandTotalRow spans all branches.
@@ -417,7 +419,7 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
                         {
                             // Only the first dues row for a student and head is shown. A student
                             // with no rows still gets a line of blank cells.
-                            DataRow[] drRevFee = dtStudDues.Select("StudentId=" + drStud["StudentId"].ToString() + " And RevenueId=" + drRevs["RevenueId"].ToString());
+                            DataRow[] drRevFee = dtStudDues.Select("StudentId=" + drStud["StudentId"].ToString() + " And RevenueId=" + drRevs["RevenueId"].ToString() + excludePerm);
                             
                             if (drRevFee.Length > 0)
                             {
@@ -530,8 +532,8 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
                 }
             }
 
-            // This version filters on the Permission column, unlike ShowDuesReportNew, which has
-            // no permission filter at all.
+            // This version filters on the Permission column, unlike ShowDuesReportNew, which
+            // filters on DueDate.
             string excludePerm = (excludePermission == true) ? " And (Permission<#" + General.ConvertUTCTimeToIndianTime() + "# Or Permission Is Null)" : "";
 
             semName = (batch == 0) ? semName : " BATCH " + batch;
@@ -574,9 +576,8 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
 
                 if (drBranchStudents.Length > 0)
                 {
-                    // cols + 5 is intended to cover the three leading columns, the heads and the
-                    // total.
-                    reportStr.Append("<tr class='reportHeading2WithBackground'><td align='left' colspan='" + (cols + 5) + "' class='cellBorder'>" + HttpUtility.HtmlEncode(arrBranchName[i]) + "</td></tr>");
+                    // cols + 3 covers the three leading columns, the heads and the total.
+                    reportStr.Append("<tr class='reportHeading2WithBackground'><td align='left' colspan='" + (cols + 3) + "' class='cellBorder'>" + HttpUtility.HtmlEncode(arrBranchName[i]) + "</td></tr>");
                     reportStr.Append(reportHeading.ToString());
 
                     slNo = 1;
@@ -605,7 +606,8 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
 
                                     if (drRevFee.Length > 0)
                                     {
-                                        double balance = System.Convert.ToDouble(drRevFee[0]["BalanceAmount"]);
+                                        // The rows are the head's dues of each year: all of them count.
+                                        double balance = drRevFee.Sum(drYearFee => System.Convert.ToDouble(drYearFee["BalanceAmount"]));
                                         rowHeading.Append("<td align='right' class='cellBorder'>" + string.Format("{0:0,0.00}", balance) + "</td>");
                                         rowTotal += balance;
                                         rowTotalArray[k] += balance;
@@ -797,10 +799,9 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
                 if (drRevs.Length > 0)
                 {
                     // A year's heading spans three cells per head. For example, 4 heads give
-                    // colspan 12. cols grows by only one per head, so it counts heads and not
-                    // cells.
+                    // colspan 12, and cols grows by the same 12 cells.
                     reportHeading.Append("<td colspan='" + System.Convert.ToString(drRevs.Length * 3) + "' class='cellBorder' align='center'>" + HttpUtility.HtmlEncode(arrYearName[i]) + "</td>");
-                    cols += drRevs.Length;
+                    cols += drRevs.Length * 3;
                     revCount = 0;
                     foreach (DataRow drRevDisplay in drRevs)
                     {
@@ -815,7 +816,7 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
                     if (arrYearId.Length > 1)
                     {
                         reportHeading.Append("<td class='cellBorder' colspan='3'>-</td>");
-                        cols++;
+                        cols += 3;
                     }
                 }
             }
@@ -916,8 +917,8 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
 
                 if (drBranchStudents.Length > 0)
                 {
-                    // cols + 5 is meant to span the whole row: cols starts at 3 and adds one per
-                    // head and one per year subtotal, plus the five leading columns.
+                    // cols + 5 spans the whole row: cols starts at the 3 total cells and adds three
+                    // per head and three per year subtotal, plus the five leading columns.
                     reportStr.Append("<tr class='reportHeading2WithBackground'><td align='left' colspan='" + (cols + 5) + "' class='cellBorder'>" + HttpUtility.HtmlEncode(arrBranchName[i]) + "</td></tr>");
 
                     reportStr.Append(reportHeading.ToString());
