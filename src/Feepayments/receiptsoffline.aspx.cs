@@ -36,11 +36,13 @@ public partial class Feepayments_receiptsoffline : System.Web.UI.Page
         StringBuilder sbMsg = new StringBuilder();
         if (Session["UserId"] != null)
         {
-            int userId = Convert.ToInt16(Session["UserId"]);
+            int userId = Convert.ToInt32(Session["UserId"]);
             string connectionString = String.Empty;
             string RollNo = string.Empty;
             string ReceiptNo = string.Empty;
             string adminNo = string.Empty;
+            if (fileExtension != ".xls" && fileExtension != ".xlsx")
+                return "<div>Only .xls and .xlsx files can be imported</div>";
             string Curpath = System.Web.HttpContext.Current.Server.MapPath("..\\TempPhotos") + "\\FR_" + Session.SessionID + fileExtension;
             string connectionStr = "Provider=Microsoft.Jet.OlEDB.4.0;data source=" + Curpath + ";Extended Properties='Excel 8.0;HDR=YES;ImportMixedTypes=Text;imex=1'";
             DataTable dtReceipts = new DataTable();
@@ -240,7 +242,9 @@ public partial class Feepayments_receiptsoffline : System.Web.UI.Page
                             }
                         }
 
-                        if (shawOnlyErrors)
+                        if (shawOnlyErrors && dtReceiptsNew.Rows.Count == 0)
+                            sbMsg.Append("<div>No data to save</div>");
+                        else if (shawOnlyErrors)
                         {
                             objAdmin = new NsCAPDAL.CAPAdminDAL();
                             string message = objAdmin.ImportFeeReceipts(dtReceiptsNew, dtDetails, userId);
@@ -282,7 +286,9 @@ public partial class Feepayments_receiptsoffline : System.Web.UI.Page
         StringBuilder sbMsg = new StringBuilder();
         if (Session["UserId"] != null)
         {
-            int userId = Convert.ToInt16(Session["UserId"]);
+            int userId = Convert.ToInt32(Session["UserId"]);
+            if (fileExtension != ".xls" && fileExtension != ".xlsx")
+                return "<div>Only .xls and .xlsx files can be imported</div>";
             string Curpath = System.Web.HttpContext.Current.Server.MapPath("..\\TempPhotos") + "\\FR_" + Session.SessionID + fileExtension;
             string connectionStr = "Provider=Microsoft.Jet.OlEDB.4.0;data source=" + Curpath + ";Extended Properties='Excel 8.0;HDR=YES;ImportMixedTypes=Text;imex=1'";
             DataTable dtExelData = new DataTable();
@@ -534,7 +540,7 @@ public partial class Feepayments_receiptsoffline : System.Web.UI.Page
         dt = objstor.GetRevenueHeads();
         foreach (DataRow dr in dt.Rows)
         {
-            str.Append("<tr><td class='cellBorder'>" + dr["RevenueName"].ToString() + "</td></tr>");
+            str.Append("<tr><td class='cellBorder'>" + HttpUtility.HtmlEncode(dr["RevenueName"].ToString()) + "</td></tr>");
         }
 
         str.Append("</table>");
