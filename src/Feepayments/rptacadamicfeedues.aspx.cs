@@ -50,7 +50,7 @@ public partial class Feepayments_rptacadamicfeedues : System.Web.UI.Page
 
             if (dt.Rows.Count>0)
             {
-                string title = (courseid==0?"COLLEGE":coursename) + " DUES FOR THE ACADAMIC YEAR- " + acadamicyear;
+                string title = (courseid==0?"COLLEGE":HttpUtility.HtmlEncode(coursename)) + " DUES FOR THE ACADAMIC YEAR- " + acadamicyear;
                 sb.Append("<div id='tblReport' style='background-color:White;width:1000px;overflow-x:scroll'>");
                 sb.Append("<table width='95%' cellpadding='2' cellspacing='0' class='reportTable'>");
                 sb.Append("<tr><td align='center'>" + General.ReportHead(title) + "</td></tr>");
@@ -60,7 +60,7 @@ public partial class Feepayments_rptacadamicfeedues : System.Web.UI.Page
                 sb.Append("<td class='headcellBorder'>Sl.No</td>");
                 sb.Append("<td class='headcellBorder'>Year</td>");
                 sb.Append("<td class='headcellBorder'>No.Of</br>Students</td>");
-                sb.Append("<td class='headcellBorder' colspan='9' align='center'>" +revenuenames.Trim().TrimEnd(',') + "</td>");
+                sb.Append("<td class='headcellBorder' colspan='9' align='center'>" +HttpUtility.HtmlEncode(revenuenames.Trim().TrimEnd(',')) + "</td>");
                 sb.Append("</tr>");
                 sb.Append("<tr class='reportHeading2WithBackground'>");
                 sb.Append("<td class='headcellBorder' colspan='3'>&nbsp;</td>");
@@ -92,12 +92,12 @@ public partial class Feepayments_rptacadamicfeedues : System.Web.UI.Page
                        
                         double[] arrTotal = new double[9];
                        
-                        sb.Append("<tr><td align='left' class='cellBorder' colspan='12'><b>" + arrcoursename[a] + "</b></td></tr>");
+                        sb.Append("<tr><td align='left' class='cellBorder' colspan='12'><b>" + HttpUtility.HtmlEncode(arrcoursename[a]) + "</b></td></tr>");
                         foreach (DataRow dr in drarr)
                         {
                             sb.Append("<tr>");
                             sb.Append("<td class='cellBorder'>" + slno + "</td>");
-                            sb.Append("<td align='left' class='cellBorder'>" + dr["yearandcoursename"].ToString() + "(" + dr["batch"].ToString() + ")</td>");
+                            sb.Append("<td align='left' class='cellBorder'>" + HttpUtility.HtmlEncode(dr["yearandcoursename"].ToString()) + "(" + dr["batch"].ToString() + ")</td>");
                             sb.Append("<td align='center' class='cellBorder'>" + dr["noofstudents"].ToString() + "</td>");
                             double studentcommit=0, studentpaid=0, reimcommit=0, reimpaid=0;
                             if (dr["studenttuitioncommit"] != DBNull.Value)
@@ -116,16 +116,16 @@ public partial class Feepayments_rptacadamicfeedues : System.Web.UI.Page
                             {
                                 reimpaid = Convert.ToDouble(dr["ratuitionpaid"]);
                             }
-                            sb.Append("<td class='cellBorder' align='center' style='color:Green'><span class='spanLink' onclick=\"onDetailsLinkClick("+arrcourseid[a]+","+acadamicyear+"," + dr["yearid"].ToString() + ",'" + revenueids + "','C')\"><u><b>" + General.IndianCultureAmount(studentcommit,false) + "</b></u></span></td>");
-                            sb.Append("<td class='cellBorder' align='center' style='color:Green'><span class='spanLink' onclick=\"onDetailsLinkClick(" + arrcourseid[a] + "," + acadamicyear + "," + dr["yearid"].ToString() + ",'" + revenueids + "','E')\"><u><b>" + General.IndianCultureAmount(reimcommit, false) + "</b></u></span></td>");
+                            sb.Append("<td class='cellBorder' align='center' style='color:Green'><span class='spanLink' onclick=\"onDetailsLinkClick("+arrcourseid[a]+","+acadamicyear+"," + dr["yearid"].ToString() + ",'" + HttpUtility.HtmlEncode(HttpUtility.JavaScriptStringEncode(revenueids)) + "','C')\"><u><b>" + General.IndianCultureAmount(studentcommit,false) + "</b></u></span></td>");
+                            sb.Append("<td class='cellBorder' align='center' style='color:Green'><span class='spanLink' onclick=\"onDetailsLinkClick(" + arrcourseid[a] + "," + acadamicyear + "," + dr["yearid"].ToString() + ",'" + HttpUtility.HtmlEncode(HttpUtility.JavaScriptStringEncode(revenueids)) + "','E')\"><u><b>" + General.IndianCultureAmount(reimcommit, false) + "</b></u></span></td>");
                             sb.Append("<td class='cellBorder' align='center' style='color:Green'>" + General.IndianCultureAmount(studentcommit+reimcommit,false) + "</td>");
 
                             sb.Append("<td class='cellBorder' align='center' style='color:Blue'>" + General.IndianCultureAmount(studentpaid,false) + "</td>");
                             sb.Append("<td class='cellBorder' align='center' style='color:Blue'>" + General.IndianCultureAmount(reimpaid,false) + "</td>");
                             sb.Append("<td class='cellBorder' align='center' style='color:Blue'>" + General.IndianCultureAmount(studentpaid+reimpaid,false) + "</td>");
 
-                            sb.Append("<td class='cellBorder' align='center' style='color:Red'><span class='spanLink' onclick=\"onDetailsLinkClick(" + arrcourseid[a] + "," + acadamicyear + "," + dr["yearid"].ToString() + ",'" + revenueids + "','S')\"><u><b>" + General.IndianCultureAmount(studentcommit - studentpaid,false) + "</b></u></span></td>");
-                            sb.Append("<td class='cellBorder' align='center' style='color:Red'><span class='spanLink' onclick=\"onDetailsLinkClick(" + arrcourseid[a] + "," + acadamicyear + "," + dr["yearid"].ToString() + ",'" + revenueids + "','R')\"><u><b>" + General.IndianCultureAmount(reimcommit - reimpaid,false) + "</b></u></span></td>");
+                            sb.Append("<td class='cellBorder' align='center' style='color:Red'><span class='spanLink' onclick=\"onDetailsLinkClick(" + arrcourseid[a] + "," + acadamicyear + "," + dr["yearid"].ToString() + ",'" + HttpUtility.HtmlEncode(HttpUtility.JavaScriptStringEncode(revenueids)) + "','S')\"><u><b>" + General.IndianCultureAmount(studentcommit - studentpaid,false) + "</b></u></span></td>");
+                            sb.Append("<td class='cellBorder' align='center' style='color:Red'><span class='spanLink' onclick=\"onDetailsLinkClick(" + arrcourseid[a] + "," + acadamicyear + "," + dr["yearid"].ToString() + ",'" + HttpUtility.HtmlEncode(HttpUtility.JavaScriptStringEncode(revenueids)) + "','R')\"><u><b>" + General.IndianCultureAmount(reimcommit - reimpaid,false) + "</b></u></span></td>");
                             sb.Append("<td class='cellBorder' align='center' style='color:Red'>" + General.IndianCultureAmount((studentcommit-studentpaid)+(reimcommit-reimpaid),false) + "</td>");
                             arrTotal[0] += studentcommit;
                             arrTotal[1] += reimcommit;
@@ -142,7 +142,7 @@ public partial class Feepayments_rptacadamicfeedues : System.Web.UI.Page
                             slno++;
                         }
                         sb.Append("<tr>");
-                            sb.Append("<td class='cellBorder' colspan='3' align='right'><b>" + ((courseid==0)?arrcoursename[a]+"  Total":"Total") + "</b></td>");
+                            sb.Append("<td class='cellBorder' colspan='3' align='right'><b>" + ((courseid==0)?HttpUtility.HtmlEncode(arrcoursename[a])+"  Total":"Total") + "</b></td>");
                        
                             for (int i = 0; i < arrTotal.Length; i++)
                             {
@@ -238,10 +238,10 @@ public partial class Feepayments_rptacadamicfeedues : System.Web.UI.Page
                   
                     sb.Append("<tr>");
                     sb.Append("<td class='cellBorder'>" + slno + "</td>");
-                    sb.Append("<td class='cellBorder' align='left'>" + dr["rollno"].ToString() + "</td>");
-                    sb.Append("<td class='cellBorder' align='left'>" + dr["studentname"].ToString() + "</td>");
-                    sb.Append("<td class='cellBorder' align='left'>" + dr["semestername"].ToString() + "</td>");
-                    sb.Append("<td class='cellBorder' align='left'>" + dr["branch"].ToString() + "</td>");
+                    sb.Append("<td class='cellBorder' align='left'>" + HttpUtility.HtmlEncode(dr["rollno"].ToString()) + "</td>");
+                    sb.Append("<td class='cellBorder' align='left'>" + HttpUtility.HtmlEncode(dr["studentname"].ToString()) + "</td>");
+                    sb.Append("<td class='cellBorder' align='left'>" + HttpUtility.HtmlEncode(dr["semestername"].ToString()) + "</td>");
+                    sb.Append("<td class='cellBorder' align='left'>" + HttpUtility.HtmlEncode(dr["branch"].ToString()) + "</td>");
                    
                     sb.Append("<td class='cellBorder' align='right'>" + General.IndianCultureAmount(commitedamount, false) + "</td>");
                     if (searchby == "S" || searchby == "R")
