@@ -93,7 +93,7 @@ public partial class Feepayments_rptfeecollection : System.Web.UI.Page, IRequire
                                 if (selData2.Length > 0)
                                 {
                                     string semesterData = dr3["SemesterName"].ToString() + " " + arrastrBranches[j];
-                                    str.Append(@"<tr class='reportHeading2WithBackground' align='left'><td colspan='8' class='cellBorder'>" + semesterData + "</td></tr>");
+                                    str.Append(@"<tr class='reportHeading2WithBackground' align='left'><td colspan='8' class='cellBorder'>" + HttpUtility.HtmlEncode(semesterData) + "</td></tr>");
                                     int slNo = 1;
                                     double subtotal = 0;
                                     foreach (DataRow dr2 in selData2)
@@ -103,17 +103,17 @@ public partial class Feepayments_rptfeecollection : System.Web.UI.Page, IRequire
                                         {
                                             str.Append("<tr  align='left'>");
                                             str.Append("<td class='cellBorder'>" + slNo + "</td>");
-                                            str.Append("<td class='cellBorder'><u><span class='spanLink' onclick=\"_showFeeCard('"+dr2["RollNo"].ToString()+"')\">" + dr2["RollNo"].ToString() + "</span></u></td>");
-                                            str.Append("<td class='cellBorder'>" + dr2["StudentName"].ToString() + "</td>");
+                                            str.Append("<td class='cellBorder'><u><span class='spanLink' onclick=\"_showFeeCard('"+HttpUtility.HtmlEncode(HttpUtility.JavaScriptStringEncode(dr2["RollNo"].ToString()))+"')\">" + HttpUtility.HtmlEncode(dr2["RollNo"].ToString()) + "</span></u></td>");
+                                            str.Append("<td class='cellBorder'>" + HttpUtility.HtmlEncode(dr2["StudentName"].ToString()) + "</td>");
                                             double amt = Convert.ToDouble(feerow["Amount"]);
                                             subtotal += amt;
                                             feepartTotal += amt;
                                             totalAmount += amt;
                                             str.Append("<td align='right' class='cellBorder'>" + String.Format("{0:0,0.00}", amt) + "</td>");
-                                            str.Append("<td class='cellBorder'>&nbsp;" + feerow["ReceiptNo"].ToString() + "</td>");
+                                            str.Append("<td class='cellBorder'>&nbsp;" + HttpUtility.HtmlEncode(feerow["ReceiptNo"].ToString()) + "</td>");
                                             str.Append("<td class='cellBorder'>&nbsp;" + feerow["PaidDate"].ToString() + "</td>");
-                                            str.Append("<td class='cellBorder'>&nbsp;" + feerow["DDOrChequeNo"].ToString() + "</td>");
-                                            str.Append("<td class='cellBorder'>&nbsp;" + feerow["BankName"].ToString() + " " + feerow["Branch"].ToString() + "</td>");
+                                            str.Append("<td class='cellBorder'>&nbsp;" + HttpUtility.HtmlEncode(feerow["DDOrChequeNo"].ToString()) + "</td>");
+                                            str.Append("<td class='cellBorder'>&nbsp;" + HttpUtility.HtmlEncode(feerow["BankName"].ToString() + " " + feerow["Branch"].ToString()) + "</td>");
                                             str.Append("</tr>");
                                             slNo = slNo + 1;
                                         }
@@ -195,7 +195,7 @@ public partial class Feepayments_rptfeecollection : System.Web.UI.Page, IRequire
                     DataRow[] temp = dtFees.Select(@"revenueid=" + row["revenueid"].ToString());
                     if (temp.Length > 0)
                     {
-                        str.Append(@"<td class='headcellBorder'>" + row["revenuename"].ToString() + "</td>");
+                        str.Append(@"<td class='headcellBorder'>" + HttpUtility.HtmlEncode(row["revenuename"].ToString()) + "</td>");
                         row["flag"] = 1;
                     }
                     else
@@ -223,20 +223,20 @@ public partial class Feepayments_rptfeecollection : System.Web.UI.Page, IRequire
                             DataRow[] tempDataStudents = dtStudents.Select(@"studentid=" + dr["studentid"].ToString());
                             str.Append("<tr>");
                             str.Append(@"<td class='cellBorder'>" + serial + "</td>");
-                            str.Append("<td class='cellBorder'>" + dr["receiptno"].ToString() + "</td>");
+                            str.Append("<td class='cellBorder'>" + HttpUtility.HtmlEncode(dr["receiptno"].ToString()) + "</td>");
                             str.Append("<td class='cellBorder'>" + dr["paiddate"].ToString() + "</td>");
                             if (tempDataStudents.Length > 0)
                             {
-                                str.Append("<td align='left' class='cellBorder'>" + tempDataStudents[0]["rollno"].ToString() + "</td>");
-                                str.Append("<td align='left' class='cellBorder'>" + tempDataStudents[0]["studentname"].ToString() + "</td>");
+                                str.Append("<td align='left' class='cellBorder'>" + HttpUtility.HtmlEncode(tempDataStudents[0]["rollno"].ToString()) + "</td>");
+                                str.Append("<td align='left' class='cellBorder'>" + HttpUtility.HtmlEncode(tempDataStudents[0]["studentname"].ToString()) + "</td>");
                             }
                             else
                             {
-                                str.Append("<td class='cellBorder'>-</td><td class='cellBorder'>-</td>");
-                                str.Append("<td class='cellBorder'>" + dr["receivedfrom"].ToString() + "</td><td class='cellBorder'>" + dr["receivedfrom"].ToString() + "</td>");
+                                str.Append("<td class='cellBorder'>-</td>");
+                                str.Append("<td class='cellBorder'>" + HttpUtility.HtmlEncode(dr["receivedfrom"].ToString()) + "</td>");
                             }
-                            str.Append("<td class='cellBorder'>" + dr["paymentmethod"].ToString() + "</td>");
-                            str.Append("<td class='cellBorder'>" + dr["narration"].ToString() + "</td>");
+                            str.Append("<td class='cellBorder'>" + HttpUtility.HtmlEncode(dr["paymentmethod"].ToString()) + "</td>");
+                            str.Append("<td class='cellBorder'>" + HttpUtility.HtmlEncode(dr["narration"].ToString()) + "</td>");
                             double total = 0;
                             int JJ = 0;
                             foreach (DataRow ro in dtRevenues.Rows)
