@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
@@ -26,7 +27,7 @@ public partial class Feepayments_rptfeecollection : System.Web.UI.Page
         sb.Append("<table width='90%' class='popupTable' cellspacing='0'>");
         foreach (DataRow drRev in dtrevenues.Rows)
         {
-            sb.Append("<tr style='color:#99552b;background-color:#F7F7DE'><td colspan='" + (noOfRevenues+3).ToString() + "' align='center' style='font-weight:bold'>" + drRev["RevenueName"].ToString() + "</td></tr>");
+            sb.Append("<tr style='color:#99552b;background-color:#F7F7DE'><td colspan='" + (noOfRevenues+3).ToString() + "' align='center' style='font-weight:bold'>" + HttpUtility.HtmlEncode(drRev["RevenueName"].ToString()) + "</td></tr>");
             sb.Append("<tr class='gvHeaderStyle'>");
             sb.Append("<td style='width:4%'>Sl.No</td>");
             sb.Append("<td style='width:20%' align='left'>Fee Name</td>");
@@ -34,7 +35,7 @@ public partial class Feepayments_rptfeecollection : System.Web.UI.Page
             {
                 if (drRev["RevenueId"].ToString() == dr["RevenueId"].ToString())
                 {
-                    sb.Append("<td align='right'>" + dr["FeeTypeName"].ToString() + "</td>");
+                    sb.Append("<td align='right'>" + HttpUtility.HtmlEncode(dr["FeeTypeName"].ToString()) + "</td>");
                 }
             }
             sb.Append("<td style='width:10%' align='right'>Total</td>");
@@ -46,7 +47,7 @@ public partial class Feepayments_rptfeecollection : System.Web.UI.Page
                 {
                     sb.Append("<tr>");
                     sb.Append("<td>" + sno.ToString() + ".</td>");
-                    sb.Append("<td align='left'>" + dr["FeeDesc"].ToString() + "</td>");
+                    sb.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["FeeDesc"].ToString()) + "</td>");
                     foreach (DataRow dh in dtheads.Rows)
                     {
                         if (drRev["RevenueId"].ToString() == dh["RevenueId"].ToString())
@@ -91,7 +92,7 @@ public partial class Feepayments_rptfeecollection : System.Web.UI.Page
     
         foreach(DataRow dt in dtrevenues.Rows )
         {
-           sb.Append("<tr style='color:#99552b;background-color:#F7F7DE'><td colspan='"+(noOfRevenue+3).ToString()+"' align='center' style='font-weight:bold'>"+dt["RevenueName"].ToString()+"</td></tr>");
+           sb.Append("<tr style='color:#99552b;background-color:#F7F7DE'><td colspan='"+(noOfRevenue+3).ToString()+"' align='center' style='font-weight:bold'>"+HttpUtility.HtmlEncode(dt["RevenueName"].ToString())+"</td></tr>");
         sb.Append("<tr class='gvHeaderStyle'>"); 
         sb.Append("<td style='width:4%'>Sl.No</td>");
         sb.Append("<td style='width:20%' align='left'>Name of the Student</td>");
@@ -99,7 +100,7 @@ public partial class Feepayments_rptfeecollection : System.Web.UI.Page
         {
             if (dt["RevenueId"].ToString() == drHead["RevenueId"].ToString())
             {
-                sb.Append("<td align='right'>" + drHead["FeeTypeName"].ToString() + "</td>");
+                sb.Append("<td align='right'>" + HttpUtility.HtmlEncode(drHead["FeeTypeName"].ToString()) + "</td>");
             }
         }
             sb.Append("<td style='width:10%' align='right'>Total</td>");
@@ -112,7 +113,7 @@ public partial class Feepayments_rptfeecollection : System.Web.UI.Page
 
                     sb.Append("<tr>");
                     sb.Append("<td>" + sno.ToString() + ".</td>");
-                    sb.Append("<td align='left'>" + dr["StudentName"].ToString() + "</td>");
+                    sb.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["StudentName"].ToString()) + "</td>");
                     foreach (DataRow dtH in dtheads.Rows)
                     {
                         if (dt["RevenueId"].ToString() == dtH["RevenueId"].ToString())
