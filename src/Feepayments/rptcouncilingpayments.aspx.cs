@@ -52,7 +52,7 @@ public partial class Feepayments_rptcouncilingpayments : System.Web.UI.Page
             DataTable dtBranches = objAdmin.GetBranches(courseId).Tables[0];
             foreach (DataRow dr in dtBranches.Rows)
             {
-                html.Append("<option value='" + dr["BranchId"].ToString() + "'>" + dr["Branch"].ToString() + "</option>");
+                html.Append("<option value='" + dr["BranchId"].ToString() + "'>" + HttpUtility.HtmlEncode(dr["Branch"].ToString()) + "</option>");
             }
         }
         html.Append("</select>");
@@ -74,7 +74,7 @@ public partial class Feepayments_rptcouncilingpayments : System.Web.UI.Page
             {
                 html.Append("<div id='tblReport' style='background-color:White'>");
                 html.Append("<table width='98%' border='1'>");
-                string headOfReport = "COUNCILING PAYMENTS FOR BATCH " + batch + (branchName == "-" ? "" : branchName);
+                string headOfReport = "COUNCILING PAYMENTS FOR BATCH " + batch + (branchName == "-" ? "" : HttpUtility.HtmlEncode(branchName));
                 html.Append("<tr><td>" + General.ReportHead(headOfReport) + "</td></tr>");
                 html.Append("<tr><td>");
                 html.Append("<table  width='100%' border='1' cellpadding='2'>");
@@ -98,15 +98,15 @@ public partial class Feepayments_rptcouncilingpayments : System.Web.UI.Page
                         int subTotal = 0;
                         intColSpan = branchName == "" ? 3 : 2;
                         html.Append("<tr><td class='reportHeading1' align='right'>DD.Details</td>");
-                        html.Append("<td align='left' class='reportData1' colspan='" + intColSpan + "'>" + dr["DDNo"].ToString() + ", " + dr["DDDate"].ToString() + ", " + dr["BankName"].ToString() + "</td>");
+                        html.Append("<td align='left' class='reportData1' colspan='" + intColSpan + "'>" + HttpUtility.HtmlEncode(dr["DDNo"].ToString()) + ", " + dr["DDDate"].ToString() + ", " + HttpUtility.HtmlEncode(dr["BankName"].ToString()) + "</td>");
                         html.Append("</tr>");
                         foreach (DataRow drPayment in payments)
                         {
                             html.Append("<tr class='reportData2' align='left'>");
-                            html.Append("<td>" + srno + "</td><td>" + drPayment["RollNo"].ToString() + "</td><td>" + drPayment["StudentName"].ToString() + "</td>");
+                            html.Append("<td>" + srno + "</td><td>" + HttpUtility.HtmlEncode(drPayment["RollNo"].ToString()) + "</td><td>" + HttpUtility.HtmlEncode(drPayment["StudentName"].ToString()) + "</td>");
                             if (branchName == "")
                             {
-                                html.Append("<td>" + drPayment["Branch"].ToString() + "</td>");
+                                html.Append("<td>" + HttpUtility.HtmlEncode(drPayment["Branch"].ToString()) + "</td>");
                             }
                             subTotal += System.Convert.ToInt32(drPayment["Amount"]);
                             html.Append("<td align='right'>" + string.Format("{0:0,0.00}", drPayment["Amount"]) + "</td>");
@@ -165,7 +165,7 @@ public partial class Feepayments_rptcouncilingpayments : System.Web.UI.Page
                 DataTable dtUniqueBranches = dvUniqueBranches.ToTable(true, new string[] { "Branch" });
                 foreach (DataRow branch in dtUniqueBranches.Rows)
                 {
-                    html.Append("<tr class='reportHeading2'><td align='left' colspan='7'>Branch : " + branch["Branch"].ToString() + "</td></tr>");
+                    html.Append("<tr class='reportHeading2'><td align='left' colspan='7'>Branch : " + HttpUtility.HtmlEncode(branch["Branch"].ToString()) + "</td></tr>");
                     DataRow[] drsBranch = dtPayments.Select("Branch='" + branch["Branch"].ToString() + "'");
                     int srno = 1;
                     double subTotal = 0;
@@ -176,10 +176,10 @@ public partial class Feepayments_rptcouncilingpayments : System.Web.UI.Page
                         if (drPayments.Length > 0)
                         {
                             html.Append("<tr class='reportData2' align='left'><td>" + srno + "</td>");
-                            html.Append("<td>" + drbranch["RollNo"].ToString() + "</td><td>" + drbranch["StudentName"].ToString() + "</td>");
-                            html.Append("<td>" + drPayments[0]["DDNo"].ToString() + "</td>");
+                            html.Append("<td>" + HttpUtility.HtmlEncode(drbranch["RollNo"].ToString()) + "</td><td>" + HttpUtility.HtmlEncode(drbranch["StudentName"].ToString()) + "</td>");
+                            html.Append("<td>" + HttpUtility.HtmlEncode(drPayments[0]["DDNo"].ToString()) + "</td>");
                             html.Append("<td>" + drPayments[0]["DDDate"].ToString() + "</td>");
-                            html.Append("<td>" + drPayments[0]["BankName"].ToString() + "</td>");
+                            html.Append("<td>" + HttpUtility.HtmlEncode(drPayments[0]["BankName"].ToString()) + "</td>");
                             subTotal += System.Convert.ToDouble(drbranch["Amount"]);
                             html.Append("<td align='right'>" + string.Format("{0:0,0.00}", drbranch["Amount"]) + "</td>");
                             html.Append("</tr>");
