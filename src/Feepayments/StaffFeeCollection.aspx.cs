@@ -45,7 +45,7 @@ public partial class Feepayments_StaffFeeCollection : System.Web.UI.Page
             htmlFeeCollection.Append("<option value='-'>-All-</option>");
             foreach (DataRow drStaffRow in dtStaffList.Rows)
             {
-                htmlFeeCollection.Append("<option value='" + drStaffRow[0].ToString() + "' " + (employeecode == drStaffRow[0].ToString() ? "selected='selected'" : "") + ">" + drStaffRow[1].ToString() + "</option>"); 
+                htmlFeeCollection.Append("<option value='" + HttpUtility.HtmlEncode(drStaffRow[0].ToString()) + "' " + (employeecode == drStaffRow[0].ToString() ? "selected='selected'" : "") + ">" + HttpUtility.HtmlEncode(drStaffRow[1].ToString()) + "</option>"); 
             }
             htmlFeeCollection.Append("</select></td></tr>");
             htmlFeeCollection.Append("</table><br/>");
@@ -68,8 +68,8 @@ public partial class Feepayments_StaffFeeCollection : System.Web.UI.Page
             foreach (DataRow drStaffs in drStaff)
             {
                 DataRow[] drFeeList = dtFeeList.Select(" [Employee Code] ='" + drStaffs[0].ToString() + "'","dop");
-                htmlFeeCollection.Append("<tr class='reportHeading2WithBackground'><td colspan='2' align='right' class='cellBorder'>EMPLOYEE CODE</td><td align='right' class='cellBorder'>" + string.Format("{0:0,0.00}", drStaffs[0].ToString()) + "</td>");
-                htmlFeeCollection.Append("<td colspan='2' align='right' class='cellBorder'>EMPLOYEE NAME</td><td colspan='2' align='right' class='cellBorder'>" + string.Format("{0:0,0.00}", drStaffs[1].ToString()) + "</td>");
+                htmlFeeCollection.Append("<tr class='reportHeading2WithBackground'><td colspan='2' align='right' class='cellBorder'>EMPLOYEE CODE</td><td align='right' class='cellBorder'>" + string.Format("{0:0,0.00}", HttpUtility.HtmlEncode(drStaffs[0].ToString())) + "</td>");
+                htmlFeeCollection.Append("<td colspan='2' align='right' class='cellBorder'>EMPLOYEE NAME</td><td colspan='2' align='right' class='cellBorder'>" + string.Format("{0:0,0.00}", HttpUtility.HtmlEncode(drStaffs[1].ToString())) + "</td>");
                 htmlFeeCollection.Append("</tr>");
                 htmlFeeCollection.Append("<tr align='left' class='reportHeading2WithBackground'><td class='cellBorder'>Receipt No</td>");
                 htmlFeeCollection.Append("<td align='left' class='cellBorder'>Payment Date</td><td class='cellBorder'>Roll.No</td><td class='cellBorder'>Student Name</td><td class='cellBorder'>Fee Types</td><td class='cellBorder'>Amounts Paid</td><td class='cellBorder'>Payment Method</td>");
@@ -79,16 +79,16 @@ public partial class Feepayments_StaffFeeCollection : System.Web.UI.Page
                 for (int i = 0; i < drFeeList.Length; i++)
                 {
                     htmlFeeCollection.Append("<tr  align='left'>");
-                    htmlFeeCollection.Append("<td class='cellBorder'>" + drFeeList[i][2].ToString() + "</td>");
+                    htmlFeeCollection.Append("<td class='cellBorder'>" + HttpUtility.HtmlEncode(drFeeList[i][2].ToString()) + "</td>");
                     htmlFeeCollection.Append("<td class='cellBorder'>" + drFeeList[i][3].ToString() + "</td>");
-                    htmlFeeCollection.Append("<td class='cellBorder'>" + drFeeList[i][12].ToString() + "</td>");
-                    htmlFeeCollection.Append("<td class='cellBorder'>" + drFeeList[i][4].ToString() + "</td>");
-                    htmlFeeCollection.Append("<td class='cellBorder'>" + drFeeList[i][5].ToString() + "</td>");
+                    htmlFeeCollection.Append("<td class='cellBorder'>" + HttpUtility.HtmlEncode(drFeeList[i][12].ToString()) + "</td>");
+                    htmlFeeCollection.Append("<td class='cellBorder'>" + HttpUtility.HtmlEncode(drFeeList[i][4].ToString()) + "</td>");
+                    htmlFeeCollection.Append("<td class='cellBorder'>" + HttpUtility.HtmlEncode(drFeeList[i][5].ToString()) + "</td>");
                     htmlFeeCollection.Append("<td class='cellBorder'>" + drFeeList[i][6].ToString() + "</td>");
-                    htmlFeeCollection.Append("<td class='cellBorder'>" + drFeeList[i][7].ToString() + "</td>");
-                    htmlFeeCollection.Append("<td class='cellBorder'>" + drFeeList[i][8].ToString() + "</td>");
-                    htmlFeeCollection.Append("<td class='cellBorder'>" + drFeeList[i][9].ToString() + "</td>");
-                    htmlFeeCollection.Append("<td class='cellBorder'>" + drFeeList[i][10].ToString() + "</td>");
+                    htmlFeeCollection.Append("<td class='cellBorder'>" + HttpUtility.HtmlEncode(drFeeList[i][7].ToString()) + "</td>");
+                    htmlFeeCollection.Append("<td class='cellBorder'>" + HttpUtility.HtmlEncode(drFeeList[i][8].ToString()) + "</td>");
+                    htmlFeeCollection.Append("<td class='cellBorder'>" + HttpUtility.HtmlEncode(drFeeList[i][9].ToString()) + "</td>");
+                    htmlFeeCollection.Append("<td class='cellBorder'>" + HttpUtility.HtmlEncode(drFeeList[i][10].ToString()) + "</td>");
                     htmlFeeCollection.Append("<td class='cellBorder'>" + drFeeList[i][11].ToString() + "</td>");
                     htmlFeeCollection.Append("</tr>");
                     string[] strAmt = drFeeList[i][6].ToString().Split(',');
@@ -152,8 +152,8 @@ public partial class Feepayments_StaffFeeCollection : System.Web.UI.Page
                     bankPerEmployee = 0;
                     sbStudentFees.Append("<tr>");
                     sbStudentFees.Append("<td align='center' class='cellBorder'>" + SI + "</td>");
-                    sbStudentFees.Append("<td align='left' class='cellBorder'>" + dr[0] + "</td>");
-                    sbStudentFees.Append("<td align='left' class='cellBorder'>" + dr[1] + "</td>");
+                    sbStudentFees.Append("<td align='left' class='cellBorder'>" + HttpUtility.HtmlEncode(dr[0].ToString()) + "</td>");
+                    sbStudentFees.Append("<td align='left' class='cellBorder'>" + HttpUtility.HtmlEncode(dr[1].ToString()) + "</td>");
                     DataRow [] drs = dtFeeList.Select("[Employee Code]='" + dr[0].ToString() + "' and [payment method]<>'Cash'");
                     foreach (DataRow dr1 in drs)
                     {
