@@ -87,7 +87,7 @@ public partial class Feepayments_rptcouncilingpayments : System.Web.UI.Page
                 html.Append("<td align='right'>Amount</td>");
                 html.Append("</tr>");
                 int srno = 1;
-                int N_intTotalStudents = 0;
+                double N_intTotalStudents = 0;
                 int intColSpan = 0;
 
                 foreach (DataRow dr in dtRecords.Rows)
@@ -95,7 +95,7 @@ public partial class Feepayments_rptcouncilingpayments : System.Web.UI.Page
                     DataRow[] payments = dtPayments.Select("SerialNo=" + dr["SerialNo"].ToString());
                     if (payments.Length > 0)
                     {
-                        int subTotal = 0;
+                        double subTotal = 0;
                         intColSpan = branchName == "" ? 3 : 2;
                         html.Append("<tr><td class='reportHeading1' align='right'>DD.Details</td>");
                         html.Append("<td align='left' class='reportData1' colspan='" + intColSpan + "'>" + HttpUtility.HtmlEncode(dr["DDNo"].ToString()) + ", " + dr["DDDate"].ToString() + ", " + HttpUtility.HtmlEncode(dr["BankName"].ToString()) + "</td>");
@@ -108,7 +108,7 @@ public partial class Feepayments_rptcouncilingpayments : System.Web.UI.Page
                             {
                                 html.Append("<td>" + HttpUtility.HtmlEncode(drPayment["Branch"].ToString()) + "</td>");
                             }
-                            subTotal += System.Convert.ToInt32(drPayment["Amount"]);
+                            subTotal += System.Convert.ToDouble(drPayment["Amount"]);
                             html.Append("<td align='right'>" + string.Format("{0:0,0.00}", drPayment["Amount"]) + "</td>");
                             html.Append("</tr>");
                             srno++;
@@ -166,7 +166,7 @@ public partial class Feepayments_rptcouncilingpayments : System.Web.UI.Page
                 foreach (DataRow branch in dtUniqueBranches.Rows)
                 {
                     html.Append("<tr class='reportHeading2'><td align='left' colspan='7'>Branch : " + HttpUtility.HtmlEncode(branch["Branch"].ToString()) + "</td></tr>");
-                    DataRow[] drsBranch = dtPayments.Select("Branch='" + branch["Branch"].ToString() + "'");
+                    DataRow[] drsBranch = dtPayments.Select("Branch='" + branch["Branch"].ToString().Replace("'", "''") + "'");
                     int srno = 1;
                     double subTotal = 0;
 
