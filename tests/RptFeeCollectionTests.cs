@@ -45,12 +45,26 @@ public class RptFeeCollectionTests
     {
         var site = Open();
         string totals = site.Ajax(Page, "ShowTotalFeeCollections", 500, 0, 0, "01/03/2019", "31/03/2019");
-        Assert.Contains("<td align='left'>I Year Fee</td><td align='right'>30100.00</td><td align='right'>30100</td>", totals);
-        Assert.Contains("<td align='left'>II Year Fee</td><td align='right'>500.00</td><td align='right'>700.00</td><td align='right'>1200</td>", totals);
+        Assert.Contains("<td align='left'>I Year Fee</td><td align='right'>30100.00</td><td align='right'>30100.00</td>", totals);
+        Assert.Contains("<td align='left'>II Year Fee</td><td align='right'>500.00</td><td align='right'>700.00</td><td align='right'>1200.00</td>", totals);
 
         string students = site.Ajax(Page, "ShowStudents", 500, 500, 0, "01/03/2019", "31/03/2019");
-        Assert.Contains("<td align='left'>Anil Kumar</td><td align='right'>10100.00</td><td align='right'>10100</td>", students);
-        Assert.Contains("<td align='left'>Chandra Sekhar</td><td align='right'>500.00</td><td align='right'>700.00</td><td align='right'>1200</td>", students);
+        Assert.Contains("<td align='left'>Anil Kumar</td><td align='right'>10100.00</td><td align='right'>10100.00</td>", students);
+        Assert.Contains("<td align='left'>Chandra Sekhar</td><td align='right'>500.00</td><td align='right'>700.00</td><td align='right'>1200.00</td>", students);
         Assert.DoesNotContain("Bhavana Reddy", students); // another branch
+    }
+
+    [Fact]
+    public void StoredNamesShowAsTextAndPaiseAreKept()
+    {
+        var site = Open();
+        string report = site.Ajax(Page, "FeeCollectionReport", "0", "01/05/2017", "31/05/2017", "", "1700,", "Commerce & Law,");
+        Assert.Contains("<td align='left' class='cellBorder'>B7001</td><td align='left' class='cellBorder'>D&#39;Souza &amp; Sons</td><td class='cellBorder'>Cash</td>"
+            + "<td class='cellBorder'>fee &lt; 500 &amp; bus</td>", report);
+        string totals = site.Ajax(Page, "ShowTotalFeeCollections", 1700, 0, 0, "01/05/2017", "31/05/2017");
+        Assert.Contains("<td align='right'>Lab &amp; Library Fee</td>", totals);
+        Assert.Contains("<td align='left'>I Year Fee</td><td align='right'>300.75</td><td align='right'>300.75</td>", totals);
+        Assert.Contains("<td align='left'>D&#39;Souza &amp; Sons</td><td align='right'>100.50</td><td align='right'>100.50</td>",
+            site.Ajax(Page, "ShowStudents", 1700, 0, 0, "01/05/2017", "31/05/2017"));
     }
 }

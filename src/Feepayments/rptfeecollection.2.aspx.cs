@@ -23,11 +23,10 @@ public partial class Feepayments_rptfeecollection : System.Web.UI.Page
         DataTable dtfees = ds.Tables[0];
         DataTable dtheads = ds.Tables[1];
         DataTable dtrevenues = ds.Tables[2];
-        int noOfRevenues = dtrevenues.Rows.Count;
         sb.Append("<table width='90%' class='popupTable' cellspacing='0'>");
         foreach (DataRow drRev in dtrevenues.Rows)
         {
-            sb.Append("<tr style='color:#99552b;background-color:#F7F7DE'><td colspan='" + (noOfRevenues+3).ToString() + "' align='center' style='font-weight:bold'>" + HttpUtility.HtmlEncode(drRev["RevenueName"].ToString()) + "</td></tr>");
+            sb.Append("<tr style='color:#99552b;background-color:#F7F7DE'><td colspan='" + (dtheads.Select("RevenueId=" + drRev["RevenueId"]).Length+3).ToString() + "' align='center' style='font-weight:bold'>" + HttpUtility.HtmlEncode(drRev["RevenueName"].ToString()) + "</td></tr>");
             sb.Append("<tr class='gvHeaderStyle'>");
             sb.Append("<td style='width:4%'>Sl.No</td>");
             sb.Append("<td style='width:20%' align='left'>Fee Name</td>");
@@ -62,7 +61,7 @@ public partial class Feepayments_rptfeecollection : System.Web.UI.Page
                             }
                         }
                     }
-                    int Total = Convert.ToInt32(dr["TOTAL"]) ;
+                    decimal Total = Convert.ToDecimal(dr["TOTAL"]) ;
                     sb.Append("<td align='right'>" + Total.ToString() + "</td>");
                     sb.Append("</tr>");
                     sno++;
@@ -87,12 +86,11 @@ public partial class Feepayments_rptfeecollection : System.Web.UI.Page
         DataTable dtfees = ds.Tables[0];
         DataTable dtheads = ds.Tables[1];
         DataTable dtrevenues = ds.Tables[2];
-        int noOfRevenue = dtrevenues.Rows.Count;
         sb.Append("<table width='90%' class='popupTable' cellspacing='0'>");
     
         foreach(DataRow dt in dtrevenues.Rows )
         {
-           sb.Append("<tr style='color:#99552b;background-color:#F7F7DE'><td colspan='"+(noOfRevenue+3).ToString()+"' align='center' style='font-weight:bold'>"+HttpUtility.HtmlEncode(dt["RevenueName"].ToString())+"</td></tr>");
+           sb.Append("<tr style='color:#99552b;background-color:#F7F7DE'><td colspan='"+(dtheads.Select("RevenueId=" + dt["RevenueId"]).Length+3).ToString()+"' align='center' style='font-weight:bold'>"+HttpUtility.HtmlEncode(dt["RevenueName"].ToString())+"</td></tr>");
         sb.Append("<tr class='gvHeaderStyle'>"); 
         sb.Append("<td style='width:4%'>Sl.No</td>");
         sb.Append("<td style='width:20%' align='left'>Name of the Student</td>");
@@ -130,7 +128,7 @@ public partial class Feepayments_rptfeecollection : System.Web.UI.Page
                     }
 
 
-                    int Total = Convert.ToInt32(dr["Total"]);
+                    decimal Total = Convert.ToDecimal(dr["Total"]);
                     sb.Append("<td align='right'>" + Total.ToString() + "</td>");
                     sb.Append("</tr>");
                     sno++;
