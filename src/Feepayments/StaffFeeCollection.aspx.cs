@@ -67,7 +67,7 @@ public partial class Feepayments_StaffFeeCollection : System.Web.UI.Page
             }
             foreach (DataRow drStaffs in drStaff)
             {
-                DataRow[] drFeeList = dtFeeList.Select(" [Employee Code] ='" + drStaffs[0].ToString() + "'","dop");
+                DataRow[] drFeeList = dtFeeList.Select(" [Employee Code] ='" + drStaffs[0].ToString().Replace("'", "''") + "'","dop");
                 htmlFeeCollection.Append("<tr class='reportHeading2WithBackground'><td colspan='2' align='right' class='cellBorder'>EMPLOYEE CODE</td><td align='right' class='cellBorder'>" + string.Format("{0:0,0.00}", HttpUtility.HtmlEncode(drStaffs[0].ToString())) + "</td>");
                 htmlFeeCollection.Append("<td colspan='2' align='right' class='cellBorder'>EMPLOYEE NAME</td><td colspan='2' align='right' class='cellBorder'>" + string.Format("{0:0,0.00}", HttpUtility.HtmlEncode(drStaffs[1].ToString())) + "</td>");
                 htmlFeeCollection.Append("</tr>");
@@ -154,22 +154,24 @@ public partial class Feepayments_StaffFeeCollection : System.Web.UI.Page
                     sbStudentFees.Append("<td align='center' class='cellBorder'>" + SI + "</td>");
                     sbStudentFees.Append("<td align='left' class='cellBorder'>" + HttpUtility.HtmlEncode(dr[0].ToString()) + "</td>");
                     sbStudentFees.Append("<td align='left' class='cellBorder'>" + HttpUtility.HtmlEncode(dr[1].ToString()) + "</td>");
-                    DataRow [] drs = dtFeeList.Select("[Employee Code]='" + dr[0].ToString() + "' and [payment method]<>'Cash'");
+                    DataRow [] drs = dtFeeList.Select("[Employee Code]='" + dr[0].ToString().Replace("'", "''") + "' and [payment method]<>'Cash'");
                     foreach (DataRow dr1 in drs)
                     {
                         string[] aryAmt = dr1[6].ToString().Split(',');
                         for (int i = 0; i < aryAmt.Length; i++)
                         {
-                            bankPerEmployee = bankPerEmployee + Convert.ToDouble(aryAmt[i].Trim());
+                            if (aryAmt[i].Trim() != string.Empty)
+                                bankPerEmployee = bankPerEmployee + Convert.ToDouble(aryAmt[i].Trim());
                         }
                     }
-                    drs = dtFeeList.Select("[Employee Code]='" + dr[0].ToString() + "' and [payment method]='Cash'");
+                    drs = dtFeeList.Select("[Employee Code]='" + dr[0].ToString().Replace("'", "''") + "' and [payment method]='Cash'");
                     foreach (DataRow dr1 in drs)
                     {
                         string[] aryAmt = dr1[6].ToString().Split(',');
                         for (int i = 0; i < aryAmt.Length; i++)
                         {
-                            CashPerEmployee = CashPerEmployee + Convert.ToDouble(aryAmt[i].Trim());
+                            if (aryAmt[i].Trim() != string.Empty)
+                                CashPerEmployee = CashPerEmployee + Convert.ToDouble(aryAmt[i].Trim());
                         }
                     }
                     sbStudentFees.Append("<td align='right' class='cellBorder'>" + General.IndianCultureAmount(bankPerEmployee, false) + "</td>");
