@@ -52,4 +52,17 @@ public class CouncilingTests
         Assert.Contains("Grand Total</td><td align='right'>45,000.00</td>", byBranch);
         Assert.DoesNotContain("25PH104", site.Ajax(Report, "ShowCouncilingPayments", 2025, 1100, 1101, "Pharmacology"));
     }
+
+    [Fact]
+    public void ReportKeepsThePaiseAndShowsNamesAsText()
+    {
+        var site = Site.Clerk();
+        string byDD = site.Ajax(Report, "ShowCouncilingPayments", 2026, 1700, 0, "");
+        Assert.Contains("<td>B7001</td><td>D&#39;Souza &amp; Sons</td><td>Tax &amp; Audit</td><td align='right'>100.50</td>", byDD);
+        Assert.Contains("Sub.Total</td><td align='right' class='reportData1'>300.75</td>", byDD);
+        Assert.Contains(">Total</td><td align='right'>300.75</td>", byDD);
+        string byBranch = site.Ajax(Report, "ShowCouncilingPaymentsByBranchGroup", 2026, 1700, 0);
+        Assert.Contains("Branch : Women&#39;s Studies</td>", byBranch);
+        Assert.Contains("Grand Total</td><td align='right'>300.75</td>", byBranch);
+    }
 }

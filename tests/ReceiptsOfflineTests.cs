@@ -58,6 +58,8 @@ public class ReceiptsOfflineTests
                 new[] { "", "R4", "1", "01/07/2026", "CA", "", "", "", "", "", "100", "" }));
         Assert.Equal("<div>No Hostel Fee fee head in database, Please check fee head names</div>",
             Import(site, "ImportFeeReceipts_F2", F2Head.Append("Hostel Fee").ToArray(), new[] { "26PH003" }));
+        foreach (string method in new[] { "ImportFeeReceipts_F1", "ImportFeeReceipts_F2" })
+            Assert.Equal("<div>Only .xls and .xlsx files can be imported</div>", site.Ajax(Page, method, ".csv", "Receipts"));
         Assert.Equal(0L, Site.Scalar("select count(*) from tblReceipts where StudentId in (1201, 1202) and ReceiptNo like 'R%'"));
         Assert.Equal("SE", new Site().Ajax(Page, "ImportFeeReceipts_F1", ".xlsx", "Receipts"));
     }

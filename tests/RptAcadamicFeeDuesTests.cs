@@ -34,6 +34,19 @@ public class RptAcadamicFeeDuesTests
     }
 
     [Fact]
+    public void NamesWithAmpersandsAndApostrophesShowAsText()
+    {
+        var site = Site.Clerk();
+        string html = site.Ajax(Page, "ShowDuesReport_AcadamicYear", 1700, 2026, "Commerce & Law", new[] { 1700 }, new[] { "Commerce & Law" }, "0,", "Tuition & Special Fee,");
+        Assert.Contains("Commerce &amp; Law DUES FOR THE ACADAMIC YEAR- 2026", html);
+        Assert.Contains(">Tuition &amp; Special Fee</td>", html);
+        Assert.Contains("<b>Commerce &amp; Law</b>", html);
+        Assert.Contains(">I Commerce &amp; Law(2026)</td>", html);
+        string details = site.Ajax(Page, "ShowAcadamicYearDues_Details", 1700, 2026, "0", 1, "S");
+        Assert.Contains(">D&#39;Souza &amp; Sons</td><td class='cellBorder' align='left'>I Com &amp; Law</td><td class='cellBorder' align='left'>Tax &amp; Audit</td>", details);
+    }
+
+    [Fact]
     public void PageMethodReturnsTheGroupDuesAsXml()
     {
         var site = new Site();

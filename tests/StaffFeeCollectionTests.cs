@@ -33,4 +33,17 @@ public class StaffFeeCollectionTests
         Assert.Matches("cash5b</td><td[^>]*>Cashier Five B</td><td[^>]*>0.00</td><td[^>]*>1,200.00</td><td[^>]*>1,200.00</td>", report);
         Assert.Contains("No data found", site.Ajax("Feepayments_StaffFeeCollection", "FeeCollectionReport_Cumulative", "01/01/1990", "02/01/1990"));
     }
+
+    [Fact]
+    public void CashierWithAnApostropheInTheCodeIsReportedAndNamesShowAsText()
+    {
+        var site = Open();
+        string report = site.Ajax("Feepayments_StaffFeeCollection", "FeeCollectionReport", "01/05/2017", "31/05/2017", "");
+        Assert.Contains("<option value='o&#39;neil' >O&#39;Neil &amp; Sons</option>", report);
+        Assert.Contains("<td class='cellBorder'>B7R1</td><td class='cellBorder'>02/05/2017</td><td class='cellBorder'>B7001</td>"
+            + "<td class='cellBorder'>D&#39;Souza &amp; Sons</td><td class='cellBorder'>Lab &amp; Library Fee</td>", report);
+        Assert.Contains("SUB TOTAL</td><td align='right' class='cellBorder'>300.75</td>", report);
+        Assert.Matches("o&#39;neil</td><td[^>]*>O&#39;Neil &amp; Sons</td><td[^>]*>200.25</td><td[^>]*>100.50</td><td[^>]*>300.75</td>",
+            site.Ajax("Feepayments_StaffFeeCollection", "FeeCollectionReport_Cumulative", "01/05/2017", "31/05/2017"));
+    }
 }
