@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
@@ -22,11 +23,10 @@ public partial class Feepayments_rptfeecollection : System.Web.UI.Page
         DataTable dtfees = ds.Tables[0];
         DataTable dtheads = ds.Tables[1];
         DataTable dtrevenues = ds.Tables[2];
-        int noOfRevenues = dtrevenues.Rows.Count;
         sb.Append("<table width='90%' class='popupTable' cellspacing='0'>");
         foreach (DataRow drRev in dtrevenues.Rows)
         {
-            sb.Append("<tr style='color:#99552b;background-color:#F7F7DE'><td colspan='" + (noOfRevenues+3).ToString() + "' align='center' style='font-weight:bold'>" + drRev["RevenueName"].ToString() + "</td></tr>");
+            sb.Append("<tr style='color:#99552b;background-color:#F7F7DE'><td colspan='" + (dtheads.Select("RevenueId=" + drRev["RevenueId"]).Length+3).ToString() + "' align='center' style='font-weight:bold'>" + HttpUtility.HtmlEncode(drRev["RevenueName"].ToString()) + "</td></tr>");
             sb.Append("<tr class='gvHeaderStyle'>");
             sb.Append("<td style='width:4%'>Sl.No</td>");
             sb.Append("<td style='width:20%' align='left'>Fee Name</td>");
@@ -34,7 +34,7 @@ public partial class Feepayments_rptfeecollection : System.Web.UI.Page
             {
                 if (drRev["RevenueId"].ToString() == dr["RevenueId"].ToString())
                 {
-                    sb.Append("<td align='right'>" + dr["FeeTypeName"].ToString() + "</td>");
+                    sb.Append("<td align='right'>" + HttpUtility.HtmlEncode(dr["FeeTypeName"].ToString()) + "</td>");
                 }
             }
             sb.Append("<td style='width:10%' align='right'>Total</td>");
@@ -46,7 +46,7 @@ public partial class Feepayments_rptfeecollection : System.Web.UI.Page
                 {
                     sb.Append("<tr>");
                     sb.Append("<td>" + sno.ToString() + ".</td>");
-                    sb.Append("<td align='left'>" + dr["FeeDesc"].ToString() + "</td>");
+                    sb.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["FeeDesc"].ToString()) + "</td>");
                     foreach (DataRow dh in dtheads.Rows)
                     {
                         if (drRev["RevenueId"].ToString() == dh["RevenueId"].ToString())
@@ -61,7 +61,7 @@ public partial class Feepayments_rptfeecollection : System.Web.UI.Page
                             }
                         }
                     }
-                    int Total = Convert.ToInt32(dr["TOTAL"]) ;
+                    decimal Total = Convert.ToDecimal(dr["TOTAL"]) ;
                     sb.Append("<td align='right'>" + Total.ToString() + "</td>");
                     sb.Append("</tr>");
                     sno++;
@@ -86,12 +86,11 @@ public partial class Feepayments_rptfeecollection : System.Web.UI.Page
         DataTable dtfees = ds.Tables[0];
         DataTable dtheads = ds.Tables[1];
         DataTable dtrevenues = ds.Tables[2];
-        int noOfRevenue = dtrevenues.Rows.Count;
         sb.Append("<table width='90%' class='popupTable' cellspacing='0'>");
     
         foreach(DataRow dt in dtrevenues.Rows )
         {
-           sb.Append("<tr style='color:#99552b;background-color:#F7F7DE'><td colspan='"+(noOfRevenue+3).ToString()+"' align='center' style='font-weight:bold'>"+dt["RevenueName"].ToString()+"</td></tr>");
+           sb.Append("<tr style='color:#99552b;background-color:#F7F7DE'><td colspan='"+(dtheads.Select("RevenueId=" + dt["RevenueId"]).Length+3).ToString()+"' align='center' style='font-weight:bold'>"+HttpUtility.HtmlEncode(dt["RevenueName"].ToString())+"</td></tr>");
         sb.Append("<tr class='gvHeaderStyle'>"); 
         sb.Append("<td style='width:4%'>Sl.No</td>");
         sb.Append("<td style='width:20%' align='left'>Name of the Student</td>");
@@ -99,7 +98,7 @@ public partial class Feepayments_rptfeecollection : System.Web.UI.Page
         {
             if (dt["RevenueId"].ToString() == drHead["RevenueId"].ToString())
             {
-                sb.Append("<td align='right'>" + drHead["FeeTypeName"].ToString() + "</td>");
+                sb.Append("<td align='right'>" + HttpUtility.HtmlEncode(drHead["FeeTypeName"].ToString()) + "</td>");
             }
         }
             sb.Append("<td style='width:10%' align='right'>Total</td>");
@@ -112,7 +111,7 @@ public partial class Feepayments_rptfeecollection : System.Web.UI.Page
 
                     sb.Append("<tr>");
                     sb.Append("<td>" + sno.ToString() + ".</td>");
-                    sb.Append("<td align='left'>" + dr["StudentName"].ToString() + "</td>");
+                    sb.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["StudentName"].ToString()) + "</td>");
                     foreach (DataRow dtH in dtheads.Rows)
                     {
                         if (dt["RevenueId"].ToString() == dtH["RevenueId"].ToString())
@@ -129,7 +128,7 @@ public partial class Feepayments_rptfeecollection : System.Web.UI.Page
                     }
 
 
-                    int Total = Convert.ToInt32(dr["Total"]);
+                    decimal Total = Convert.ToDecimal(dr["Total"]);
                     sb.Append("<td align='right'>" + Total.ToString() + "</td>");
                     sb.Append("</tr>");
                     sno++;
