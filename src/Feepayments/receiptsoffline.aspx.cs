@@ -36,7 +36,7 @@ public partial class Feepayments_receiptsoffline : System.Web.UI.Page
         StringBuilder sbMsg = new StringBuilder();
         if (Session["UserId"] != null)
         {
-            int userId = Convert.ToInt32(Session["UserId"]);
+            int userId = Convert.ToInt16(Session["UserId"]);
             string connectionString = String.Empty;
             string RollNo = string.Empty;
             string ReceiptNo = string.Empty;
@@ -286,7 +286,7 @@ public partial class Feepayments_receiptsoffline : System.Web.UI.Page
         StringBuilder sbMsg = new StringBuilder();
         if (Session["UserId"] != null)
         {
-            int userId = Convert.ToInt32(Session["UserId"]);
+            int userId = Convert.ToInt16(Session["UserId"]);
             if (fileExtension != ".xls" && fileExtension != ".xlsx")
                 return "<div>Only .xls and .xlsx files can be imported</div>";
             string Curpath = System.Web.HttpContext.Current.Server.MapPath("..\\TempPhotos") + "\\FR_" + Session.SessionID + fileExtension;
