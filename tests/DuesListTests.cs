@@ -3,7 +3,7 @@ using Xunit;
 
 namespace FeePayments.Tests;
 
-// The fee dues abstract (dueslist) on course 800 of tests/seed/issue8_dueslist.sql: A paid in full (the government her
+// The fee dues abstract (dueslist) on course 800 of tests/seed/16_dues_abstract.sql: A paid in full (the government her
 // tuition), B in part, C nothing (batch 2026); D, and the alumnus F, of batch 2025; E detained; course 801 has G alone.
 public class DuesListTests
 {
@@ -110,7 +110,7 @@ public class DuesListTests
     [Fact]
     public void DrillDownOfTheStudentAndGovtFiguresTotalsEachFigure()
     {
-        // Course 1500 (tests/seed/issue15_mends.sql): a scholar owes 8000 of his own share and the 30000 reimbursed.
+        // Course 1500 (tests/seed/06_scholar_share_and_receipt_order.sql): a scholar owes 8000 of his own share and the 30000 reimbursed.
         string html = Call("ShowDuesList_New", 1500, new[] { 1500 }, new[] { "Scholar Course" }, 10, "Tuition", 0, false);
         Assert.Equal(Amounts(8000, 30000), Row(html, "1")[^2..]);
         Assert.Equal(Amounts(8000, 8000), Row(Call("ShowDetailedReport", 1500, 0, 1500, 1, 10, 1, 0, false), "GRAND TOTALS"));

@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 
 namespace FeePayments.Tests;
 
-// Feereport, feeremainders and schdefaulters on the Diploma course of tests/seed/issue10_reports.sql.
+// Feereport, feeremainders and schdefaulters on the Diploma course of tests/seed/03_fee_reports.sql.
 public class FeeReportTests
 {
     static string FeeReport(Site site, bool excludeScholar) => site.Ajax("Feepayments_feereport", "ShowFeeReport",
@@ -41,7 +41,7 @@ public class FeeReportTests
     [Fact]
     public void GrandTotalOfAnUnsplitHeadAddsTheFiguresItsCellsShow()
     {
-        // Course 1900 (tests/seed/issue19_d.sql): a bus fee of 10,000 with no reimbursed share, 4,000 of it paid by the government.
+        // Course 1900 (tests/seed/10_govt_paid_bus_fee.sql): a bus fee of 10,000 with no reimbursed share, 4,000 of it paid by the government.
         string report = Site.Clerk().Ajax("Feepayments_feereport", "ShowFeeReport", 1900, 0, 0, 0, "Govt Paid Course", "", "All", 0, "-All-",
             0, 0, 0, "", false, "", new[] { 2 }, new[] { "Transport Fee" }, 4);
         string[] Cells(string label)

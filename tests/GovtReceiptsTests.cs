@@ -47,7 +47,7 @@ public class GovtReceiptsTests
     [Fact]
     public void StudentsNamesAreShownAsText()
     {
-        // Mary D'Souza: tests/seed/issue19_a.sql.
+        // Mary D'Souza: tests/seed/07_scholar_name_with_apostrophe.sql.
         var site = Site.Clerk();
         Assert.Contains("<td align='left'>Mary D&#39;Souza</td>", site.Ajax(Page, "ShowStudents", 1600, 1600, 1600, "0", 2026));
         Assert.Contains("<td align='left'>Mary D&#39;Souza</td>", site.Ajax(Report, "ShowStudents", 1600, 0, 0, "A", "01/11/2026", "30/11/2026", "0"));
@@ -56,7 +56,7 @@ public class GovtReceiptsTests
     [Fact]
     public void ReceiptsListInDateOrder()
     {
-        // 15/11/2023 comes before 05/12/2023 (tests/seed/issue15_mends.sql).
+        // 15/11/2023 comes before 05/12/2023 (tests/seed/06_scholar_share_and_receipt_order.sql).
         Assert.Matches("GR-ORD1.*GR-ORD2", Site.Clerk().Ajax(Page, "ShowReceipts", "", ""));
     }
 

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 
 namespace FeePayments.Tests;
 
-// rptacadamicfeedues on course 900 (tests/seed/issue9_dues.sql), academic year 2026: batch 2026 in I year, 2025 in II.
+// rptacadamicfeedues on course 900 (tests/seed/17_dues_reports.sql), academic year 2026: batch 2026 in I year, 2025 in II.
 public class RptAcadamicFeeDuesTests
 {
     const string Page = "Feepayments_rptacadamicfeedues";

@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 
 namespace FeePayments.Tests;
 
-// rptfeedues on course 900 (tests/seed/issue9_dues.sql): MPC's students, one in II year with dues of two years.
+// rptfeedues on course 900 (tests/seed/17_dues_reports.sql): MPC's students, one in II year with dues of two years.
 public class RptFeeDuesTests
 {
     const string Page = "Feepayments_rptfeedues";

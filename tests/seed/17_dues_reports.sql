@@ -1,4 +1,4 @@
--- Dues reports (issue 9): course 900 with two branches; in branch MPC, first years who owe (one a
+-- Dues reports: course 900 with two branches; in branch MPC, first years who owe (one a
 -- scholarship student, one with a due-date permission still ahead, one who paid all) and a second
 -- year with dues of two years; in branch BZC one first year.
 insert into tblCourses (CourseId, CourseName, NoOfBranches, TermTypeId) values (900, 'B.Sc', 2, 1);

@@ -1,4 +1,4 @@
--- Issue 19 (group d): course 1900. Nisha's bus fee has no reimbursed share, yet a government receipt paid 4000 of it.
+-- Course 1900. Nisha's bus fee has no reimbursed share, yet a government receipt paid 4000 of it.
 insert into tblCourses (CourseId, CourseName, NoOfBranches, TermTypeId) values (1900, 'Govt Paid Course', 1, 1);
 insert into tblBranches (BranchId, CourseId, Branch) values (1900, 1900, 'General');
 insert into tblSemesters (SemesterId, CourseId, YearId, SemesterName, Batch) values (1900, 1900, 1, 'I GPC', 2026);

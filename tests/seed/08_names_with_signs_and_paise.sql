@@ -1,4 +1,4 @@
--- Issue 19 (b): a course of its own whose names hold '&' and apostrophes, amounts with paise, a cashier
+-- A course of its own whose names hold '&' and apostrophes, amounts with paise, a cashier
 -- whose code holds an apostrophe; receipts in May 2017, a counselling DD of batch 2026.
 insert into tblUsers (UserId, UserCode, UserName, Password, LevelId) values (1700, 'o''neil', 'O''Neil & Sons', 'b7pw', 2);
 insert into tblCourses (CourseId, CourseName, NoOfBranches, TermTypeId) values (1700, 'Commerce & Law', 2, 1);

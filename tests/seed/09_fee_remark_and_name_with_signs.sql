@@ -1,4 +1,4 @@
--- Issue 19 (group c): course 1800, one student whose name holds an apostrophe and an ampersand, owing two fees
+-- Course 1800, one student whose name holds an apostrophe and an ampersand, owing two fees
 -- of a revenue head of its own, one with a remark; the course charges the first of them in year I.
 insert into tblRevenueHeads (RevenueId, RevenueName) values (1800, 'C8 Fees');
 insert into tblCourses (CourseId, CourseName, NoOfBranches, TermTypeId) values (1800, 'C8 Course', 1, 1);

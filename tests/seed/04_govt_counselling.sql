@@ -1,4 +1,4 @@
--- Issue 11: a course of its own (B.Pharm) for government receipts and counselling payments.
+-- A course of its own (B.Pharm) for government receipts and counselling payments.
 insert into tblRevenueHeads (RevenueId, RevenueName) values (10, 'Tuition') on conflict do nothing;
 insert into tblCourses (CourseId, CourseName, NoOfBranches, TermTypeId) values (1100, 'B.Pharm', 2, 1);
 insert into tblBranches (BranchId, CourseId, Branch) values (1100, 1100, 'Pharmaceutics'), (1101, 1100, 'Pharmacology');

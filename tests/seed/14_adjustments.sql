@@ -1,4 +1,4 @@
--- Fee set-up and adjustments (issue 6): B.Sc with two branches and two classes, a Diploma course, their students and fees;
+-- Fee set-up and adjustments: B.Sc with two branches and two classes, a Diploma course, their students and fees;
 -- the management tuition of I B.Sc; earlier adjustments of Farid (II B.Sc), Gita (bus fee) and Hari (Diploma) for the reports' filters.
 insert into tblCourses (CourseId, CourseName, NoOfBranches, TermTypeId) values (600, 'B.Sc', 2, 1), (601, 'Diploma', 1, 1);
 insert into tblBranches (BranchId, CourseId, Branch) values (600, 600, 'Physics'), (601, 600, 'Maths'), (602, 601, 'Civil');

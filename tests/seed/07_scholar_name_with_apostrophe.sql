@@ -1,4 +1,4 @@
--- Issue 19: course 1600, whose scholarship student's name holds an apostrophe, with a government receipt line.
+-- Course 1600, whose scholarship student's name holds an apostrophe, with a government receipt line.
 insert into tblCourses (CourseId, CourseName, NoOfBranches, TermTypeId) values (1600, 'A6 Course', 1, 1);
 insert into tblBranches (BranchId, CourseId, Branch) values (1600, 1600, 'General');
 insert into tblSemesters (SemesterId, CourseId, YearId, SemesterName, Batch) values (1600, 1600, 1, 'I A6', 2026);

@@ -1,4 +1,4 @@
--- Fee dues abstract (issue 8): course 800 (two branches, batches 2026 and 2025) and course 801 for contrast.
+-- Fee dues abstract: course 800 (two branches, batches 2026 and 2025) and course 801 for contrast.
 -- Revenue head 10 is tuition in the dues pages; 2 (Transport) and 3 (Special) come from 02_common.
 insert into tblRevenueHeads (RevenueId, RevenueName) values (10, 'Tuition') on conflict do nothing;
 insert into tblCourses (CourseId, CourseName, NoOfBranches, TermTypeId) values (800, 'Dues Course', 2, 1), (801, 'Other Dues Course', 1, 1);

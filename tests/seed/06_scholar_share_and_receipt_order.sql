@@ -1,4 +1,4 @@
--- Issue 15: course 1500. Scholar K owes 8000 of his own tuition share (paid 2000 of 10000) and the 30000 reimbursed;
+-- Course 1500. Scholar K owes 8000 of his own tuition share (paid 2000 of 10000) and the 30000 reimbursed;
 -- L has a fee whose id is above 255. Two government receipts in two months, for the list's order.
 insert into tblRevenueHeads (RevenueId, RevenueName) values (10, 'Tuition') on conflict do nothing;
 insert into tblCourses (CourseId, CourseName, NoOfBranches, TermTypeId) values (1500, 'Scholar Course', 1, 1);

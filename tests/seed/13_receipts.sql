@@ -1,4 +1,4 @@
--- Issue 5 (oldreceipt, StaffFeeCollection, certificate, rptfeecollection): a course of its own with four
+-- Receipts (oldreceipt, StaffFeeCollection, certificate, rptfeecollection): a course of its own with four
 -- students, two cashiers and receipts in March 2019, around it (28 Feb, 1 Apr) and a year before.
 insert into tblUsers (UserId, UserCode, UserName, Password, LevelId) values
     (500, 'cash5a', 'Cashier Five A', 'cash5a', 2), (501, 'cash5b', 'Cashier Five B', 'cash5b', 2);
