@@ -11,26 +11,6 @@ using Ajax;
 using System.Text;
 public partial class FeePayments : System.Web.UI.Page
 {
-    #region Properties
-
-    protected System.Web.Profile.DefaultProfile Profile
-    {
-        get
-        {
-            return (System.Web.Profile.DefaultProfile)this.Context.Profile;
-        }
-    }
-
-    protected System.Web.HttpApplication ApplicationInstance
-    {
-        get
-        {
-            return this.Context.ApplicationInstance;
-        }
-    }
-
-    #endregion
-
     protected void Page_Load(object sender, EventArgs e)
     {
         Utility.RegisterTypeForAjax(typeof(FeePayments));//we pass the type of the current page to register it
@@ -532,8 +512,8 @@ public partial class FeePayments : System.Web.UI.Page
         strbuilder.Append("<table width='90%' cellspacing='0' cellpadding='2'>");
 
         strbuilder.Append("<tr class='reportHeading1'><td style='width:5%'>Sl.No</td><td style='width:65%' align='left'>Particulars</td><td align='right'>Amount</td></tr>");
-        decimal Amount = new decimal(0);
-        decimal TotalFine = new decimal(0);
+        decimal Amount = 0;
+        decimal TotalFine = 0;
         int i;
         for (i = 0; i < arrFeeNames.Length - 1; i++)
         {

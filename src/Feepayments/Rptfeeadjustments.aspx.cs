@@ -1,34 +1,12 @@
 using System;
 using System.Data; 
 using System.Web;
-using System.Web.Profile;
  
 using System.Text; 
 using NsCAPDAL;
 using Ajax;
 
 public class Feepayments_rptfeeadjustments :System.Web.UI.Page ,System.Web.SessionState.IRequiresSessionState{
-
-        #region userControls
-
-        /// <summary>
-        /// Hides the base Profile with the typed profile, cast from Context.Profile.
-        /// </summary>
-        protected new DefaultProfile Profile
-        {
-            get
-            {
-                return (DefaultProfile)Context.Profile;
-            }
-        }
-        new protected HttpApplication ApplicationInstance
-        {
-            get
-            {
-                return Context.ApplicationInstance;
-            }
-        }
-        #endregion
 
         #region Variables
         protected WUCCourseBranch WUCCourseBranch1;
