@@ -872,9 +872,9 @@ public partial class Feepayments_dueslist : System.Web.UI.Page
     {
         StringBuilder htmlStr = new StringBuilder();
         objAdmin = new CAPAdminDAL();
-        int bcount = 0;
-        int fbcount = 0;
-        DataSet dsDues = objAdmin.GetDuesList(courseId, revenueId, batch, ref bcount, ref fbcount, includdetained);
+        int semesterId = 0;
+        int yearId = 0;
+        DataSet dsDues = objAdmin.GetDuesList(courseId, revenueId, batch, ref semesterId, ref yearId, includdetained);
         if (dsDues != null && dsDues.Tables.Count >= 2)
         {
             DataTable dtCourseDues = dsDues.Tables[0];
@@ -937,16 +937,16 @@ public partial class Feepayments_dueslist : System.Web.UI.Page
                             htmlStr.Append("<td align='right' class='cellBorder'>" + General.IndianCultureAmount(dRow["PaidOtherFee"]) + "</td>");
 
                             htmlStr.Append("<td align='right' class='cellBorder'><span class='dataLink' ");
-                            htmlStr.Append(" onclick=\"_showDetailedReport(" + courseId + "," + BranchId + "," + bcount);
-                            htmlStr.Append(", " + SeatType + ",10," + fbcount);//10 - Show tution fee only
+                            htmlStr.Append(" onclick=\"_showDetailedReport(" + courseId + "," + BranchId + "," + semesterId);
+                            htmlStr.Append(", " + SeatType + ",10," + yearId);//10 - Show tution fee only
                             htmlStr.Append("," + Scholarship1);
                             htmlStr.Append("," + includdetained.ToString().ToLower() + ")\"");
                             htmlStr.Append(">");
                             htmlStr.Append(General.IndianCultureAmount(ts) + "</span></td>");
 
                             htmlStr.Append("<td align='right' class='cellBorder'><span class='dataLink' ");
-                            htmlStr.Append(" onclick=\"_showDetailedReport(" + courseId + "," + BranchId + "," + bcount);
-                            htmlStr.Append("," + SeatType + ",0," + fbcount);
+                            htmlStr.Append(" onclick=\"_showDetailedReport(" + courseId + "," + BranchId + "," + semesterId);
+                            htmlStr.Append("," + SeatType + ",0," + yearId);
                             htmlStr.Append(",");
                             htmlStr.Append(Scholarship1);
                             htmlStr.Append("," + includdetained.ToString().ToLower() + ")\"");
@@ -959,8 +959,8 @@ public partial class Feepayments_dueslist : System.Web.UI.Page
                             htmlStr.Append("<td align='right' class='cellBorder'>" + General.IndianCultureAmount(dRow["RAmount"]) + "</td>");
                             htmlStr.Append("<td align='right' class='cellBorder'>" + General.IndianCultureAmount(dRow["PaidTutionFee"]) + "</td>");
                             htmlStr.Append("<td align='right' class='cellBorder'><span class='dataLink' ");
-                            htmlStr.Append(" onclick=\"_showDetailedReport(" + courseId + "," + BranchId + "," + bcount);
-                            htmlStr.Append("," + SeatType + ",10," + fbcount);//10 - Show tution fee only
+                            htmlStr.Append(" onclick=\"_showDetailedReport(" + courseId + "," + BranchId + "," + semesterId);
+                            htmlStr.Append("," + SeatType + ",10," + yearId);//10 - Show tution fee only
                             htmlStr.Append("," + Scholarship1);
                             htmlStr.Append("," + includdetained.ToString().ToLower() + ")\"");
                             htmlStr.Append(">" + General.IndianCultureAmount(ts) + "</span></td>");
@@ -971,8 +971,8 @@ public partial class Feepayments_dueslist : System.Web.UI.Page
                             htmlStr.Append("<td align='right' class='cellBorder'>" + General.IndianCultureAmount(dRow["OthRAmount"]) + "</td>");
                             htmlStr.Append("<td align='right' class='cellBorder'>" + General.IndianCultureAmount(dRow["PaidOtherFee"]) + "</td>");
                             htmlStr.Append("<td align='right' class='cellBorder'><span class='dataLink' ");
-                            htmlStr.Append(" onclick=\"_showDetailedReport(" + courseId + "," + BranchId + "," + bcount);
-                            htmlStr.Append("," + SeatType + "," + revenueId + "," + fbcount);
+                            htmlStr.Append(" onclick=\"_showDetailedReport(" + courseId + "," + BranchId + "," + semesterId);
+                            htmlStr.Append("," + SeatType + "," + revenueId + "," + yearId);
                             htmlStr.Append("," + Scholarship1);
                             htmlStr.Append("," + includdetained.ToString().ToLower() + ")\"");
                             htmlStr.Append(">" + General.IndianCultureAmount(os) + "</span></td>");
@@ -1079,9 +1079,9 @@ public partial class Feepayments_dueslist : System.Web.UI.Page
     {
         StringBuilder htmlStr = new StringBuilder();
         objAdmin = new CAPAdminDAL();
-        int bcount = 0;
-        int fbcount = 0;
-        DataSet dsDues = objAdmin.GetDuesList(courseId, revenueId, batch, ref bcount, ref fbcount, includdetained);
+        int semesterId = 0;
+        int yearId = 0;
+        DataSet dsDues = objAdmin.GetDuesList(courseId, revenueId, batch, ref semesterId, ref yearId, includdetained);
         if (dsDues != null && dsDues.Tables.Count >= 2)
         {
             DataTable dtCourseDues = dsDues.Tables[0];
@@ -1276,16 +1276,16 @@ public partial class Feepayments_dueslist : System.Web.UI.Page
                             dues[11] += osp;
 
                             htmlStr.Append("<td align='right' class='cellBorder'><span class='dataLink' ");
-                            htmlStr.Append(" onclick=\"_showDetailedReport(" + courseId + "," + BranchId + "," + bcount);
-                            htmlStr.Append(", " + SeatType + ",10," + fbcount);//10 - Show tution fee only
+                            htmlStr.Append(" onclick=\"_showDetailedReport(" + courseId + "," + BranchId + "," + semesterId);
+                            htmlStr.Append(", " + SeatType + ",10," + yearId);//10 - Show tution fee only
                             htmlStr.Append("," + Scholarship1);
                             htmlStr.Append("," + includdetained.ToString().ToLower() + ")\"");
                             htmlStr.Append(">");
                             htmlStr.Append(General.IndianCultureAmount(ts, false) + "</span></td>");
 
                             htmlStr.Append("<td align='right' class='cellBorder'><span class='dataLink' ");
-                            htmlStr.Append(" onclick=\"_showDetailedReport(" + courseId + "," + BranchId + "," + bcount);
-                            htmlStr.Append(", " + SeatType + ",10," + fbcount);
+                            htmlStr.Append(" onclick=\"_showDetailedReport(" + courseId + "," + BranchId + "," + semesterId);
+                            htmlStr.Append(", " + SeatType + ",10," + yearId);
                             htmlStr.Append(",");
                             htmlStr.Append(Scholarship1);
                             htmlStr.Append("," + includdetained.ToString().ToLower() + ")\"");
@@ -1293,16 +1293,16 @@ public partial class Feepayments_dueslist : System.Web.UI.Page
                             htmlStr.Append(General.IndianCultureAmount(tsp, false) + "</span></td>");
 
                             htmlStr.Append("<td align='right' class='cellBorder'><span class='dataLink' ");
-                            htmlStr.Append(" onclick=\"_showDetailedReport(" + courseId + "," + BranchId + "," + bcount);
-                            htmlStr.Append(", " + SeatType + ",0," + fbcount);
+                            htmlStr.Append(" onclick=\"_showDetailedReport(" + courseId + "," + BranchId + "," + semesterId);
+                            htmlStr.Append(", " + SeatType + ",0," + yearId);
                             htmlStr.Append(",-1");
                             htmlStr.Append("," + includdetained.ToString().ToLower() + ")\"");
                             htmlStr.Append(">");
                             htmlStr.Append(General.IndianCultureAmount(os, false) + "</span></td>");
 
                             htmlStr.Append("<td align='right' class='cellBorder'><span class='dataLink' ");
-                            htmlStr.Append(" onclick=\"_showDetailedReport(" + courseId + "," + BranchId + "," + bcount);
-                            htmlStr.Append(", " + SeatType + ",0," + fbcount);
+                            htmlStr.Append(" onclick=\"_showDetailedReport(" + courseId + "," + BranchId + "," + semesterId);
+                            htmlStr.Append(", " + SeatType + ",0," + yearId);
                             htmlStr.Append(",");
                             htmlStr.Append(Scholarship1);
                             htmlStr.Append("," + includdetained.ToString().ToLower() + ")\"");
@@ -1344,16 +1344,16 @@ public partial class Feepayments_dueslist : System.Web.UI.Page
                             dues[3] += tr;
 
                             htmlStr.Append("<td align='right' class='cellBorder'><span class='dataLink' ");
-                            htmlStr.Append(" onclick=\"_showDetailedReport(" + courseId + "," + BranchId + "," + bcount);
-                            htmlStr.Append(", " + SeatType + ",10," + fbcount);//10 - Show tution fee only
+                            htmlStr.Append(" onclick=\"_showDetailedReport(" + courseId + "," + BranchId + "," + semesterId);
+                            htmlStr.Append(", " + SeatType + ",10," + yearId);//10 - Show tution fee only
                             htmlStr.Append("," + Scholarship1);
                             htmlStr.Append("," + includdetained.ToString().ToLower() + ")\"");
                             htmlStr.Append(">");
                             htmlStr.Append(General.IndianCultureAmount(ts, false) + "</span></td>");
 
                             htmlStr.Append("<td align='right' class='cellBorder'><span class='dataLink' ");
-                            htmlStr.Append(" onclick=\"_showDetailedReport(" + courseId + "," + BranchId + "," + bcount);
-                            htmlStr.Append(", " + SeatType + ",10," + fbcount);//10 - Show tution fee only
+                            htmlStr.Append(" onclick=\"_showDetailedReport(" + courseId + "," + BranchId + "," + semesterId);
+                            htmlStr.Append(", " + SeatType + ",10," + yearId);//10 - Show tution fee only
                             htmlStr.Append("," + Scholarship1);
                             htmlStr.Append("," + includdetained.ToString().ToLower() + ")\"");
                             htmlStr.Append(">");
@@ -1399,16 +1399,16 @@ public partial class Feepayments_dueslist : System.Web.UI.Page
                             dues[3] += tr;
 
                             htmlStr.Append("<td align='right' class='cellBorder'><span class='dataLink' ");
-                            htmlStr.Append(" onclick=\"_showDetailedReport(" + courseId + "," + BranchId + "," + bcount);
-                            htmlStr.Append(", " + SeatType + ",0," + fbcount);
+                            htmlStr.Append(" onclick=\"_showDetailedReport(" + courseId + "," + BranchId + "," + semesterId);
+                            htmlStr.Append(", " + SeatType + ",0," + yearId);
                             htmlStr.Append(",-1");
                             htmlStr.Append("," + includdetained.ToString().ToLower() + ")\"");
                             htmlStr.Append(">");
                             htmlStr.Append(General.IndianCultureAmount(os, false) + "</span></td>");
 
                             htmlStr.Append("<td align='right' class='cellBorder'><span class='dataLink' ");
-                            htmlStr.Append(" onclick=\"_showDetailedReport(" + courseId + "," + BranchId + "," + bcount);
-                            htmlStr.Append(", " + SeatType + ",0," + fbcount);
+                            htmlStr.Append(" onclick=\"_showDetailedReport(" + courseId + "," + BranchId + "," + semesterId);
+                            htmlStr.Append(", " + SeatType + ",0," + yearId);
                             htmlStr.Append(",1");
                             htmlStr.Append("," + includdetained.ToString().ToLower() + ")\"");
                             htmlStr.Append(">");
@@ -1792,11 +1792,11 @@ public partial class Feepayments_dueslist : System.Web.UI.Page
         if (dsDues != null)
         {
 
-            DataTable dtStudents = dsDues.Tables[0];
+            DataTable dtBranches = dsDues.Tables[0];
             DataTable dtDues = dsDues.Tables[1];
             DataTable dtDuesTotal = dsDues.Tables[2];
             DataTable dtRevenue = dsDues.Tables[3];
-            int branchCount = dtStudents.Rows.Count;
+            int branchCount = dtBranches.Rows.Count;
             bool valid = true;
             if (branchCount == 0)
             {
@@ -1815,7 +1815,7 @@ public partial class Feepayments_dueslist : System.Web.UI.Page
             {
                 //Assigning branch ids
                 branchCount = 0;
-                foreach (DataRow dr in dtStudents.Rows)
+                foreach (DataRow dr in dtBranches.Rows)
                 {
                     branchIds[branchCount] = Convert.ToInt16(dr["BranchId"]);
                     branchNames[branchCount] = dr["BranchName"].ToString();
@@ -1861,7 +1861,7 @@ public partial class Feepayments_dueslist : System.Web.UI.Page
             for (int i = 0; i < branchIds.Length; i++)
             {
                 DataRow[] drArr = dtDues.Select("BranchId=" + branchIds[i]);
-                double[] d1 = new double[span + 1];
+                double[] branchTotals = new double[span + 1];
                 if (drArr.Length > 0)
                 {
                     htmlStr.Append("<tr class='reportHeading2WithBackground'><td align='left' colspan='" + (span + 3) + "'>" + branchNames[i] + "</td></tr>");
@@ -1879,30 +1879,30 @@ public partial class Feepayments_dueslist : System.Web.UI.Page
                             DataTable dtYears = dview.ToTable(true, new string[] { "YearId" });
                             if (dtYears.Rows.Count > 0)
                             {
-                                double F1Od1 = 0;
+                                double revenueDue = 0;
                                 for (int x = 0; x < dtYears.Rows.Count; x++)
                                 {
                                     int yrid = Convert.ToInt32(dtYears.Rows[x]["yearId"].ToString());
                                     DataRow[] drow = dtDuesTotal.Select("StudentId=" + bdr["StudentId"].ToString() + " And RevenueId=" + revrow["RevenueId"].ToString() + " And YearId=" + yrid);
                                     if (drow.Length > 0)
                                     {
-                                        F1Od1 += Convert.ToDouble(drow[0]["BalanceAmount"]);
+                                        revenueDue += Convert.ToDouble(drow[0]["BalanceAmount"]);
                                     }
                                 }
-                                if (F1Od1 > 0)
+                                if (revenueDue > 0)
                                 {
-                                    htmlStr.Append("<td align='right' class='cellBorder'>" + General.IndianCultureAmount(F1Od1) + "</td>");
+                                    htmlStr.Append("<td align='right' class='cellBorder'>" + General.IndianCultureAmount(revenueDue) + "</td>");
                                     if (Convert.ToInt32(revrow["RevenueId"].ToString()) == 10)
                                     {
-                                        rowtotal = F1Od1;
+                                        rowtotal = revenueDue;
 
                                     }
                                     else
                                     {
-                                        rowtotal += F1Od1;
+                                        rowtotal += revenueDue;
                                     }
-                                    d1[count] += F1Od1;
-                                    subtotal[count] += F1Od1;
+                                    branchTotals[count] += revenueDue;
+                                    subtotal[count] += revenueDue;
                                 }
                                 else
                                 {
@@ -1911,7 +1911,7 @@ public partial class Feepayments_dueslist : System.Web.UI.Page
                             }
                             count++;
                         }
-                        d1[count] += rowtotal;
+                        branchTotals[count] += rowtotal;
                         subtotal[count] += rowtotal;
                         htmlStr.Append("<td align='right' class='cellBorder'>" + General.IndianCultureAmount(rowtotal) + "</td>");
 
@@ -1922,10 +1922,10 @@ public partial class Feepayments_dueslist : System.Web.UI.Page
                     count = 0;
                     foreach (DataRow dr2 in dtDues1.Rows)
                     {
-                        htmlStr.Append("<td align='right' class='cellBorder'>" + General.IndianCultureAmount(d1[count]) + "</td>");
+                        htmlStr.Append("<td align='right' class='cellBorder'>" + General.IndianCultureAmount(branchTotals[count]) + "</td>");
                         count++;
                     }
-                    htmlStr.Append("<td align='right' class='cellBorder'>" + General.IndianCultureAmount(d1[count]) + "</td>");
+                    htmlStr.Append("<td align='right' class='cellBorder'>" + General.IndianCultureAmount(branchTotals[count]) + "</td>");
                     htmlStr.Append("</tr>");
                 }
             }
