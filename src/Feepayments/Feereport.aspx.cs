@@ -239,13 +239,13 @@ public partial class Feepayments_feereport : System.Web.UI.Page
                 // Per fee type, this holds six running sums: [0] student committed, [1] student
                 // paid, [2] student balance, [3] reimbursed committed, [4] reimbursed paid, [5]
                 // reimbursed balance.
-                double[][]feeratios=new double[arrrevenueid.Length][];
-                // celloncnt advances in step with the loop index, so feeratios lines up with
+                double[][]feetotals=new double[arrrevenueid.Length][];
+                // celloncnt advances in step with the loop index, so feetotals lines up with
                 // arrrevenueid.
                 int celloncnt=0;                
                 // This becomes true if any fee type has a reimbursed amount. It then decides
                 // whether the Total group and the third header row use the split layout.
-                bool blnisuat=false;
+                bool blnanysplit=false;
                 for (int i = 0; i < arrrevenueid.Length; i++)
                 {
                     // Only rows with ramount > 0 count here. A fee type whose rows all have zero
@@ -255,7 +255,7 @@ public partial class Feepayments_feereport : System.Web.UI.Page
                     {
                         sb.Append("<td  align='center' class='headcellBorder' name='multicolspan'>" + HttpUtility.HtmlEncode(arrrevenuename[i]) + "</td>");
                         blnshowcolumns[i] = true;
-                        blnisuat = true;
+                        blnanysplit = true;
                     }
                     else
                     {
@@ -264,14 +264,14 @@ public partial class Feepayments_feereport : System.Web.UI.Page
                     }
                     // Every fee type gets a zeroed accumulator, including types with no rows, so
                     // the grand-total loop can index all of them.
-                    feeratios[celloncnt] = new double[] { 0, 0, 0, 0, 0, 0 };
+                    feetotals[celloncnt] = new double[] { 0, 0, 0, 0, 0, 0 };
                     celloncnt++;
                 }
                 if (blnshowtotal)
                 {
                     // The Total heading spans the split layout whenever any fee type uses it, even
                     // if other types do not.
-                    sb.Append("<td  align='center' class='headcellBorder' name='" + (blnisuat == true ? "multicolspan" : "singlecolspan") + "'>Total</td>");
+                    sb.Append("<td  align='center' class='headcellBorder' name='" + (blnanysplit == true ? "multicolspan" : "singlecolspan") + "'>Total</td>");
                 }
                 sb.Append("</tr>");
                 {
@@ -301,7 +301,7 @@ public partial class Feepayments_feereport : System.Web.UI.Page
                     {
                         // The Total group has no Payment Details heading, so it has three headings
                         // where a fee type has four.
-                        if (blnisuat)
+                        if (blnanysplit)
                         {
                         sb.Append("<td align='center' class='headcellBorder' colspan='2' name='C'>Commit.Amt</td>");
                         sb.Append("<td align='center' class='headcellBorder' colspan='2' name='P'>Paid.Amt</td>");
@@ -318,7 +318,7 @@ public partial class Feepayments_feereport : System.Web.UI.Page
                     // The Student/Reimbruse sub-header row is written only when at least one fee
                     // type is split. Unsplit types get blank placeholder cells here, so each row
                     // has the same cell count.
-                    if (blnisuat)
+                    if (blnanysplit)
                     {
                         sb.Append("<tr class='reportHeading2WithBackground'>");
                         // This blank cell matches the four identity columns, as in the row above.
@@ -392,7 +392,7 @@ public partial class Feepayments_feereport : System.Web.UI.Page
                         double reimtotalcommit = 0;
                         double reimtotalpaid = 0;
                         double reimtotalbalance = 0;
-                        // Reset for each student so celloncnt indexes feeratios from the first fee
+                        // Reset for each student so celloncnt indexes feetotals from the first fee
                         // type again.
                         celloncnt = 0;
                         for (int cellcnt = 0; cellcnt < arrrevenueid.Length; cellcnt++)
@@ -407,8 +407,8 @@ public partial class Feepayments_feereport : System.Web.UI.Page
                                 double paidamt = 0;
                                 double bal = 0;
                                 double reimcommitamt = 0;
-                                double reimpaidamt = 0;
-                                double reimbal = 0;
+                                double studentpaidamt = 0;
+                                double scholarpaidamt = 0;
                                 // For each amount, NULL is read as zero.
                                 if (drrs[0]["totalamount"] != DBNull.Value)
                                 {
@@ -424,13 +424,13 @@ public partial class Feepayments_feereport : System.Web.UI.Page
                                 }
                                 if (drrs[0]["studentpaid"] != DBNull.Value)
                                 {
-                                    reimpaidamt = Convert.ToDouble(drrs[0]["studentpaid"]);
+                                    studentpaidamt = Convert.ToDouble(drrs[0]["studentpaid"]);
                                 }
                                 // In the split layout, studentpaid fills the student paid cell and
                                 // scholaramount fills the reimbursed paid cell.
                                 if (drrs[0]["scholaramount"] != DBNull.Value)
                                 {
-                                    reimbal = Convert.ToDouble(drrs[0]["scholaramount"]);
+                                    scholarpaidamt = Convert.ToDouble(drrs[0]["scholaramount"]);
                                 }
                                 // This balance is only for the unsplit layout. It is floored at
                                 // zero, so an overpayment shows 0 rather than a negative amount.
@@ -446,8 +446,8 @@ public partial class Feepayments_feereport : System.Web.UI.Page
                                     // gives 20000 for the student.
                                     sbrows.Append("<td class='cellBorder' align='right' " + clrsc1 + " name='C'>" + General.IndianCultureAmount(commitamt-reimcommitamt) + "</td>");
                                     sbrows.Append("<td class='cellBorder' align='right' " + clrsc1 + " name='C'>" + General.IndianCultureAmount(reimcommitamt) + "</td>");
-                                    sbrows.Append("<td class='cellBorder' align='right' " + clrsc2 + " name='P'>" + General.IndianCultureAmount(reimpaidamt) + "</td>");
-                                    sbrows.Append("<td class='cellBorder' align='right' " + clrsc2 + " name='P'>" + General.IndianCultureAmount(reimbal) + "</td>");
+                                    sbrows.Append("<td class='cellBorder' align='right' " + clrsc2 + " name='P'>" + General.IndianCultureAmount(studentpaidamt) + "</td>");
+                                    sbrows.Append("<td class='cellBorder' align='right' " + clrsc2 + " name='P'>" + General.IndianCultureAmount(scholarpaidamt) + "</td>");
                                     // Encoding happens before "~" is turned into "<br/>", so each
                                     // "~"-separated entry gets its own line and the inserted tags
                                     // are not escaped.
@@ -456,10 +456,10 @@ public partial class Feepayments_feereport : System.Web.UI.Page
                                     // Student balance is committed less reimbursed less the
                                     // student's payment. With 50000, 30000 and 15000 the cell
                                     // shows 5000.
-                                    sbrows.Append("<td class='cellBorder' align='right' " + clrsc3 + " name='B'>" + General.IndianCultureAmount(commitamt - reimcommitamt - reimpaidamt) + "</td>");
+                                    sbrows.Append("<td class='cellBorder' align='right' " + clrsc3 + " name='B'>" + General.IndianCultureAmount(commitamt - reimcommitamt - studentpaidamt) + "</td>");
                                     // Reimbursed balance is the reimbursed share less the
                                     // reimbursed amount paid. With 30000 and 10000 it shows 20000.
-                                    sbrows.Append("<td class='cellBorder' align='right' " + clrsc3 + " name='B'>" + General.IndianCultureAmount(reimcommitamt - reimbal) + "</td>");
+                                    sbrows.Append("<td class='cellBorder' align='right' " + clrsc3 + " name='B'>" + General.IndianCultureAmount(reimcommitamt - scholarpaidamt) + "</td>");
                                 }
                                 else
                                 {
@@ -469,30 +469,30 @@ public partial class Feepayments_feereport : System.Web.UI.Page
                                     sbrows.Append("<td class='cellBorder' align='right' " + clrsc3 + " name='B'>" + General.IndianCultureAmount(bal) + "</td>");
                                     // The totals below add the split figures: here the paid cell's
                                     // figure counts as the student's, so they add what is shown.
-                                    reimpaidamt = paidamt;
-                                    reimbal = 0;
+                                    studentpaidamt = paidamt;
+                                    scholarpaidamt = 0;
                                 }
                                 // The per-row totals always use the split figures, including for
                                 // unsplit fee types. For those types the student committed amount
                                 // is totalamount less ramount.
                                 totalcommit += commitamt-reimcommitamt;
-                                totalpaid += reimpaidamt;
+                                totalpaid += studentpaidamt;
                                 // The whole conditional expression is added, so a negative student
                                 // balance adds zero. With 50000, 30000 and 25000 the student
                                 // balance is -5000 and nothing is added.
-                                totalbalance += commitamt - reimcommitamt-  reimpaidamt < 0 ? 0 : commitamt - reimcommitamt-  reimpaidamt;
+                                totalbalance += commitamt - reimcommitamt-  studentpaidamt < 0 ? 0 : commitamt - reimcommitamt-  studentpaidamt;
                                 reimtotalcommit += reimcommitamt;
-                                reimtotalpaid += reimbal;
-                                reimtotalbalance += reimcommitamt - reimbal < 0 ? 0 : reimcommitamt - reimbal;
+                                reimtotalpaid += scholarpaidamt;
+                                reimtotalbalance += reimcommitamt - scholarpaidamt < 0 ? 0 : reimcommitamt - scholarpaidamt;
                                 // The same split figures, with the same zero floors, go into this
                                 // fee type's running grand totals. Slot order as listed where
-                                // feeratios is declared.
-                                feeratios[celloncnt][0] += commitamt-reimcommitamt;
-                                feeratios[celloncnt][1] += reimpaidamt;
-                                feeratios[celloncnt][2] += commitamt - reimcommitamt - reimpaidamt <0 ? 0 : commitamt-reimcommitamt-reimpaidamt;
-                                feeratios[celloncnt][3] += reimcommitamt;
-                                feeratios[celloncnt][4] += reimbal;
-                                feeratios[celloncnt][5] += reimcommitamt - reimbal < 0 ? 0 : reimcommitamt - reimbal;
+                                // feetotals is declared.
+                                feetotals[celloncnt][0] += commitamt-reimcommitamt;
+                                feetotals[celloncnt][1] += studentpaidamt;
+                                feetotals[celloncnt][2] += commitamt - reimcommitamt - studentpaidamt <0 ? 0 : commitamt-reimcommitamt-studentpaidamt;
+                                feetotals[celloncnt][3] += reimcommitamt;
+                                feetotals[celloncnt][4] += scholarpaidamt;
+                                feetotals[celloncnt][5] += reimcommitamt - scholarpaidamt < 0 ? 0 : reimcommitamt - scholarpaidamt;
                             }
                             else
                             {
@@ -524,7 +524,7 @@ public partial class Feepayments_feereport : System.Web.UI.Page
                         // heading.
                         if (blnshowtotal)
                         {
-                            if (blnisuat)
+                            if (blnanysplit)
                             {
                                 sbrows.Append("<td class='cellBorder' align='right' " + clrsc1 + " name='C'>" + General.IndianCultureAmount(totalcommit) + "</td>");
                                 sbrows.Append("<td class='cellBorder' align='right' " + clrsc1 + " name='C'>" + General.IndianCultureAmount(reimtotalcommit) + "</td>");
@@ -546,7 +546,7 @@ public partial class Feepayments_feereport : System.Web.UI.Page
                     }
                 }
                 sb.Append("<tr class='reportHeading2WithBackground'>");
-                // Grand totals are read from feeratios in the same slot order as the per-student
+                // Grand totals are read from feetotals in the same slot order as the per-student
                 // cells: committed, paid, then balance, student before reimbursed.
                 sb.Append("<td align='right' class='headcellBorder' colspan='4'>Grand Total</td>");
                 celloncnt = 0;
@@ -555,36 +555,36 @@ public partial class Feepayments_feereport : System.Web.UI.Page
                 {
                     if (blnshowcolumns[cellcnt])
                     {
-                        sb.Append("<td align='right' class='cellBorder' " + clrsc1 + " name='C'>" + General.IndianCultureAmount(feeratios[celloncnt][0]) + "</td>");
-                        sb.Append("<td align='right' class='cellBorder' " + clrsc1 + " name='C'>" + General.IndianCultureAmount(feeratios[celloncnt][3]) + "</td>");
-                        sb.Append("<td align='right' class='cellBorder' " + clrsc2 + " name='P'>" + General.IndianCultureAmount(feeratios[celloncnt][1]) + "</td>");
-                        sb.Append("<td align='right' class='cellBorder' " + clrsc2 + " name='P'>" + General.IndianCultureAmount(feeratios[celloncnt][4]) + "</td>");
+                        sb.Append("<td align='right' class='cellBorder' " + clrsc1 + " name='C'>" + General.IndianCultureAmount(feetotals[celloncnt][0]) + "</td>");
+                        sb.Append("<td align='right' class='cellBorder' " + clrsc1 + " name='C'>" + General.IndianCultureAmount(feetotals[celloncnt][3]) + "</td>");
+                        sb.Append("<td align='right' class='cellBorder' " + clrsc2 + " name='P'>" + General.IndianCultureAmount(feetotals[celloncnt][1]) + "</td>");
+                        sb.Append("<td align='right' class='cellBorder' " + clrsc2 + " name='P'>" + General.IndianCultureAmount(feetotals[celloncnt][4]) + "</td>");
                         // Payment details have no total, so blank cells hold the D positions.
                         sb.Append("<td class='cellBorder' name='D'>&nbsp;</td>");
                         sb.Append("<td class='cellBorder' name='D'>&nbsp;</td>");
-                        sb.Append("<td align='right' class='cellBorder' " + clrsc3 + " name='B'>" + General.IndianCultureAmount(feeratios[celloncnt][2]) + "</td>");
-                        sb.Append("<td align='right' class='cellBorder' " + clrsc3 + " name='B'>" + General.IndianCultureAmount(feeratios[celloncnt][5]) + "</td>");
+                        sb.Append("<td align='right' class='cellBorder' " + clrsc3 + " name='B'>" + General.IndianCultureAmount(feetotals[celloncnt][2]) + "</td>");
+                        sb.Append("<td align='right' class='cellBorder' " + clrsc3 + " name='B'>" + General.IndianCultureAmount(feetotals[celloncnt][5]) + "</td>");
 
                     }
                     else
                     {
-                        sb.Append("<td align='right' class='cellBorder' " + clrsc1 + " name='C'>" + General.IndianCultureAmount(feeratios[celloncnt][0]) + "</td>");
-                        sb.Append("<td align='right' class='cellBorder' " + clrsc2 + " name='P'>" + General.IndianCultureAmount(feeratios[celloncnt][1]) + "</td>");
+                        sb.Append("<td align='right' class='cellBorder' " + clrsc1 + " name='C'>" + General.IndianCultureAmount(feetotals[celloncnt][0]) + "</td>");
+                        sb.Append("<td align='right' class='cellBorder' " + clrsc2 + " name='P'>" + General.IndianCultureAmount(feetotals[celloncnt][1]) + "</td>");
                         sb.Append("<td class='cellBorder' name='D'>&nbsp;</td>");
-                        sb.Append("<td align='right' class='cellBorder' " + clrsc3 + " name='B'>" + General.IndianCultureAmount(feeratios[celloncnt][2]) + "</td>");
+                        sb.Append("<td align='right' class='cellBorder' " + clrsc3 + " name='B'>" + General.IndianCultureAmount(feetotals[celloncnt][2]) + "</td>");
                     }
                     // These sums across fee types feed the Total group and the amounts in words.
-                    ftot[0] += feeratios[celloncnt][0];
-                    ftot[1] += feeratios[celloncnt][1];
-                    ftot[2] += feeratios[celloncnt][2];
-                    ftot[3] += feeratios[celloncnt][3];
-                    ftot[4] += feeratios[celloncnt][4];
-                    ftot[5] += feeratios[celloncnt][5];
+                    ftot[0] += feetotals[celloncnt][0];
+                    ftot[1] += feetotals[celloncnt][1];
+                    ftot[2] += feetotals[celloncnt][2];
+                    ftot[3] += feetotals[celloncnt][3];
+                    ftot[4] += feetotals[celloncnt][4];
+                    ftot[5] += feetotals[celloncnt][5];
                     celloncnt++;                    
                 }
                 if (blnshowtotal)
                 {
-                    if (blnisuat)
+                    if (blnanysplit)
                     {
                         // "0,00.00" forces at least two integer digits and groups by thousands: 5
                         // renders as "05.00" and 123456.5 as "123,456.50".

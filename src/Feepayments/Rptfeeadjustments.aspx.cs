@@ -73,7 +73,7 @@ public class Feepayments_rptfeeadjustments :System.Web.UI.Page ,System.Web.Sessi
                 sbBody.Append("<td align='right'>Adjusted</td>");
                 sbBody.Append("<td align='right'>Disc.Amt</td>");
                 sbBody.Append("</tr>");
-                double TotCount = 0;
+                double grandTotal = 0;
                 foreach (DataRow dr in dtHeads.Rows)
                 {
                     StringBuilder sb = new StringBuilder();
@@ -115,7 +115,7 @@ public class Feepayments_rptfeeadjustments :System.Web.UI.Page ,System.Web.Sessi
                                 sbBody.Append("</tr>");
                                 n = n + 1;
                                 subtotal = subtotal + Diff;
-                                TotCount = TotCount + Diff;
+                                grandTotal = grandTotal + Diff;
                             }
                                 // Runs whether or not the row was printed. The mark must be set
                                 // after the Select above, or a row would find itself and never be
@@ -137,14 +137,14 @@ public class Feepayments_rptfeeadjustments :System.Web.UI.Page ,System.Web.Sessi
                 }
                 // The grand total and the amount in words appear only when the summed discount is
                 // positive. A zero or net negative total leaves both out.
-                if (TotCount > 0)
+                if (grandTotal > 0)
                 { 
                     sbBody.Append("<tr class='reportHeading2WithBackground'>");
                     sbBody.Append("<td align='right' colspan='6' class='cellBorder'>Grand Total</td>");
-                    sbBody.Append("<td align='right' colspan='2' class='cellBorder'>" + string.Format("{0:0.00}", TotCount) + "</td>");
+                    sbBody.Append("<td align='right' colspan='2' class='cellBorder'>" + string.Format("{0:0.00}", grandTotal) + "</td>");
                     sbBody.Append("</tr>");
                     AmountInWords.AmountInWords objAmtInWds = new AmountInWords.AmountInWords();
-                    sbBody.Append("<tr class='reportHeading2WithBackground'><td align='right' colspan='8'>" + objAmtInWds.ConvertIntoWords(Convert.ToDecimal(TotCount)) + "</td></tr>");
+                    sbBody.Append("<tr class='reportHeading2WithBackground'><td align='right' colspan='8'>" + objAmtInWds.ConvertIntoWords(Convert.ToDecimal(grandTotal)) + "</td></tr>");
                 }
                 sbBody.Append("</table>");
                 sbBody.Append("</td></tr>");
@@ -416,14 +416,14 @@ public class Feepayments_rptfeeadjustments :System.Web.UI.Page ,System.Web.Sessi
         [Ajax.AjaxMethod()]
         public string ShowFeeTypes(int courseId,int semesterId,string seatType)
         {
-            General obj = new General();
+            General objGeneral = new General();
             if (semesterId >= 0)
             {
-                return obj.ShowRevenueHeads(semesterId);
+                return objGeneral.ShowRevenueHeads(semesterId);
             }
             else
             {
-                return obj.ShowRevenueHeads();
+                return objGeneral.ShowRevenueHeads();
             }
         }
 
@@ -445,7 +445,7 @@ public class Feepayments_rptfeeadjustments :System.Web.UI.Page ,System.Web.Sessi
             {
                 // Table 0 supplies the students with their branch and semester, and table 1
                 // supplies the history entries joined to them by studentid.
-                DataTable dtHeads = ds.Tables[0];
+                DataTable dtStudents = ds.Tables[0];
                 DataTable dtHistory = ds.Tables[1];
                 if (dtHistory.Rows.Count > 0)
                 {
@@ -478,7 +478,7 @@ public class Feepayments_rptfeeadjustments :System.Web.UI.Page ,System.Web.Sessi
                     {
                         for (int j = 0; j < arrbranchid.Length; j++)
                         {
-                            DataRow[] drBranch= dtHeads.Select("branchid="+arrbranchid[j]+" and semesterid="+arrsemesterid[i]);
+                            DataRow[] drBranch= dtStudents.Select("branchid="+arrbranchid[j]+" and semesterid="+arrsemesterid[i]);
                             if (drBranch.Length > 0)
                             {
                                 // A branch id of zero or less prints only the semester name in the
@@ -491,7 +491,7 @@ public class Feepayments_rptfeeadjustments :System.Web.UI.Page ,System.Web.Sessi
                                     // line. Later lines get two blank cells so the columns stay
                                     // aligned.
                                     bool flag = true;
-                                    foreach (DataRow sb in drHistory)
+                                    foreach (DataRow drEntry in drHistory)
                                     {
                                         sbBody.Append("<tr>");
                                         // The serial number runs on across all groups and counts
@@ -505,13 +505,13 @@ public class Feepayments_rptfeeadjustments :System.Web.UI.Page ,System.Web.Sessi
                                         }
                                         else
                                             sbBody.Append("<td class='cellBorder'>&nbsp;</td><td class='cellBorder'>&nbsp;</td>");   
-                                        sbBody.Append("<td class='cellBorder' align='left'>" + HttpUtility.HtmlEncode(sb["revenuename"].ToString()) + "</td>");
-                                        sbBody.Append("<td class='cellBorder' align='left'>" + HttpUtility.HtmlEncode(sb["yearname"].ToString()) + "</td>");
-                                        sbBody.Append("<td class='cellBorder' align='left'>" + HttpUtility.HtmlEncode(sb["employeename"].ToString()) + "</td>");
+                                        sbBody.Append("<td class='cellBorder' align='left'>" + HttpUtility.HtmlEncode(drEntry["revenuename"].ToString()) + "</td>");
+                                        sbBody.Append("<td class='cellBorder' align='left'>" + HttpUtility.HtmlEncode(drEntry["yearname"].ToString()) + "</td>");
+                                        sbBody.Append("<td class='cellBorder' align='left'>" + HttpUtility.HtmlEncode(drEntry["employeename"].ToString()) + "</td>");
                                         // Shown as day.month.year with a 12-hour clock and AM/PM
                                         // marker. A value that cannot convert to DateTime throws
                                         // here.
-                                        sbBody.Append("<td class='cellBorder' align='center'>" + Convert.ToDateTime(sb["transactiondate"]).ToString("dd.MM.yyyy hh:mm tt") + "</td>");
+                                        sbBody.Append("<td class='cellBorder' align='center'>" + Convert.ToDateTime(drEntry["transactiondate"]).ToString("dd.MM.yyyy hh:mm tt") + "</td>");
                                         sbBody.Append("</tr>");
                                         n = n + 1;
                                     }

@@ -584,12 +584,12 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
 
                     foreach (DataRow drStud in drBranchStudents)
                     {
-                        StringBuilder rowHeading = new StringBuilder();
+                        StringBuilder rowCells = new StringBuilder();
 
                         double rowTotal = 0;
                         k = 0;
 
-                        bool skipRow = false;
+                        bool hasDues = false;
 
                         // Convert.ToBoolean throws on DBNull, so every student row here must carry
                         // a Scholarship value.
@@ -608,20 +608,20 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
                                     {
                                         // The rows are the head's dues of each year: all of them count.
                                         double balance = drRevFee.Sum(drYearFee => System.Convert.ToDouble(drYearFee["BalanceAmount"]));
-                                        rowHeading.Append("<td align='right' class='cellBorder'>" + string.Format("{0:0,0.00}", balance) + "</td>");
+                                        rowCells.Append("<td align='right' class='cellBorder'>" + string.Format("{0:0,0.00}", balance) + "</td>");
                                         rowTotal += balance;
                                         rowTotalArray[k] += balance;
                                         grandTotalRow[k] += balance;
-                                        skipRow = true;
+                                        hasDues = true;
                                     }
                                     else
                                     {
-                                        rowHeading.Append("<td class='cellBorder'>&nbsp;</td>");
+                                        rowCells.Append("<td class='cellBorder'>&nbsp;</td>");
                                     }
                                 }
                                 else
                                 {
-                                    rowHeading.Append("<td class='cellBorder'>&nbsp;</td>");
+                                    rowCells.Append("<td class='cellBorder'>&nbsp;</td>");
                                 }
                                 k++;
 
@@ -629,7 +629,7 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
 
                         // A student is printed only when at least one head has a dues row. A row
                         // found with a zero balance still counts.
-                        if (skipRow)
+                        if (hasDues)
                         {
                             // report row total
 
@@ -643,7 +643,7 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
                             // HTML attribute, because it ends up inside a quoted string within
                             // onclick.
                             reportStr.Append("<td class='cellBorder'><span class='spanLink' onclick=\"showFeeCard('" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(drStud["RollNo"].ToString())) + "')\">" + HttpUtility.HtmlEncode(drStud["RollNo"].ToString()) + "</span></td><td class='cellBorder' align='left'>" + HttpUtility.HtmlEncode(drStud["StudentName"].ToString()) + "</td>");
-                            reportStr.Append(rowHeading.ToString());
+                            reportStr.Append(rowCells.ToString());
                             reportStr.Append("<td align='right' class='cellBorder'>" + string.Format("{0:0,0.00}", rowTotal) + "</td>");
                             reportStr.Append("</tr>");
                             slNo++;
@@ -927,7 +927,7 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
 
                     foreach (DataRow drStud in drBranchStudents)
                     {
-                        StringBuilder rowHeading = new StringBuilder();
+                        StringBuilder rowCells = new StringBuilder();
 
                         double commitRowTotal = 0;
                         double balanceRowTotal = 0;
@@ -937,7 +937,7 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
                         double balanceAmount;
                         revCount = 0;
 
-                        bool skipRow = false;
+                        bool hasDues = false;
 
                         // Scholarship arrives here as text and only the exact value "Yes" counts.
                         // Scholarship exclusion for this report is passed to the data call rather
@@ -970,9 +970,9 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
                                         balanceAmount = System.Convert.ToDouble(drRevFee[0]["BalanceAmount"]);
 
 
-                                        rowHeading.Append("<td align='right' class='cellBorderRed'>" + General.IndianCultureAmount(committedAmount, false) + "</td>");
-                                        rowHeading.Append("<td align='right' class='cellBorderGreen'>" + General.IndianCultureAmount(paidAmount, false) + "</td>");
-                                        rowHeading.Append("<td align='right' class='cellBorderOrange'>" + General.IndianCultureAmount(balanceAmount, false) + "</td>");
+                                        rowCells.Append("<td align='right' class='cellBorderRed'>" + General.IndianCultureAmount(committedAmount, false) + "</td>");
+                                        rowCells.Append("<td align='right' class='cellBorderGreen'>" + General.IndianCultureAmount(paidAmount, false) + "</td>");
+                                        rowCells.Append("<td align='right' class='cellBorderOrange'>" + General.IndianCultureAmount(balanceAmount, false) + "</td>");
                                         balanceRowTotal += balanceAmount;
                                         commitRowTotal += committedAmount;
                                         paidRowTotal += paidAmount;
@@ -990,16 +990,14 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
                                         yearBalanceTotal += balanceAmount;
                                         yearCommitTotal += committedAmount;
                                         yearPaidTotal += paidAmount;
-                                        // skipRow actually means that the student has at least one
-                                        // dues row. Students with none are not printed and do not
-                                        // take a serial number.
-                                        skipRow = true;
+                                        // Students with no dues row are not printed and do not take a serial number.
+                                        hasDues = true;
                                     }
                                     else
                                     {
-                                        rowHeading.Append("<td class='cellBorderRed'>&nbsp;</td>");
-                                        rowHeading.Append("<td class='cellBorderGreen'>&nbsp;</td>");
-                                        rowHeading.Append("<td class='cellBorderOrange'>&nbsp;</td>");
+                                        rowCells.Append("<td class='cellBorderRed'>&nbsp;</td>");
+                                        rowCells.Append("<td class='cellBorderGreen'>&nbsp;</td>");
+                                        rowCells.Append("<td class='cellBorderOrange'>&nbsp;</td>");
                                     }
                             }
                             // The year subtotal's balance cell stays blank when the balance is
@@ -1007,18 +1005,18 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
                             // figure.
                             if (revByYearId[j].Length > 0  && arrYearId.Length > 1)
                             {
-                                rowHeading.Append("<td class='cellBorderRed' align='right'>" + General.IndianCultureAmount(yearCommitTotal, false) + "</td>");
-                                rowHeading.Append("<td class='cellBorderGreen' align='right'>" + General.IndianCultureAmount(yearPaidTotal, false) + "</td>");
-                                rowHeading.Append("<td class='cellBorderOrange' align='right'>&nbsp;");
+                                rowCells.Append("<td class='cellBorderRed' align='right'>" + General.IndianCultureAmount(yearCommitTotal, false) + "</td>");
+                                rowCells.Append("<td class='cellBorderGreen' align='right'>" + General.IndianCultureAmount(yearPaidTotal, false) + "</td>");
+                                rowCells.Append("<td class='cellBorderOrange' align='right'>&nbsp;");
                                 if (yearBalanceTotal > 0)
                                 {
-                                    rowHeading.Append(General.IndianCultureAmount(yearBalanceTotal, false));
+                                    rowCells.Append(General.IndianCultureAmount(yearBalanceTotal, false));
                                 }
-                                rowHeading.Append("</td>");
+                                rowCells.Append("</td>");
                             }
                         }
 
-                        if (skipRow)
+                        if (hasDues)
                         {
                             reportStr.Append("<tr class='reportData1'>");
 
@@ -1042,7 +1040,7 @@ public partial class Feepayments_rptfeedues : System.Web.UI.Page
                             }
 
 
-                            reportStr.Append(rowHeading.ToString());
+                            reportStr.Append(rowCells.ToString());
 
 
                             reportStr.Append("<td align='right' class='cellBorderRed'>" + General.IndianCultureAmount(commitRowTotal, false) + "</td>");
