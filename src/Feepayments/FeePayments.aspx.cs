@@ -411,9 +411,9 @@ public partial class FeePayments : System.Web.UI.Page
                 dr["groupid"] = (ReceiptNo == "") ? arrgroupid[i] : 0;
                 dtFees.Rows.Add(dr);
             }
-            string[] collGroupIds;
+            string[] collReceiptNos;
             DataTable dtGroupIds = dtFees.DefaultView.ToTable(true, new string[] { "groupid" });
-            collGroupIds = new string[dtGroupIds.Rows.Count];
+            collReceiptNos = new string[dtGroupIds.Rows.Count];
             if (DDDate != "")
             {
                 DDDate = General.DateConversion(DDDate);
@@ -444,11 +444,11 @@ public partial class FeePayments : System.Web.UI.Page
                 strResult = objCAPAdmin.InsertFeePaymentDetails(StudentId, DOP, PayMethod, BankId, DDNo, Branch, DDDate, BankName, out _strReceiptNo, customTable, ReceiptNo, IsSinglePrint, UserId, Convert.ToInt32(d["groupid"]),receiptremarks).Trim();
                 if (strResult == "")
                 {
-                    collGroupIds[rowindex] = (ReceiptNo == "") ? _strReceiptNo : ReceiptNo;
+                    collReceiptNos[rowindex] = (ReceiptNo == "") ? _strReceiptNo : ReceiptNo;
                 }
                 else
                 {
-                    collGroupIds[rowindex] = "error";
+                    collReceiptNos[rowindex] = "error";
                 }
                 rowindex++;
             }
@@ -466,13 +466,13 @@ public partial class FeePayments : System.Web.UI.Page
 
             bool IsCheck = false;
             StringBuilder strbbuilder = new StringBuilder();
-            for (rowindex = 0; rowindex < collGroupIds.Length; rowindex++)
+            for (rowindex = 0; rowindex < collReceiptNos.Length; rowindex++)
             {
-                if (collGroupIds[rowindex] != "" && collGroupIds[rowindex] != "error")
+                if (collReceiptNos[rowindex] != "" && collReceiptNos[rowindex] != "error")
                 {
                     IsCheck = true;
-                    strbbuilder.Append(objGeneral.ReceiptOnWhitePaper(null, collGroupIds[rowindex], DOP));
-                    if (collGroupIds.Skip(rowindex + 1).Any(g => g != "" && g != "error"))
+                    strbbuilder.Append(objGeneral.ReceiptOnWhitePaper(null, collReceiptNos[rowindex], DOP));
+                    if (collReceiptNos.Skip(rowindex + 1).Any(g => g != "" && g != "error"))
                     {
                         strbbuilder.Append("<div style='page-break-after:always'></div>");
                     }

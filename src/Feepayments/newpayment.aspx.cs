@@ -343,7 +343,7 @@ public partial class Feepayments_newpayment : System.Web.UI.Page
 
         string[] arrYears = YearIds.Split('|');
         string[] arrYearNames = YearNames.Split('|');
-        bool res = true;
+        bool IsSinglePrint = true;
         for (int i = 0; i < arrFeeTypes.Length - 1; i++)
         {
             DataRow dr = dtFees.NewRow();
@@ -355,7 +355,7 @@ public partial class Feepayments_newpayment : System.Web.UI.Page
             dtFees.Rows.Add(dr);
             if (arrRevenueIds[i] == "2" || arrRevenueIds[i] == "3")
             {
-                res = false;
+                IsSinglePrint = false;
             }
         }
 
@@ -366,7 +366,7 @@ public partial class Feepayments_newpayment : System.Web.UI.Page
 
         StringBuilder sbRpt = new StringBuilder();
         StringBuilder sbErr = new StringBuilder();
-        message = objAdmin.InsertFeePaymentDetails(RollNo, DOP, PayMethod, BankId, DDNo, Branch, DDDate, BankName, out receiptNo, dtFees, ReceiptNo, res, UserId, 0, "");
+        message = objAdmin.InsertFeePaymentDetails(RollNo, DOP, PayMethod, BankId, DDNo, Branch, DDDate, BankName, out receiptNo, dtFees, ReceiptNo, IsSinglePrint, UserId, 0, "");
 
         if (message == "")
         {

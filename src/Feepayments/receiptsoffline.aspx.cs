@@ -37,7 +37,7 @@ public partial class Feepayments_receiptsoffline : System.Web.UI.Page
         if (Session["UserId"] != null)
         {
             int userId = Convert.ToInt16(Session["UserId"]);
-            string connectionString = String.Empty;
+            string receiptRef = String.Empty;
             string RollNo = string.Empty;
             string ReceiptNo = string.Empty;
             string adminNo = string.Empty;
@@ -121,7 +121,7 @@ public partial class Feepayments_receiptsoffline : System.Web.UI.Page
                                 {
                                     ReceiptNo = dr["NewReceiptNo"].ToString();
 
-                                    connectionString = "RollNo, ReceiptNo => "+RollNo + ", "+ ReceiptNo;
+                                    receiptRef = "RollNo, ReceiptNo => "+RollNo + ", "+ ReceiptNo;
                                     DataRow[] drStudents = dtStudent.Select("RollNo='" + RollNo.Replace("'", "''") + "'");
 
                                     if (drStudents.Length > 0)
@@ -205,19 +205,19 @@ public partial class Feepayments_receiptsoffline : System.Web.UI.Page
                                                         }
                                                         else
                                                         {
-                                                            sbMsg.Append("<div>" + "Fee ("+  year+", "+ feeType + ") not set\\already paid : " + connectionString + "</div>");
+                                                            sbMsg.Append("<div>" + "Fee ("+  year+", "+ feeType + ") not set\\already paid : " + receiptRef + "</div>");
                                                             shawOnlyErrors = false;
                                                         }
                                                     }
                                                     else
                                                     {
-                                                        sbMsg.Append("<div>" + "Check revenue("+ feeType + ") head to : " + connectionString + "</div>");
+                                                        sbMsg.Append("<div>" + "Check revenue("+ feeType + ") head to : " + receiptRef + "</div>");
                                                         shawOnlyErrors = false;
                                                     }
                                                 }
                                                 else
                                                 {
-                                                    sbMsg.Append("<div>" + "Check year to : " + connectionString + "</div>");
+                                                    sbMsg.Append("<div>" + "Check year to : " + receiptRef + "</div>");
                                                     shawOnlyErrors = false;
                                                 }
                                             }// Other fee setup  despatch End
@@ -230,7 +230,7 @@ public partial class Feepayments_receiptsoffline : System.Web.UI.Page
                                     }
                                     else
                                     {
-                                        sbMsg.Append("<div>" + "No student details to : " + connectionString + "</div>");
+                                        sbMsg.Append("<div>" + "No student details to : " + receiptRef + "</div>");
                                         shawOnlyErrors = false;
                                     }
                                 }
@@ -265,7 +265,7 @@ public partial class Feepayments_receiptsoffline : System.Web.UI.Page
             }
             catch (Exception ex)
             {
-                sbMsg.Append("<div>" + RollNo + ", "+ ReceiptNo +"\r\n" + connectionString + ":  " + ex.Message + "</div>");
+                sbMsg.Append("<div>" + RollNo + ", "+ ReceiptNo +"\r\n" + receiptRef + ":  " + ex.Message + "</div>");
             }
             finally
             {
@@ -292,7 +292,7 @@ public partial class Feepayments_receiptsoffline : System.Web.UI.Page
             string Curpath = System.Web.HttpContext.Current.Server.MapPath("..\\TempPhotos") + "\\FR_" + Session.SessionID + fileExtension;
             string connectionStr = "Provider=Microsoft.Jet.OlEDB.4.0;data source=" + Curpath + ";Extended Properties='Excel 8.0;HDR=YES;ImportMixedTypes=Text;imex=1'";
             DataTable dtExelData = new DataTable();
-            string connectionString = string.Empty;
+            string receiptRef = string.Empty;
             string rollNo = string.Empty;
             string receiptNo = string.Empty;
             try
@@ -369,7 +369,7 @@ public partial class Feepayments_receiptsoffline : System.Web.UI.Page
                                 {
                                     receiptNo = dr["ReceiptNo"].ToString();
 
-                                    connectionString = "RollNo, ReceiptNo => " + rollNo + ", " + receiptNo;
+                                    receiptRef = "RollNo, ReceiptNo => " + rollNo + ", " + receiptNo;
                                     DataRow[] drStudents = dtStudent.Select("RollNo='" + rollNo.Replace("'", "''") + "'");
 
                                     if (drStudents.Length > 0)
@@ -448,7 +448,7 @@ public partial class Feepayments_receiptsoffline : System.Web.UI.Page
                                                     }
                                                     else
                                                     {
-                                                        sbMsg.Append("<div>No committed fee to : " + connectionString + "(" + NameOfFeeHeads[j] + ", " + drYear[0]["slno"] + " year)</div>");
+                                                        sbMsg.Append("<div>No committed fee to : " + receiptRef + "(" + NameOfFeeHeads[j] + ", " + drYear[0]["slno"] + " year)</div>");
                                                         shawOnlyErrors = false;
                                                     }
                                                 }
@@ -456,19 +456,19 @@ public partial class Feepayments_receiptsoffline : System.Web.UI.Page
 
                                             if (!flgAmountFound)
                                             {
-                                                sbMsg.Append("<div>No amount to any fee type : " + connectionString + "</div>");
+                                                sbMsg.Append("<div>No amount to any fee type : " + receiptRef + "</div>");
                                                 shawOnlyErrors = false;
                                             }
                                         }
                                         else
                                         {
-                                            sbMsg.Append("<div>" + "Check year to : " + connectionString + "</div>");
+                                            sbMsg.Append("<div>" + "Check year to : " + receiptRef + "</div>");
                                             shawOnlyErrors = false;
                                         }
                                     } //Receipts Common Details
                                     else
                                     {
-                                        sbMsg.Append("<div>" + "No student details to : " + connectionString + "</div>");
+                                        sbMsg.Append("<div>" + "No student details to : " + receiptRef + "</div>");
                                         shawOnlyErrors = false;
                                     }
                                 }
@@ -511,7 +511,7 @@ public partial class Feepayments_receiptsoffline : System.Web.UI.Page
             }
             catch (Exception ex)
             {
-                sbMsg.Append("<div>" + rollNo + ", " + receiptNo + "\r\n" + connectionString + ":  " + ex.Message + "</div>");
+                sbMsg.Append("<div>" + rollNo + ", " + receiptNo + "\r\n" + receiptRef + ":  " + ex.Message + "</div>");
             }
             finally
             {
