@@ -128,7 +128,7 @@ public partial class Feepayments_StaffFeeCollection : System.Web.UI.Page
         if (dsStfDue != null && dsStfDue.Tables.Count >= 2)
         {
             DataTable dtFeeList = dsStfDue.Tables[0];
-            DataTable stuList = dsStfDue.Tables[1];
+            DataTable dtStaffList = dsStfDue.Tables[1];
             if (dtFeeList.Rows.Count > 0)
             {
                 sbStudentFees.Append("<div id='tblReport' style='background-color:White'>");
@@ -146,7 +146,7 @@ public partial class Feepayments_StaffFeeCollection : System.Web.UI.Page
                 double Cash = 0;
                 double bank=0;
                 double CashPerEmployee, bankPerEmployee;
-                foreach (DataRow dr in stuList.Rows)
+                foreach (DataRow dr in dtStaffList.Rows)
                 {
                     CashPerEmployee = 0;
                     bankPerEmployee = 0;

@@ -72,7 +72,7 @@ public partial class Feepayments_feeadjustments : System.Web.UI.Page
                 strBuilder.Append("<td style='width:3%'>S.No</td><td style='width:5%'><input type='checkbox' onclick=\"_onHeadCheckBoxClick(this)\"/></td><td style='width:15%'>Roll.No</td><td style='width:35%'>Student Name</td><td align='right' style='width:10%'>Amount</td><td align='left' style='width:10%'>Due.Date<br/>dd/MM/yyyy</td><td align='left'>Remarks</td>");
                 strBuilder.Append("</tr>");
                 int i = 1;
-                double fineAmount;
+                double amount;
                 foreach (DataRow dr in dtStudents.Rows)
                 {
                     strBuilder.Append("<tr align='left'>");
@@ -80,8 +80,8 @@ public partial class Feepayments_feeadjustments : System.Web.UI.Page
                     strBuilder.Append("<td><input type='checkbox' id='chk_" + i + "' title='" + dr["SlNo"].ToString() + "' onclick='_onCheckBoxClick(this)' value='" + dr["studentid"].ToString() + "'></td>");
                     strBuilder.Append("<td >" + dr["RollNo"].ToString() + "</td>");
                     strBuilder.Append("<td >" + HttpUtility.HtmlEncode(dr["StudentName"].ToString()) + "</td>");
-                    fineAmount = Convert.ToDouble(dr["Amount"]);
-                    strBuilder.Append("<td align='right'><input type='text' id='txt_" + i + "' value='" + fineAmount.ToString("#.00") + "' style='text-align:right;width:95%' disabled='disabled' title='" + fineAmount.ToString("#.00") + "'/></td>");
+                    amount = Convert.ToDouble(dr["Amount"]);
+                    strBuilder.Append("<td align='right'><input type='text' id='txt_" + i + "' value='" + amount.ToString("#.00") + "' style='text-align:right;width:95%' disabled='disabled' title='" + amount.ToString("#.00") + "'/></td>");
                     strBuilder.Append("<td align='left'><input type='text' disabled='disabled' style='width:75%' id='txtDate_" + i + "' value='" + dr["DueDate"].ToString() + "' title='" + dr["DueDate"].ToString() + "'/></td>");
                     strBuilder.Append("<td align='left'><input type='text' disabled='disabled' maxlength='100' id='txtRemarks_" + i + "' value='" + HttpUtility.HtmlEncode(dr["Remarks"].ToString()) + "'/></td>");
                     strBuilder.Append("</tr>");
@@ -147,10 +147,10 @@ public partial class Feepayments_feeadjustments : System.Web.UI.Page
         dt.Columns.Add("transactiontype", typeof(char));
         dt.Columns.Add("transactionby", typeof(Int16));
         dt.Columns.Add("transactiondate", typeof(DateTime));
-        for (int str = 0; str < arrstudentid.Length; str++)
+        for (int i = 0; i < arrstudentid.Length; i++)
         {
             DataRow dr = dt.NewRow();
-            dr["studentid"] = arrstudentid[str];
+            dr["studentid"] = arrstudentid[i];
             dr["revenueid"] = revenueid;
             dr["yearid"] = yearid;
             dr["transactiontype"] = "D";

@@ -44,14 +44,14 @@ using System.Web.UI;
                             byte yearId = Convert.ToByte(dr["YearId"]);
                             // A student's letter is built only when the first table holds at least
                             // one fee row for that student; otherwise nothing is emitted for them.
-                            DataRow[] major = dt1.Select("StudentId="+ stuId );
+                            DataRow[] studentFees = dt1.Select("StudentId="+ stuId );
                             System.Text.StringBuilder studentReport = new StringBuilder();
                             // Set when any current-year row is listed or any earlier-year rows
                             // exist; a letter whose dues tables would both be empty is dropped
                             // rather than printed with a zero grand total.
                             bool flag = false;
                             bool isScholar = Convert.ToBoolean(dr["Scholarship"]);
-                            if (major.Length > 0)
+                            if (studentFees.Length > 0)
                             {
                                 // Each letter is its own outer table with a page break after it,
                                 // so printing gives one letter per page.

@@ -87,7 +87,7 @@ public partial class Feepayments_rptcouncilingpayments : System.Web.UI.Page
                 html.Append("<td align='right'>Amount</td>");
                 html.Append("</tr>");
                 int srno = 1;
-                double N_intTotalStudents = 0;
+                double total = 0;
                 int intColSpan = 0;
 
                 foreach (DataRow dr in dtRecords.Rows)
@@ -115,12 +115,12 @@ public partial class Feepayments_rptcouncilingpayments : System.Web.UI.Page
                         }
                         html.Append("<tr><td class='reportHeading1' align='right' colspan='"+(intColSpan+1)+"'>Sub.Total</td>");
                         html.Append("<td align='right' class='reportData1'>" + string.Format("{0:0,0.00}", subTotal) + "</td></tr>");
-                        N_intTotalStudents += subTotal;
+                        total += subTotal;
                     }
                 }
 
                 intColSpan = branchName == "" ? 4 : 3;
-                html.Append("<tr class='reportHeading1'><td align='right' colspan='"+intColSpan+"'>Total</td><td align='right'>" + string.Format("{0:0,0.00}", N_intTotalStudents) + "</td></tr>");
+                html.Append("<tr class='reportHeading1'><td align='right' colspan='"+intColSpan+"'>Total</td><td align='right'>" + string.Format("{0:0,0.00}", total) + "</td></tr>");
                 html.Append("</table>");
                 html.Append("</td></tr></table>");
                 html.Append("</div><br>");

@@ -88,15 +88,15 @@ public partial class Feepayments_rptfeecollection : System.Web.UI.Page
         DataTable dtrevenues = ds.Tables[2];
         sb.Append("<table width='90%' class='popupTable' cellspacing='0'>");
     
-        foreach(DataRow dt in dtrevenues.Rows )
+        foreach(DataRow drRev in dtrevenues.Rows )
         {
-           sb.Append("<tr style='color:#99552b;background-color:#F7F7DE'><td colspan='"+(dtheads.Select("RevenueId=" + dt["RevenueId"]).Length+3).ToString()+"' align='center' style='font-weight:bold'>"+HttpUtility.HtmlEncode(dt["RevenueName"].ToString())+"</td></tr>");
+           sb.Append("<tr style='color:#99552b;background-color:#F7F7DE'><td colspan='"+(dtheads.Select("RevenueId=" + drRev["RevenueId"]).Length+3).ToString()+"' align='center' style='font-weight:bold'>"+HttpUtility.HtmlEncode(drRev["RevenueName"].ToString())+"</td></tr>");
         sb.Append("<tr class='gvHeaderStyle'>"); 
         sb.Append("<td style='width:4%'>Sl.No</td>");
         sb.Append("<td style='width:20%' align='left'>Name of the Student</td>");
         foreach (DataRow drHead in dtheads.Rows)
         {
-            if (dt["RevenueId"].ToString() == drHead["RevenueId"].ToString())
+            if (drRev["RevenueId"].ToString() == drHead["RevenueId"].ToString())
             {
                 sb.Append("<td align='right'>" + HttpUtility.HtmlEncode(drHead["FeeTypeName"].ToString()) + "</td>");
             }
@@ -106,7 +106,7 @@ public partial class Feepayments_rptfeecollection : System.Web.UI.Page
             int sno = 1;
             foreach (DataRow dr in dtfees.Rows)
             {
-                if (dt["RevenueId"].ToString() == dr["RevenueId"].ToString())
+                if (drRev["RevenueId"].ToString() == dr["RevenueId"].ToString())
                 {
 
                     sb.Append("<tr>");
@@ -114,7 +114,7 @@ public partial class Feepayments_rptfeecollection : System.Web.UI.Page
                     sb.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["StudentName"].ToString()) + "</td>");
                     foreach (DataRow dtH in dtheads.Rows)
                     {
-                        if (dt["RevenueId"].ToString() == dtH["RevenueId"].ToString())
+                        if (drRev["RevenueId"].ToString() == dtH["RevenueId"].ToString())
                         {
                             if (Convert.ToInt32(dr[0]) == 104)
                             {

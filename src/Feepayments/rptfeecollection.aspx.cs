@@ -37,11 +37,11 @@ public partial class Feepayments_rptfeecollection : System.Web.UI.Page, IRequire
     [AjaxMethod]
     public string FeeCollectionReport_Old(int courseId, int branchId, int semesterId,int revenueId, string fromDate, string toDate,int[] arrRevenueId,string[] arrRevenueName)
     {
-        CAPAdminDAL obj=new CAPAdminDAL();
+        CAPAdminDAL dal=new CAPAdminDAL();
         StringBuilder str = new StringBuilder();
         fromDate = General.DateConversion(fromDate);
         toDate = General.DateConversion(toDate);
-        DataSet dsReport = obj.ShowFeeCollection(courseId,branchId,semesterId ,revenueId,fromDate,toDate);
+        DataSet dsReport = dal.ShowFeeCollection(courseId,branchId,semesterId ,revenueId,fromDate,toDate);
         if (dsReport != null && dsReport.Tables.Count >= 4)
         {
             DataTable dtBranch = dsReport.Tables[0];
