@@ -103,7 +103,7 @@ public class Feepayments_FeeDefaultersNew : System.Web.UI.Page
                     drNew["StudentName"] = drRow["StudentName"].ToString();
                     foreach (DataRow drHead in dtHeads.Rows)
                     {
-                        drNew[drHead["FeeName"].ToString()] = "###";
+                        drNew[drHead["FeeName"].ToString()] = hypen;
                         if (drRow["FeeName"].ToString() == drHead["FeeName"].ToString())
                         {
                             drNew[drHead["FeeName"].ToString()] = drRow["Amount"].ToString();

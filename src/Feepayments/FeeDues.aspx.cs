@@ -61,9 +61,7 @@ public partial class Feepayments_FeeDues : System.Web.UI.Page
     [Ajax.AjaxMethod]
     public string SaveDues(string StudentIds, int DuesYear, string FeeTypeIds, string Amounts, string ActualAmounts)
     {
-        string strMessage = "";
-
-        return strMessage;
+        return "";
     }
 
     StringBuilder sbFailedData;
@@ -301,10 +299,7 @@ public partial class Feepayments_FeeDues : System.Web.UI.Page
     {
         dal = new NsCAPDAL.CAPAdminDAL();
 
-        string strMsg = dal.SavePreviousDues(arrStudentId,dueYear, arrFeeId, arrAmount);
-
-        
-        return strMsg;
+        return dal.SavePreviousDues(arrStudentId,dueYear, arrFeeId, arrAmount);
     }
 
     [Ajax.AjaxMethod]

@@ -252,7 +252,6 @@ public partial class Feepayments_setschno : System.Web.UI.Page
         objAdmin = new CAPAdminDAL();
         // The DAL's returned string is passed straight to the page, where an empty string is shown
         // as a successful save.
-        string result = objAdmin.SaveScholarApplicationNo(applicationNos);
-        return result;
+        return objAdmin.SaveScholarApplicationNo(applicationNos);
     }
 }
