@@ -3,7 +3,7 @@ using NsCAPDAL;
 /// <summary>
 /// Ajax methods that several pages register and call.
 /// </summary>
-public partial class AjaxGeneral
+public class AjaxGeneral
 {
     // The next free receipt number of the officer's receipt book for the year, "" when all are taken.
     [Ajax.AjaxMethod]

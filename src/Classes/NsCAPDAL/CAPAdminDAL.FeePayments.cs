@@ -31,7 +31,7 @@ namespace NsCAPDAL
 
         // Stores a receipt and its lines for the student of the roll number; a receipt number is made
         // (the highest numeric one + 1) when none is given. Returns "" or the error's message.
-        public string InsertFeePaymentDetails(string rollNo, string DOP, string PayMethod, int BankId, string DDNo, string Branch, string DDDate, string BankName, out string receiptNo, DataTable dtFees, string ReceiptNo, bool IsSinglePrint, int UserId, int groupId, string remarks)
+        public string InsertFeePaymentDetails(string rollNo, string DOP, string PayMethod, int BankId, string DDNo, string Branch, string DDDate, string BankName, out string receiptNo, DataTable dtFees, string givenReceiptNo, bool IsSinglePrint, int UserId, int groupId, string remarks)
         {
             receiptNo = "";
             try
@@ -56,7 +56,7 @@ namespace NsCAPDAL
                     + " d as (insert into tblReceiptDetails (ReceiptId, FeeTypeId, YearId, Amount, FineAmount) select r.ReceiptId, f.* from r,"
                     + " unnest(@p13::integer[], @p14::smallint[], @p15::numeric[], @p16::numeric[]) f)"
                     + " select ReceiptNo from r",
-                    ReceiptNo, rollNo, DOP, PayMethod, BankId, DDNo, Branch, DDDate, BankName, remarks, (short)UserId, (short)groupId, IsSinglePrint,
+                    givenReceiptNo, rollNo, DOP, PayMethod, BankId, DDNo, Branch, DDDate, BankName, remarks, (short)UserId, (short)groupId, IsSinglePrint,
                     feeTypeIds, yearIds, amounts, fines).Tables[0];
                 if (dt.Rows.Count == 0)
                     return "Invalid roll number";

@@ -128,10 +128,7 @@ namespace NsCAPDAL
             return GetRevenueHeads(0);
         }
     }
-}
 
-namespace NsCAPDAL
-{
     public partial class CAPAdminDAL
     {
         // Every revenue head, or (semesterId > 0) the heads of the fees the students of that class are committed to.
